@@ -1,0 +1,667 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using System.IO;
+using PDFConvert.WinForm.Ucontrol;
+using PDFConvert.bllBase;
+using PDFConvert.bllConvert;
+using System.Drawing;
+
+namespace PDFConvert.WinForm
+{
+    public partial class Convert
+    {
+        #region FileToExcel
+        /// <summary>
+        /// Converts pages in batches of 50. Each page becomes one sheet named after its page
+        /// number, each batch is written to a temp workbook, and all batches are then merged into
+        /// outPath. lv must not be null.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] protected void FileToExcel_Page_File(frmMainInfo mainInfo, int startBar, int endBar, Aspose.Pdf.Document pdfDoc, Aspose.Pdf.ExcelSaveOptions xlsOptions, string outPath, List<int> pageLst, ListViewItem lv = null)
+        {
+            ItemInfomation item = (ItemInfomation)lv.Tag;
+            // For example, 120 pages gives 3 batches of 50, 50 and 20.
+            int totalFile = (int)Math.Ceiling(((double)pageLst.Count / 50));
+            string tmppath = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, fRetSql.ToDString(1788378));
+            string tmpFile = fRetSql.ToDString(1788372) + System.Guid.NewGuid().ToString(fRetSql.ToDString(1788348)) + fRetSql.ToDString(1788346);
+            if (!System.IO.Directory.Exists(tmppath))
+            {
+                System.IO.Directory.CreateDirectory(tmppath);
+            }
+            // The last 4 progress points are reserved for the merge phase. For example, 5..99
+            // gives PerBar 90 and OverFilePb 4. A span under 4 goes entirely to merging.
+            int PerBar = endBar - startBar;
+            int OverFilePb = 4;
+            if (PerBar < 4)
+            {
+                OverFilePb = PerBar;
+                PerBar = 0;
+            }
+            else
+            {
+                PerBar -= 4;
+            }
+            for (int k = 1; k <= totalFile; k++)
+            {
+                if (mainInfo.isClose == true)
+                { break; }
+                // Busy-waits while paused, pumping messages so the UI stays live. The wait ends if
+                // the item is removed from the list.
+                while (((ItemInfomation)lv.Tag).Status == StatusType.Pause && mainInfo.lviewFile.Items.Contains(lv) == true)
+                {
+                    System.Windows.Forms.Application.DoEvents();
+                }
+                // Removing the item or marking it as an error stops the batch loop. Batches
+                // already written are still merged below.
+                if ((mainInfo.lviewFile.Items.Contains(lv) == false || ((ItemInfomation)lv.Tag).Status == StatusType.Error))
+                { break; }
+            
+                Aspose.Cells.Workbook resExcel = new Aspose.Cells.Workbook();
+                resExcel.Worksheets.Clear();
+                FileStream fso = new System.IO.FileStream(System.IO.Path.Combine(tmppath, (tmpFile + (k + (".xlsx")))), FileMode.OpenOrCreate, FileAccess.ReadWrite);
+                int nstart = (k - 1) * 50;
+                // The last batch is clamped to the end of the list.
+                int tend = k * 50 > pageLst.Count ? pageLst.Count : k * 50;
+                for (int n = nstart; n < tend; n++)
+                {
+                    if (mainInfo.isClose == true)
+                    { break; }
+                    while (((ItemInfomation)lv.Tag).Status == StatusType.Pause && mainInfo.lviewFile.Items.Contains(lv) == true)
+                    {
+                        System.Windows.Forms.Application.DoEvents();
+                    }
+                    if ((mainInfo.lviewFile.Items.Contains(lv) == false || ((ItemInfomation)lv.Tag).Status == StatusType.Error))
+                    { break; }
+                        
+                    // Each page is converted alone through a one-page document and a memory
+                    // stream, so only one page's sheet is held at a time.
+                    Aspose.Pdf.Document tdoc = new Aspose.Pdf.Document();
+                    MemoryStream ms = new MemoryStream();
+                    Aspose.Pdf.Page _p = pdfDoc.Pages[pageLst[n]];
+                    try
+                    {
+                        tdoc.Pages.Add(_p);
+                        tdoc.Save(ms, xlsOptions);
+                        Aspose.Cells.Workbook book_ms = new Aspose.Cells.Workbook(ms);
+                        resExcel.Worksheets.Add(pageLst[n] + "");
+                        // n - (k - 1) * 50 is the page's position within this batch, which is also
+                        // the index of the sheet just added. For example, n = 57 in batch k = 2
+                        // gives index 7.
+                        resExcel.Worksheets[n - (k - 1) * 50].Copy(book_ms.Worksheets[0]);
+                        book_ms.Dispose();
+                    }
+                    catch
+                    {
+                        // A failed page still gets one sheet, possibly empty, so that the sheet
+                        // index n - (k - 1) * 50 used for later pages in this batch keeps matching
+                        // their position.
+                        if (resExcel.Worksheets.Count < (n - nstart + 1))
+                        {
+                            resExcel.Worksheets.Add(pageLst[n] + "");
+                        }
+                    }
+                    _p.FreeMemory(); _p.Dispose();
+
+                    tdoc.FreeMemory();
+                    tdoc.Dispose(); ms.Close(); ms.Dispose(); ;
+
+
+                    // For example, 100 pages with PerBar 90: after the 50th page the bar reads
+                    // startBar + 45.
+                    UpdateProcess(mainInfo, lv, (((n + 1) * PerBar) / pageLst.Count) + startBar);
+                }
+                resExcel.Save(fso, Aspose.Cells.SaveFormat.Auto);
+                fso.Close();
+                fso.Dispose();
+            }
+            Aspose.Cells.Workbook book = new Aspose.Cells.Workbook();
+            book.Worksheets.Clear();
+            for (int k = 1; k <= totalFile; k++)
+            {
+                if (mainInfo.isClose == true)
+                { break; }
+                while (((ItemInfomation)lv.Tag).Status == StatusType.Pause && mainInfo.lviewFile.Items.Contains(lv) == true)
+                {
+                    System.Windows.Forms.Application.DoEvents();
+                }
+                if ((mainInfo.lviewFile.Items.Contains(lv) == false || ((ItemInfomation)lv.Tag).Status == StatusType.Error))
+                { break; }
+
+                string tmppath1 = System.IO.Path.Combine(tmppath, (tmpFile + (k + (".xlsx"))));
+                FileStream fso1 = new System.IO.FileStream(tmppath1, FileMode.Open, FileAccess.Read);
+                Aspose.Cells.Workbook mbook1 = new Aspose.Cells.Workbook(fso1);
+
+                for (int n = 0; n < mbook1.Worksheets.Count; n++)
+                {
+                    string sname1 = mbook1.Worksheets[n].Name;
+                    book.Worksheets.Add(sname1);
+                    book.Worksheets[sname1].Copy(mbook1.Worksheets[n]);
+                }
+
+                fso1.Close();
+                fso1.Dispose();
+                mbook1.Dispose();
+                // Each temp file is deleted as soon as its sheets are copied.
+                if (System.IO.File.Exists(tmppath1))
+                {
+                    System.IO.File.Delete(tmppath1);
+                }
+                // For example, with 3 batches and OverFilePb 4, finishing batch 2 reads startBar +
+                // PerBar + 2.
+                UpdateProcess(mainInfo, lv, ((k * OverFilePb) / totalFile) + startBar + PerBar);
+            }
+            book.Save(outPath);
+            book.Dispose();
+            Fconstant.memoryDispose(this);
+            pdfDoc.FreeMemory();
+            UpdateProcess(mainInfo, lv, endBar);
+        }
+        #endregion FileToExcel
+
+        #region FileToPPT
+        /// <summary>
+        /// The saved page range may hold several ranges split by ';'. Each range is written to its
+        /// own file, with the range text appended to the base path.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] private void FileToPPT(Form dlg = null, string fileType = null, ListViewItem lv = null)
+        {
+            string temppath = outPath;
+            string curName = ((ItemInfomation)lv.Tag).pageRangeSave;
+            if (curName != null)
+            {
+                curName = Fpagenum.strMergeNum(curName, true);
+            }
+            // A single range uses the whole 5..100 span.
+            int k = 5;
+            int i = 100;
+            if (curName.Contains(fRetSql.ToDString(1788340)) == false)
+            {
+                outPath = temppath;
+                FileToPPT(outPath, k, i, curName, dlg, fileType, lv);
+            }
+            else
+            {
+                string[] arrPageNum = curName.Split(';');
+                for (int p = 0; p < arrPageNum.Length; p++)
+                {
+                    arrPageNum[p] = Fpagenum.strMergeNum(arrPageNum[p], true);
+                    outPath = temppath + arrPageNum[p];
+                    // Each range gets an equal share of 5..100. With 3 ranges the share is 95 / 3
+                    // = 31, giving 5..36, 36..67 and 67..98. With 5 ranges the last would end at
+                    // 100, which is clamped to 99.
+                    k = (((95) / arrPageNum.Length) * p) + 5;
+                    i = (((95) / arrPageNum.Length) * (p + 1)) + 5;
+                    if (i >= 100)
+                    {
+                        i = 99;
+                    }
+                    FileToPPT(outPath, k, i, arrPageNum[p], dlg, fileType, lv);
+                }
+            }
+            frmMainInfo mainInfo = dlg as frmMainInfo;
+            UpdateProcess(mainInfo, lv, 100);
+            // The outPath field was overwritten with per-range suffixes, so it is restored for the
+            // next item.
+            outPath = temppath;
+        }
+        /// <summary>
+        /// Converts one page range to PPTX. Word and Excel sources are first turned into a PDF
+        /// using the first half of the progress span. The outPath parameter hides the field of the
+        /// same name.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] private void FileToPPT(string outPath, int startBar, int endBar, string strPages, Form dlg = null, string fileType = null, ListViewItem lv = null)
+        {
+            frmMainInfo mainInfo = dlg as frmMainInfo;
+            try
+            {
+                if (!outPath.EndsWith(fRetSql.ToDString(1788332)))
+                {
+                    outPath = outPath + fRetSql.ToDString(1788332);
+                }
+                ((ItemInfomation)lv.Tag).FileFullConvertPath = outPath;
+                Aspose.Pdf.Document readPDF = null; int total = 0;
+                // For example, 5..99 gives a midpoint of 52.
+                int midBar = startBar + ((endBar - startBar) / 2);
+                if (fileType == fRetSql.ToDString(1788320))
+                {
+                    if (lv.SubItems[2].Text != pdf_doc.Pages.Count.ToString())
+                    {
+                        lv.SubItems[2].Text = pdf_doc.Pages.Count.ToString();
+                    }
+                    // A PDF source is used as already loaded. total stays 0 to mark that no
+                    // pre-conversion took place.
+                    readPDF = pdf_doc; total = 0;
+                }
+                else if (fileType == ".xlsx" || fileType == fRetSql.ToDString(1788336))
+                {
+                    if (lv.SubItems[2].Text != excel_doc.Worksheets.Count.ToString())
+                    {
+                        lv.SubItems[2].Text = excel_doc.Worksheets.Count.ToString();
+                    }
+                    readPDF = XlsToPDF(dlg, lv, strPages, startBar, midBar);
+                    // total = 50 marks a pre-converted source. It is also passed to FileToImgPPT,
+                    // where it selects the 50..99 progress scale.
+                    total = 50;
+
+                }
+                else if (fileType == fRetSql.ToDString(1788304) || fileType == fRetSql.ToDString(1788316))
+                {
+                    if (lv.SubItems[2].Text != word_doc.PageCount.ToString())
+                    {
+                        lv.SubItems[2].Text = word_doc.PageCount.ToString();
+                    }
+                    readPDF = DocToPDF(dlg, lv, strPages, startBar, midBar);
+                    total = 50;
+                }
+                if (total > 0)
+                {
+                    startBar = midBar;
+                    UpdateProcess(mainInfo, lv, startBar);
+                }
+                Aspose.Pdf.Devices.JpegDevice jpegDevice = new Aspose.Pdf.Devices.JpegDevice(new Aspose.Pdf.Devices.Resolution(300), 100);
+                string ofilename = ((ItemInfomation)lv.Tag).FileFullPath;
+                int docPcount = readPDF.Pages.Count;
+                if (docPcount == 0)
+                {
+                    NonePageTips(mainInfo, lv);
+                }
+                else
+                {
+                    // Unregistered copies are capped to the first 5 pages.
+                    if (!new reg().Is_Reg() && docPcount >= 5)
+                    {
+                        docPcount = 5;
+                    }
+                    List<int> pageLst = new List<int>();
+                    pageLst = Fpagenum.GetPage(strPages, docPcount, strappTips);
+                    Aspose.Slides.LoadOptions pptOptions = new Aspose.Slides.LoadOptions();
+                    pptOptions.LoadFormat = Aspose.Slides.LoadFormat.Pptx;
+                    pptOptions.OnlyLoadDocumentProperties = true;
+                    // This reduces to (no explicit pages and registered) or (source was Word or
+                    // Excel). Explicit pages, or any unregistered copy, go to the per-page path in
+                    // the else branch.
+                    if (!((pageLst != null && pageLst.Count >= 1) || new reg().Is_Reg() == false) || total > 0)
+                    {
+                        bool isIccons = false;
+                        // Over 10 pages are converted page by page, and over 80 go through temp
+                        // files in batches. Up to 10 pages are saved in one call, with image
+                        // slides as the fallback if that throws.
+                        if (readPDF.Pages.Count > 10)
+                        {
+                            if (pageLst == null || pageLst.Count < 1)
+                            {
+                                pageLst = new List<int>();
+                                for (int p = 1; p <= readPDF.Pages.Count; p++)
+                                {
+                                    pageLst.Add(p);
+                                }
+                            }
+                            if (pageLst.Count > 80)
+                            {
+                                FileToPPT_Page_File(mainInfo, startBar, endBar, readPDF, pptOptions, outPath, pageLst, lv);
+                            }
+                            else
+                            {
+                                FileToPPT_Page(mainInfo, startBar, endBar, readPDF, pptOptions, outPath, pageLst, lv);
+                            }
+                        }
+                        else
+                        {
+                            try
+                            {
+                                Aspose.Pdf.PptxSaveOptions pptxOptions = new Aspose.Pdf.PptxSaveOptions();
+                                readPDF.Save(outPath, pptxOptions);
+                                UpdateProcess(mainInfo, lv, 100);
+                            }
+                            catch
+                            {
+                                isIccons = true;
+                            }
+                        }
+                        if (isIccons)
+                        {
+                            // The fallback reopens the file at ofilename rather than reusing
+                            // readPDF.
+                            FileToImgPPT(mainInfo, lv, readPDF, ofilename, outPath, docPcount, total);
+                        }
+                    }
+                    else
+                    {
+                        // No explicit pages means every page up to docPcount, which is at most 5
+                        // when unregistered.
+                        if (pageLst == null || pageLst.Count < 1)
+                        {
+                            pageLst = new List<int>();
+                            for (int p = 1; p <= docPcount; p++)
+                            {
+                                pageLst.Add(p);
+                            }
+                        }
+                        FileToPPT_Page(mainInfo, startBar, endBar, readPDF, pptOptions, outPath, pageLst, lv);
+                    }
+                    UpdateProcess(mainInfo, lv, endBar);
+                }
+            }
+            catch
+            {
+                ((ItemInfomation)lv.Tag).HasError = true;
+                // Any failure marks the item as an error and completes its progress bar.
+                UpdateProcess(mainInfo, lv, 100);
+            }
+        }
+        /// <summary>
+        /// Collects every selected page into one PDF document and writes it as PPTX in a single
+        /// save.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] protected void FileToPPT_Page(frmMainInfo mainInfo, int startBar, int endBar, Aspose.Pdf.Document pdfDoc, Aspose.Slides.LoadOptions pptOptions, string outPath, List<int> pageLst, ListViewItem lv = null)
+        {
+            Aspose.Slides.Presentation resPPT = new Aspose.Slides.Presentation();
+            foreach (Aspose.Slides.MasterSlide ms in resPPT.Masters) { ms.Shapes.Clear(); }
+            resPPT.SlideSize.SetSize(Aspose.Slides.SlideSizeType.Custom, Aspose.Slides.SlideSizeScaleType.DoNotScale);
+            if (resPPT.Slides.Count > 0)
+            {
+                resPPT.Slides.RemoveAt(0);
+            }
+            Aspose.Pdf.PptxSaveOptions pptxOptions = new Aspose.Pdf.PptxSaveOptions();
+            pptxOptions.TryMergeAdjacentSameBackgroundImages = false;
+            pptxOptions.ExtractOcrSublayerOnly = false; pptxOptions.CloseResponse = false;
+            int maxP = pdfDoc.Pages.Count; int pgCount = pageLst.Count;
+            Aspose.Pdf.Document doc = new Aspose.Pdf.Document();
+            Aspose.Slides.LoadOptions pptOptions_tmp = new Aspose.Slides.LoadOptions();
+            pptOptions_tmp.LoadFormat = Aspose.Slides.LoadFormat.Pptx;
+            pptOptions_tmp.OnlyLoadDocumentProperties = false;
+            pptOptions_tmp.DefaultAsianFont = fRetSql.ToDString(1787606);
+            pptOptions_tmp.DefaultRegularFont = fRetSql.ToDString(1787606);
+            for (int k = 0, p = 1; k < pgCount; k++)
+            {
+                if (mainInfo.isClose == true)
+                { break; }
+                while (((ItemInfomation)lv.Tag).Status == StatusType.Pause && mainInfo.lviewFile.Items.Contains(lv) == true)
+                {
+                    System.Windows.Forms.Application.DoEvents();
+                }
+                // Pages added before a removal or close are still saved.
+                if (mainInfo.lviewFile.Items.Contains(lv) == false)
+                { break; }
+
+                doc.Pages.Add(pdfDoc.Pages[pageLst[k]]);
+                // The span minus one keeps this loop below endBar until the save has finished.
+                UpdateProcess(mainInfo, lv, (((k * (endBar - startBar - 1)) / pageLst.Count) + startBar));
+                p++;
+            }
+            Fconstant.memoryDispose(this);
+            doc.Save(outPath, Aspose.Pdf.SaveFormat.Pptx);
+            resPPT.Dispose();
+            UpdateProcess(mainInfo, lv, endBar);
+        }
+        /// <summary>
+        /// Batches 50 pages at a time. Each page is saved alone to PPTX in memory, its first slide
+        /// is cloned into the batch, and the batch is written to a temp file. The batch files are
+        /// then merged into outPath.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] protected void FileToPPT_Page_File(frmMainInfo mainInfo, int startBar, int endBar, Aspose.Pdf.Document pdfDoc, Aspose.Slides.LoadOptions pptOptions, string outPath, List<int> pageLst, ListViewItem lv = null)
+        {
+            Aspose.Pdf.PptxSaveOptions pptxOptions = new Aspose.Pdf.PptxSaveOptions();
+            int maxP = pdfDoc.Pages.Count;
+            int totalFile = (int)Math.Ceiling(((double)pageLst.Count / 50));
+            string tmppath = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, fRetSql.ToDString(1788378));
+            string tmpFile = fRetSql.ToDString(1788372) + System.Guid.NewGuid().ToString(fRetSql.ToDString(1788348)) + fRetSql.ToDString(1788346);
+            if (!System.IO.Directory.Exists(tmppath))
+            {
+                System.IO.Directory.CreateDirectory(tmppath);
+            }
+            int PerBar = endBar - startBar;
+            int OverFilePb = 4;
+            if (PerBar < 4)
+            {
+                OverFilePb = PerBar;
+                PerBar = 0;
+            }
+            else
+            {
+                PerBar -= 4;
+            }
+            for (int k = 1; k <= totalFile; k++)
+            {
+                if (mainInfo.isClose == true)
+                { break; }
+                while (((ItemInfomation)lv.Tag).Status == StatusType.Pause && mainInfo.lviewFile.Items.Contains(lv) == true)
+                {
+                    System.Windows.Forms.Application.DoEvents();
+                }
+                if (mainInfo.lviewFile.Items.Contains(lv) == false)
+                { break; }
+
+                // A new presentation has a default slide, which is removed so the batch holds only
+                // cloned slides.
+                Aspose.Slides.Presentation resPPT = new Aspose.Slides.Presentation();
+                resPPT.SlideSize.SetSize(Aspose.Slides.SlideSizeType.Custom, Aspose.Slides.SlideSizeScaleType.EnsureFit);
+                if (resPPT.Slides.Count > 0)
+                {
+                    resPPT.Slides.RemoveAt(0);
+                }
+                foreach (Aspose.Slides.MasterSlide ms in resPPT.Masters) { ms.Shapes.Clear(); }
+
+                Aspose.Pdf.Document tdoc = new Aspose.Pdf.Document();
+                FileStream fso = new System.IO.FileStream(System.IO.Path.Combine(tmppath, (tmpFile + (k + (".pptx")))), FileMode.OpenOrCreate, FileAccess.ReadWrite);
+                int nstart = (k - 1) * 50;
+                int tend = k * 50 > pageLst.Count ? pageLst.Count : k * 50;
+                for (int n = nstart, v = 1 + nstart; n < tend; n++, v++)
+                {
+                    if (mainInfo.isClose == true)
+                    { break; }
+                    while (((ItemInfomation)lv.Tag).Status == StatusType.Pause && mainInfo.lviewFile.Items.Contains(lv) == true)
+                    {
+                        System.Windows.Forms.Application.DoEvents();
+                    }
+                    if (mainInfo.lviewFile.Items.Contains(lv) == false)
+                    { break; }
+
+                    MemoryStream ms = new MemoryStream();
+                    try
+                    {
+                        Aspose.Pdf.Document tdoc2 = new Aspose.Pdf.Document();
+                        Aspose.Pdf.Page _p = pdfDoc.Pages[pageLst[n]];
+                        tdoc2.Pages.Add(_p);
+                        Aspose.Slides.LoadOptions pptOptions_tmp = new Aspose.Slides.LoadOptions();
+                        pptOptions_tmp.LoadFormat = Aspose.Slides.LoadFormat.Pptx;
+                        pptOptions_tmp.OnlyLoadDocumentProperties = true;
+                        try
+                        {
+                            tdoc2.Save(ms, pptxOptions);
+                            ms.Position = 0;
+
+                            Aspose.Slides.Presentation resPPT2 = new Aspose.Slides.Presentation(ms, pptOptions_tmp);
+                            resPPT.Slides.AddClone(resPPT2.Slides[0]);
+                        }
+                        catch
+                        {
+                            // An empty slide stands in for a page that failed to convert, so the
+                            // batch still holds one slide per page in order.
+                            resPPT.Slides.AddEmptySlide(resPPT.LayoutSlides[0]);
+                        }
+
+                        _p.FreeMemory(); ;
+                        tdoc2.FreeMemory();
+                        tdoc2.Dispose();
+                    }
+                    finally
+                    {
+                        if (ms != null) ((IDisposable)ms).Dispose();
+                    }
+                    // n is zero-based here, so the first page reports startBar.
+                    UpdateProcess(mainInfo, lv, (((n * PerBar) / pageLst.Count) + startBar));
+                    Fconstant.memoryDispose(this);
+                }
+                resPPT.Save(fso, Aspose.Slides.Export.SaveFormat.Pptx);
+                fso.Close();
+                fso.Dispose();
+                resPPT.Dispose();
+            }
+            Aspose.Slides.Presentation presentation = new Aspose.Slides.Presentation();
+            if (presentation.Slides.Count > 0)
+            {
+                presentation.Slides.RemoveAt(0);
+            }
+            foreach (Aspose.Slides.MasterSlide ms in presentation.Masters) { ms.Shapes.Clear(); }
+            presentation.SlideSize.SetSize(Aspose.Slides.SlideSizeType.Custom, Aspose.Slides.SlideSizeScaleType.EnsureFit);
+            for (int k = 1; k <= totalFile; k++)
+            {
+                if (mainInfo.isClose == true)
+                { break; }
+                while (((ItemInfomation)lv.Tag).Status == StatusType.Pause && mainInfo.lviewFile.Items.Contains(lv) == true)
+                {
+                    System.Windows.Forms.Application.DoEvents();
+                }
+                if (mainInfo.lviewFile.Items.Contains(lv) == false)
+                { break; }
+
+                string tmppath1 = System.IO.Path.Combine(tmppath, (tmpFile + (k + (".pptx"))));
+                FileStream fso1 = new System.IO.FileStream(tmppath1, FileMode.Open, FileAccess.Read);
+                Aspose.Slides.Presentation ppt1 = new Aspose.Slides.Presentation(fso1);
+                // The first batch file itself becomes the result, so slide size and masters come
+                // from it. Later batches are cloned slide by slide onto the end.
+                if (k == 1)
+                {
+                    presentation = ppt1;
+                }
+                else
+                {
+                    presentation.SlideSize.SetSize(Aspose.Slides.SlideSizeType.Custom, Aspose.Slides.SlideSizeScaleType.EnsureFit);
+                    foreach (Aspose.Slides.ISlide slide in ppt1.Slides)
+                    {
+                        presentation.Slides.AddClone(slide);
+                    }
+                }
+
+                fso1.Close();
+                fso1.Dispose();
+                ppt1.Dispose();
+                if (System.IO.File.Exists(tmppath1))
+                {
+                    System.IO.File.Delete(tmppath1);
+                }
+                UpdateProcess(mainInfo, lv, (((k * OverFilePb) / totalFile) + PerBar + startBar));
+                Fconstant.memoryDispose(this);
+            }
+            presentation.Save(outPath, Aspose.Slides.Export.SaveFormat.Pptx);
+            presentation.Dispose();
+            Fconstant.memoryDispose(this);
+            UpdateProcess(mainInfo, lv, endBar);
+        }
+
+        /// <summary>
+        /// Image fallback. Each page is rendered as a 300 dpi JPEG at quality 100 and placed as a
+        /// picture sized to the page rectangle. Progress runs over 50..99 when startRate is 50,
+        /// otherwise 5..99.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] private void FileToImgPPT(frmMainInfo mainInfo, ListViewItem lv, Aspose.Pdf.Document pdfDoc, string filePath, string SaveFilePath, int docPcount, int startRate = 0)
+        {
+            FileStream s = new FileStream(filePath, FileMode.Open, FileAccess.Read);
+            pdfDoc = new Aspose.Pdf.Document(s);
+            Aspose.Slides.Presentation resPPT = new Aspose.Slides.Presentation();
+            foreach (Aspose.Slides.MasterSlide ms in resPPT.Masters) { ms.Shapes.Clear(); }
+            Aspose.Pdf.Devices.JpegDevice jpegDevice = new Aspose.Pdf.Devices.JpegDevice(new Aspose.Pdf.Devices.Resolution(300), 100);
+            // Layout shapes are cleared so slides built on this layout carry only the page image.
+            int lyCount = resPPT.LayoutSlides[0].Shapes.Count;
+            for (int j = lyCount - 1; j >= 0; j--)
+            {
+                resPPT.LayoutSlides[0].Shapes.RemoveAt(j);
+            }
+            for (int k = 0, i = 1; k < docPcount; k++)
+            {
+                if (mainInfo.isClose == true)
+                {
+                    break;
+                }
+                while (((ItemInfomation)lv.Tag).Status == StatusType.Pause && mainInfo.lviewFile.Items.Contains(lv) == true)
+                {
+                    System.Windows.Forms.Application.DoEvents();
+                }
+                if (mainInfo.lviewFile.Items.Contains(lv) == false)
+                {
+                    break;
+                }
+                try
+                {
+                    Aspose.Slides.ISlide mySlide = resPPT.Slides.AddEmptySlide(resPPT.LayoutSlides[0]);
+                    resPPT.SlideSize.SetSize(Aspose.Slides.SlideSizeType.Custom, Aspose.Slides.SlideSizeScaleType.EnsureFit);
+                    MemoryStream imgStream = new MemoryStream();
+                    jpegDevice.Process(pdfDoc.Pages[i], imgStream);
+                    Aspose.Slides.IPPImage imgx = resPPT.Images.AddImage(new Bitmap(imgStream));
+                    Aspose.Slides.IPictureFrame pf = mySlide.Shapes.AddPictureFrame(Aspose.Slides.ShapeType.Rectangle, 0, 0, (float)pdfDoc.Pages[i].Rect.Width, (float)pdfDoc.Pages[i].Rect.Height, imgx);
+                    pf.LineFormat.FillFormat.FillType = Aspose.Slides.FillType.Picture;
+                    resPPT.Slides.AddClone(mySlide);
+                    if (startRate == 50)
+                    {
+                        // For example, page 10 of 20 gives 10 * 49 / 20 + 50 = 74.
+                        UpdateProcess(mainInfo, lv, (((i * (100 - 51)) / docPcount) + 50));
+                    }
+                    else
+                    {
+                        UpdateProcess(mainInfo, lv, (((i * (100 - 6)) / docPcount) + 5));
+                    }
+                }
+                catch
+                {
+                    continue;
+                }
+                finally
+                {
+                    // i is advanced in finally so that a page that throws is skipped without
+                    // shifting later pages. i is the 1-based page number, always k + 1.
+                    i++;
+                }
+            }
+            // Drops the default slide a new presentation starts with.
+            resPPT.Slides.RemoveAt(0);
+            resPPT.Save(SaveFilePath, Aspose.Slides.Export.SaveFormat.Pptx);
+            UpdateProcess(mainInfo, lv, 100);
+        }
+
+        #region ConvertToHTML
+
+        /// <summary>
+        /// Splits the page ranges and shares out progress in the same way as FileToPPT, then
+        /// restores outPath.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] private void FileToHTML(Form dlg = null, string fileType = null, ListViewItem lv = null)
+        {
+            string temppath = outPath;
+            string curName = ((ItemInfomation)lv.Tag).pageRangeSave;
+            if (curName != null)
+            {
+                curName = Fpagenum.strMergeNum(curName, true);
+            }
+            int k = 5;
+            int i = 100;
+            if (curName.Contains(fRetSql.ToDString(1788340)) == false)
+            {
+                outPath = temppath;
+                FileToHTML(outPath, k, i, curName, dlg, fileType, lv);
+            }
+            else
+            {
+                string[] arrPageNum = curName.Split(';');
+                for (int p = 0; p < arrPageNum.Length; p++)
+                {
+                    arrPageNum[p] = Fpagenum.strMergeNum(arrPageNum[p], true);
+                    outPath = temppath + arrPageNum[p];
+                    k = (((95) / arrPageNum.Length) * p) + 5;
+                    i = (((95) / arrPageNum.Length) * (p + 1)) + 5;
+                    if (i >= 100)
+                    {
+                        i = 99;
+                    }
+                    FileToHTML(outPath, k, i, arrPageNum[p], dlg, fileType, lv);
+                }
+            }
+            frmMainInfo mainInfo = dlg as frmMainInfo;
+            UpdateProcess(mainInfo, lv, 100);
+            outPath = temppath;
+        }
+        #endregion ConvertToHTML
+
+        #endregion FileToPPT
+    }
+}
