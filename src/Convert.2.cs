@@ -412,7 +412,7 @@ namespace PDFConvert.WinForm
             {
                 REwordall1.Save(outPath);
             }
-            UpdateProcess(mainInfo, lv, 100);
+            UpdateProcess(mainInfo, lv, endBar);
             PDFConvert.bllConvert.Fconstant.memoryDispose(this);
         }
 

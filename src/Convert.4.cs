@@ -293,7 +293,7 @@ namespace PDFConvert.WinForm
 
                     if (newI != i)
                     {
-                        UpdateProcess(mainInfo, lv, i * (endBar01 - endBar - 1) / toPage + endBar);
+                        UpdateProcess(mainInfo, lv, i * (endBar01 - startBar - 1) / toPage + startBar);
                         Thread.Sleep(30);
                     }
                 }

@@ -380,7 +380,7 @@ namespace PDFConvert.WinForm
                 UpdateProcess(mainInfo, lv, barProcess);
                 // The image page count is taken from the converted PDF, so no free-user cap is
                 // applied at this step.
-                PDFCIMG(mainInfo, lv, pdfDocument, outPath, strPages, pdfDocument.Pages.Count, barProcess, 100);
+                PDFCIMG(mainInfo, lv, pdfDocument, outPath, strPages, pdfDocument.Pages.Count, barProcess, endBar);
             }
             else if (fileType == Con.Msg(id:"pb101") ||
                      fileType == Con.Msg(id:"pb115"))
@@ -588,9 +588,8 @@ namespace PDFConvert.WinForm
                     {
                         total2 = intFnum;
                     }
-                    // The range is read from the item itself rather than from strPages, and it is
-                    // parsed against the capped count.
-                    List<int> plist = Fpagenum.GetPage(((ItemInfomation) (lv.Tag)).pageRangeSave, total2, strappTips);
+                    // The range is parsed against the capped count.
+                    List<int> plist = Fpagenum.GetPage(strPages, total2, strappTips);
                     if (plist == null || plist.Count < 1) //全文转换
                     {
                         plist = new List<int>();

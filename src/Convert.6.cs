@@ -238,9 +238,8 @@ namespace PDFConvert.WinForm
         #region --DocToPDF
 
         /// <summary>
-        /// Returns null when there is no word document, and also when the target is PDF, since the
-        /// result is then already written to outPath. Otherwise it returns the converted document
-        /// for further conversion.
+        /// Returns null when there is no word document. Otherwise the document goes through
+        /// OfficeToPDF.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         private Aspose.Pdf.Document DocToPDF(Form dlg = null, ListViewItem lv = null, string strPages = null, int StartRate = 5, int EndRate = 100)
@@ -249,124 +248,154 @@ namespace PDFConvert.WinForm
             {
                 return null;
             }
+            Aspose.Words.Saving.PdfSaveOptions saveOptions = new Aspose.Words.Saving.PdfSaveOptions();
+            saveOptions.JpegQuality = 100;
+            saveOptions.Compliance = Aspose.Words.Saving.PdfCompliance.Pdf15;
+            saveOptions.CreateNoteHyperlinks = true;
+            saveOptions.ExportDocumentStructure = true;
+            saveOptions.FontEmbeddingMode = Aspose.Words.Saving.PdfFontEmbeddingMode.EmbedAll;
+            saveOptions.ImageCompression = Aspose.Words.Saving.PdfImageCompression.Jpeg;
+            saveOptions.TextCompression = Aspose.Words.Saving.PdfTextCompression.None;
+            saveOptions.SaveFormat = Aspose.Words.SaveFormat.Pdf;
+            return OfficeToPDF(dlg, lv, strPages, EndRate, word_doc.PageCount, st => word_doc.Save(st, saveOptions));
+        }
+
+        /// <summary>
+        /// The slides of the PowerPoint document as a PDF, like DocToPDF.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private Aspose.Pdf.Document PptToPDF(Form dlg = null, ListViewItem lv = null, string strPages = null, int StartRate = 5, int EndRate = 100)
+        {
+            if (ppt_doc == null)
+            {
+                return null;
+            }
+            return OfficeToPDF(dlg, lv, strPages, EndRate, ppt_doc.Slides.Count, st => ppt_doc.Save(st, Aspose.Slides.Export.SaveFormat.Pdf));
+        }
+
+        /// <summary>
+        /// The sheets of the Excel workbook as a PDF, like DocToPDF.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private Aspose.Pdf.Document XlsToPDF(Form dlg = null, ListViewItem lv = null, string strPages = null, int StartRate = 5, int EndRate = 100)
+        {
+            if (excel_doc == null)
+            {
+                return null;
+            }
+            return OfficeToPDF(dlg, lv, strPages, EndRate, excel_doc.Worksheets.Count, st => excel_doc.Save(st, Aspose.Cells.SaveFormat.Pdf));
+        }
+
+        /// <summary>
+        /// Renders a document of PageCount pages to PDF with saveAsPdf and keeps the pages of the
+        /// range. Returns null when the target is PDF, since the result is then already written to
+        /// outPath. Otherwise it returns the converted document for further conversion.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private Aspose.Pdf.Document OfficeToPDF(Form dlg, ListViewItem lv, string strPages, int EndRate, int PageCount, Action<MemoryStream> saveAsPdf)
+        {
+            frmMainInfo mainInfo = null;
+            if (dlg is frmMainInfo)
+            {
+                mainInfo = dlg as frmMainInfo;
+            }
+            string fileFullPath = ((ItemInfomation)lv.Tag).FileFullPath;
+            Aspose.Pdf.Document pdf_doc = new Aspose.Pdf.Document();
+
+
+            // Brings the page-count column in line with the count the document reports.
+            if (lv.SubItems[2].Text != PageCount.ToString())
+            {
+                lv.SubItems[2].Text = PageCount.ToString();
+            }
+
+            // Count is taken only from the first document converted while SetCount is false.
+            if (!SetCount)
+            {
+                SetCount = true;
+                Count = PageCount;
+            }
+            // A document with no pages shows a notice and returns an empty PDF.
+            if (PageCount == 0)
+            {
+                NonePageTips(mainInfo, lv);
+                return pdf_doc;
+            }
+
+
+            string strINI = string.Empty;
+
+            // An explicit strPages takes precedence over the range saved on the item.
+            if (strPages != null && strPages.Length > 0)
+            {
+                strINI = Fpagenum.numberDeduction(strPages, this.strappTips, PageCount);
+
+            }
             else
             {
-                frmMainInfo mainInfo = null;
-                if (dlg is frmMainInfo)
+                strINI = Fpagenum.numberDeduction(((ItemInfomation)lv.Tag).pageRangeSave, this.strappTips, PageCount);
+            }
+
+            // The pages in this list are deleted from the converted PDF.
+            List<int> _pagenumList;
+            // An unregistered copy with no range keeps only pages 1–5. For example, 8 pages
+            // gives the list 6, 7, 8 for deletion.
+            if (string.IsNullOrEmpty(strINI) && !new reg().Is_Reg() && PageCount > 5)
+            {
+                _pagenumList = new List<int>();
+                for (int i = 6; i <= PageCount; i++)
                 {
-                    mainInfo = dlg as frmMainInfo;
-                }
-                string fileFullPath = ((ItemInfomation)lv.Tag).FileFullPath;
-                Aspose.Pdf.Document pdf_doc = new Aspose.Pdf.Document();
-
-
-                int PageCount = word_doc.PageCount;
-
-                // Brings the page-count column in line with the count Aspose.Words reports.
-                if (lv.SubItems[2].Text != PageCount.ToString())
-                {
-                    lv.SubItems[2].Text = PageCount.ToString();
+                    _pagenumList.Add(i);
                 }
 
-                // Count is taken only from the first document converted while SetCount is false.
-                if (!SetCount)
+            }
+            else
+            {
+                _pagenumList = Fpagenum.GetPage(strINI, PageCount, this.strappTips);
+            }
+            // The document is rendered to PDF in memory and reloaded with Aspose.Pdf, so that
+            // pages can be deleted before saving.
+            MemoryStream st = new MemoryStream();
+            saveAsPdf(st);
+            pdf_doc = new Aspose.Pdf.Document(st);
+            st.Flush();
+
+
+            if (_pagenumList != null && _pagenumList.Count > 0)
+            {
+                pdf_doc.Pages.Delete(_pagenumList.ToArray());
+            }
+
+            if (targetFormat == Fconstant.FORMAT.PDF)
+            {
+                pdf_doc.Save(this.outPath);
+                pdf_doc.FreeMemory();
+                pdf_doc.Dispose();
+
+                // The stream is closed only after pdf_doc, which was loaded from it, has been
+                // saved and disposed.
+                st.Close();
+                st.Dispose();
+                Fconstant.memoryDispose(this);
+                
+                // A text stamp is used only in mode 1 with non-empty text, and an image stamp
+                // only in mode 2 with a non-empty image value.
+                Aspose.Pdf.TextStamp tsp = (Fconstant.g_WaterSettings.int_mode == 1 && Fconstant.g_WaterSettings.textStamp.Length > 0) ? new Aspose.Pdf.TextStamp(Fconstant.g_WaterSettings.textStamp) : null;
+                Aspose.Pdf.ImageStamp isp = (Fconstant.g_WaterSettings.int_mode == 2 && Fconstant.g_WaterSettings.imageStamp.Length > 0) ? new Aspose.Pdf.ImageStamp(Fconstant.g_WaterSettings.imageStamp) : null;
+                if (tsp != null || isp != null)
                 {
-                    SetCount = true;
-                    Count = PageCount;
-                }
-                // A document with no pages shows a notice and returns an empty PDF.
-                if (PageCount == 0)
-                {
-                    NonePageTips(mainInfo, lv);
-                    return pdf_doc;
-                }
-                Aspose.Words.Saving.PdfSaveOptions saveOptions = new Aspose.Words.Saving.PdfSaveOptions();
-                saveOptions.JpegQuality = 100;
-                saveOptions.Compliance = Aspose.Words.Saving.PdfCompliance.Pdf15;
-                saveOptions.CreateNoteHyperlinks = true;
-                saveOptions.ExportDocumentStructure = true;
-                saveOptions.FontEmbeddingMode = Aspose.Words.Saving.PdfFontEmbeddingMode.EmbedAll;
-                saveOptions.ImageCompression = Aspose.Words.Saving.PdfImageCompression.Jpeg;
-                saveOptions.TextCompression = Aspose.Words.Saving.PdfTextCompression.None;
-                saveOptions.SaveFormat = Aspose.Words.SaveFormat.Pdf;
-
-
-                string strINI = string.Empty;
-
-                // An explicit strPages takes precedence over the range saved on the item.
-                if (strPages != null && strPages.Length > 0)
-                {
-                    strINI = Fpagenum.numberDeduction(strPages, this.strappTips, PageCount);
-
-                }
-                else
-                {
-                    strINI = Fpagenum.numberDeduction(((ItemInfomation)lv.Tag).pageRangeSave, this.strappTips, PageCount);
-                }
-
-                // The pages in this list are deleted from the converted PDF.
-                List<int> _pagenumList;
-                // An unregistered copy with no range keeps only pages 1–5. For example, 8 pages
-                // gives the list 6, 7, 8 for deletion.
-                if (string.IsNullOrEmpty(strINI) && !new reg().Is_Reg() && PageCount > 5)
-                {
-                    _pagenumList = new List<int>();
-                    for (int i = 6; i <= PageCount; i++)
-                    {
-                        _pagenumList.Add(i);
-                    }
-
-                }
-                else
-                {
-                    _pagenumList = Fpagenum.GetPage(strINI, PageCount, this.strappTips);
-                }
-                // The Word file is rendered to PDF in memory and reloaded with Aspose.Pdf, so that
-                // pages can be deleted before saving.
-                MemoryStream st = new MemoryStream();
-                word_doc.Save(st, saveOptions);
-                pdf_doc = new Aspose.Pdf.Document(st);
-                st.Flush();
-
-
-                if (_pagenumList != null && _pagenumList.Count > 0)
-                {
-                    pdf_doc.Pages.Delete(_pagenumList.ToArray());
-                }
-
-                if (targetFormat == Fconstant.FORMAT.PDF)
-                {
-                    pdf_doc.Save(this.outPath);
-                    pdf_doc.FreeMemory();
-                    pdf_doc.Dispose();
-
-                    // The stream is closed only after pdf_doc, which was loaded from it, has been
-                    // saved and disposed.
-                    st.Close();
-                    st.Dispose();
-                    Fconstant.memoryDispose(this);
-                    
-                    // A text stamp is used only in mode 1 with non-empty text, and an image stamp
-                    // only in mode 2 with a non-empty image value.
-                    Aspose.Pdf.TextStamp tsp = (Fconstant.g_WaterSettings.int_mode == 1 && Fconstant.g_WaterSettings.textStamp.Length > 0) ? new Aspose.Pdf.TextStamp(Fconstant.g_WaterSettings.textStamp) : null;
-                    Aspose.Pdf.ImageStamp isp = (Fconstant.g_WaterSettings.int_mode == 2 && Fconstant.g_WaterSettings.imageStamp.Length > 0) ? new Aspose.Pdf.ImageStamp(Fconstant.g_WaterSettings.imageStamp) : null;
-                    if (tsp != null && isp != null)
-                    {
-                        Fwatermark.PdfWaterMark(new Aspose.Pdf.Document(this.outPath), tsp, isp).Save(this.outPath);
-                    }
-
-
-                    this.UpdateProcess(mainInfo, lv, EndRate);
-                    return null;
-                }
-                else
-                {
-                    // The stream stays open here because the returned document was loaded from it.
-                    Fconstant.memoryDispose(this);
-                    return pdf_doc;
+                    Fwatermark.PdfWaterMark(new Aspose.Pdf.Document(this.outPath), tsp, isp).Save(this.outPath);
                 }
 
 
+                this.UpdateProcess(mainInfo, lv, EndRate);
+                return null;
+            }
+            else
+            {
+                // The stream stays open here because the returned document was loaded from it.
+                Fconstant.memoryDispose(this);
+                return pdf_doc;
             }
         }
 

@@ -602,9 +602,9 @@ namespace PDFConvert.WinForm
                     }
                     else
                     {
-                        // This is offset by 4, so progress ends at 98. For example, with iii = 5,
-                        // i = 4 gives 5*94/5+4 = 98. The final 100 is reported after saving.
-                        UpdateProcess(frmmainInfo, lv, (i + 1) * 94 / iii + 4);
+                        // Integer progress from 5 to 99, like its siblings. The final 100 is
+                        // reported after saving.
+                        UpdateProcess(frmmainInfo, lv, (i + 1) * 94 / iii + 5);
                     }
 
                     Fconstant.memoryDispose(this);
@@ -739,10 +739,10 @@ namespace PDFConvert.WinForm
                 {
                     if (disposing)
                     {
-                        pdf_doc.Dispose();
-                        excel_doc.Dispose();
-                        ppt_doc.Dispose();
-                        fileStream.Dispose();
+                        pdf_doc?.Dispose();
+                        excel_doc?.Dispose();
+                        ppt_doc?.Dispose();
+                        fileStream?.Dispose();
                     }
                 }
                 finally

@@ -30,6 +30,7 @@ namespace PDFConvert.WinForm
     public partial class Convert
     {
         public event ErrorMessageHandler ErrorMessageEvent;
+        public event EventHandler<ErrorMessageArgs> ai;
 
         private Aspose.Pdf.Document pdf_doc = null; //pdf文档
         private Aspose.Words.Document word_doc = null; //word文档 		
@@ -47,12 +48,12 @@ namespace PDFConvert.WinForm
         ResourceManager rm = new ResourceManager(typeof(frmMainInfo));
         private bool SetCount = false;
         public int Count = 10;
-        static string strLan;
+        static string strLan = Program.iniLanguage;
         /// <summary>
         /// The notice passed to GetPage when output is limited to five pages, read from the
         /// language file for the configured language.
         /// </summary>
-        string strappTips = GetINI.Language_Load(ini_config.read_ini("config", "language").ToLower(), "common", "apptips");//"本产品非付费用户,仅转换前5页!";
+        string strappTips = GetINI.Language_Load(Program.iniLanguage, "common", "apptips");//"本产品非付费用户,仅转换前5页!";
 
         [DllImport("kernel32.dll")]
         public static extern IntPtr LoadLibrary(string lpFileName);
@@ -170,7 +171,7 @@ namespace PDFConvert.WinForm
                             string cap = PDFConvert.bllBase.GetINI.Language_Load(strLan, "common", "warning");
                             string msg2 = PDFConvert.bllBase.GetINI.Language_Load(strLan, "common", "warn_password_error");
                             MessageBox.Show(msg2, cap, MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                            isKeyErr = false;
+                            result = dlg.ShowDialog();
                         }
                     }
                     // Cancelling marks the file as unusable for SaveConvert and sets CloseDirect
@@ -252,13 +253,12 @@ namespace PDFConvert.WinForm
                     case Fconstant.FORMAT.HTML_RE_FDFX:
                     case Fconstant.FORMAT.TXT_RE_FDFX:
                         string strExtend;
-                        // The extension passed to EbookConvert follows the format value exactly as
-                        // mapped here, for example DOCX_RE_FDFX gives ".pdf" and XLSX_RE_FDFX
-                        // gives ".docx".
+                        // The extension passed to EbookConvert follows the format value, for
+                        // example DOCX_RE_FDFX gives ".docx" and XLSX_RE_FDFX gives ".xlsx".
                         if (targetFormat == Fconstant.FORMAT.DOCX_RE_FDFX)
-                            strExtend = ".pdf";
-                        else if (targetFormat == Fconstant.FORMAT.XLSX_RE_FDFX)
                             strExtend = ".docx";
+                        else if (targetFormat == Fconstant.FORMAT.XLSX_RE_FDFX)
+                            strExtend = ".xlsx";
                         else if (targetFormat == Fconstant.FORMAT.PPTX_RE_FDFX)
                             strExtend = ".pptx";
                         else if (targetFormat == Fconstant.FORMAT.HTML_RE_FDFX)

@@ -46,14 +46,14 @@ namespace PDFConvert.WinForm
             InitializeComponent();
 
             //语言设置
-            iniLanguage = PDFConvert.bllBase.ini_config.read_ini("INI", "LANGUAGE");
+            iniLanguage = Program.iniLanguage;
             if (string.IsNullOrEmpty(iniLanguage))
             {
                 iniLanguage = System.Globalization.CultureInfo.InstalledUICulture.Name;
             }
 
-            spath01 = Application.StartupPath + @"\" + iniLanguage + @"\";
-            pagthicon = Application.StartupPath + @"\images\";
+            spath01 = Application.StartupPath + @"\Language\" + iniLanguage + @"\";
+            pagthicon = Application.StartupPath + "/images/";
             xmlHandle xmlhandle = new xmlHandle(iniLanguage, spath01);
 
             xmlhandle.comPropertyForm(this.Name, this);
@@ -108,7 +108,7 @@ namespace PDFConvert.WinForm
             txtMachineCode.Text = Program.httpMachineCode;
             txtMachineCode.ReadOnly = true;
             txtMachineCode.BackColor = System.Drawing.Color.White;
-            txtRegCode.PasswordChar = Convert.ToChar(0);
+            txtRegCode.PasswordChar = System.Convert.ToChar(0);
         }
 
         //注册码验证
@@ -164,7 +164,7 @@ namespace PDFConvert.WinForm
             {
                 title = iniFile.IniReadValue("SETUP", "TitleCn", "", "setup.ini", 1024);
             }
-            if (iniFile.IniReadValue("SETUP", "TitleEn", "", "setup.ini", 1024) != "" && iniLanguage.ToLower() == "en")
+            if (iniFile.IniReadValue("SETUP", "TitleEn", "", "setup.ini", 1024) != "" && iniLanguage.ToLower() == "en-us")
             {
                 title = iniFile.IniReadValue("SETUP", "TitleEn", "", "setup.ini", 1024);
             }

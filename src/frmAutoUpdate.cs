@@ -32,15 +32,15 @@ namespace PDFConvert.WinForm
             spath01 = string.Empty;
             ini = new bllBase.ini_config("host.ini");
             components = null;
-            // An empty Host/Language entry falls back to the installed UI culture name. That name
+            // An empty program language falls back to the installed UI culture name. That name
             // also picks the Language\<name>\ folder.
-            iniLanguage = bllBase.ini_config.read_ini("Host", "Language");
+            iniLanguage = Program.iniLanguage;
             if (string.IsNullOrEmpty(iniLanguage))
             {
                 iniLanguage = System.Globalization.CultureInfo.InstalledUICulture.Name;
             }
             // This must run before the xmlHandle calls, which style the controls created here. It
-            // also sets Name to "Update tips", the key used for every text lookup below.
+            // also sets Name to "frmAutoUpdate", the key used for every text lookup below.
             InitializeComponent();
             spath01 = Application.StartupPath + @"\Language\" + iniLanguage + @"\";
             xmlHandle xmlHandle = new xmlHandle(iniLanguage, spath01);
@@ -67,7 +67,7 @@ namespace PDFConvert.WinForm
             SetLanguage();
             Text = bllBase.GetINI.Language_Load(iniLanguage, Name, "TitleInfo");
             // Image.FromFile throws if setup1.png is missing from the images folder.
-            pbShow1.BackgroundImage = Image.FromFile(Application.StartupPath + @"\images\setup1.png");
+            pbShow1.BackgroundImage = Image.FromFile(Application.StartupPath + "/images/setup1.png");
             if (!cancelShow)
             {
                 lblOver.Enabled = false;
@@ -201,7 +201,7 @@ namespace PDFConvert.WinForm
             this.Controls.Add(this.uctlContent1);
             this.Controls.Add(this.uctlTitle);
             this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
-            this.Name = "Update tips";
+            this.Name = "frmAutoUpdate";
             this.Text = "Update tips";
             this.Load += new System.EventHandler(this.frmAutoUpdate_Load);
             ((System.ComponentModel.ISupportInitialize)(this.pbShow1)).EndInit();

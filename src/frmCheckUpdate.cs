@@ -18,7 +18,7 @@ namespace PDFConvert.WinForm
     /// </summary>
     public partial class frmCheckUpdate : PDFConvert.bllSkinForm.SkinChild
     {
-        string iniLanguage = ini_config.read_ini(pub.Setup,pub.setLanguageConf);
+        string iniLanguage = Program.iniLanguage;
         string spath01  = String.Empty; //resources 源路径
         string spathicon = String.Empty; //Resources/image/icon 源路径
 
@@ -27,7 +27,7 @@ namespace PDFConvert.WinForm
         string oldVersion = String.Empty;                                       //原版本
         string sRemoteInfo = String.Empty;                                      //新版本
         byte[] byRemoteInfo = null;
-        bool aleadyNew = true;                                                  //检测结果 是否已更新到最新
+        internal bool aleadyNew = true;                                                  //检测结果 是否已更新到最新
 
         string filename = String.Empty;
 
@@ -44,13 +44,13 @@ namespace PDFConvert.WinForm
             if (String.IsNullOrEmpty(iniLanguage)) //首次进入程序
                 iniLanguage = System.Globalization.CultureInfo.InstalledUICulture.Name; //获得操作系统的语言
             ucProgressBar1.Visible = false;
-            spath01 = Application.StartupPath + @"\" + iniLanguage + @"\";
-            spathicon = Application.StartupPath + @"\" + pub.iconPath;
+            spath01 = Application.StartupPath + @"\Language\" + iniLanguage + @"\";
+            spathicon = Application.StartupPath + "/" + pub.iconPath;
 
             string strContent = GetINI.Language_Load(iniLanguage, Name, "frmCheckUpdate_000_strContent");
             lblContent.Text = strContent;
 
-            pbTip.BackgroundImage = System.Drawing.Image.FromFile(spathicon + @"\tip.png");
+            pbTip.BackgroundImage = System.Drawing.Image.FromFile(spathicon + @"/tip.png");
 
             xmlHandle hand = new xmlHandle(iniLanguage, spath01);
             hand.comPropertyForm(base.Name, this);
@@ -60,7 +60,7 @@ namespace PDFConvert.WinForm
             pbClose.Top = 2;
             pbClose.Left = this.Width - 20;
             
-            pbClose.BackgroundImage = System.Drawing.Image.FromFile(spathicon + @"\close.png");
+            pbClose.BackgroundImage = System.Drawing.Image.FromFile(spathicon + @"/close.png");
 
             this.Text = GetINI.Language_Load(iniLanguage, Name, "frmCheckUpdate_Load");
             uctlTitle.Text = Program.mainTitle;
@@ -106,7 +106,7 @@ namespace PDFConvert.WinForm
         {
             lblConfirm.Text = GetINI.Language_Load(iniLanguage, Name, "frmClose_Confirm");
             lblOver.Text = GetINI.Language_Load(iniLanguage, Name, "frmCheckUpdate_button2_Text");
-            pbClose.BackgroundImage = System.Drawing.Image.FromFile(spathicon + "\\close.png");
+            pbClose.BackgroundImage = System.Drawing.Image.FromFile(spathicon + "/close.png");
         }
         #endregion
         /// <summary>
@@ -155,7 +155,7 @@ namespace PDFConvert.WinForm
                     strMessage = GetINI.Language_Load(iniLanguage, Name, "frmCheckUpdate_CheckError");
                     lblContent.Text = strMessage;
 
-                    pbTip.BackgroundImage = System.Drawing.Image.FromFile(spathicon + "\\work.png");
+                    pbTip.BackgroundImage = System.Drawing.Image.FromFile(spathicon + "/work.png");
                     return;
                 }
                 else if (sRemoteInfo.Contains("status\":\"0"))   // 状态为0,更新失败
@@ -163,27 +163,27 @@ namespace PDFConvert.WinForm
                     strMessage = GetINI.Language_Load(iniLanguage, Name, "frmCheckUpdate_CheckError");
                     lblContent.Text = strMessage;
 
-                    pbTip.BackgroundImage = System.Drawing.Image.FromFile(spathicon + "\\work.png");
+                    pbTip.BackgroundImage = System.Drawing.Image.FromFile(spathicon + "/work.png");
                     lblConfirm.Left = (this.Width - lblConfirm.Width) / 2;
                     return;
                 }
 
                 // 分别取出新版本，下载地址，更新时间
-                Program.httpVersionNew = pubMethod.remoteInfoSplit(sRemoteInfo, "edition", "keywordString");
-                urlDownload = pubMethod.remoteInfoSplit(sRemoteInfo, "downloadLink", "keywordString").Replace("\\", "");
+                Program.httpVersionNew = remoteInfoSplit(sRemoteInfo, "edition", "keywordString");
+                urlDownload = remoteInfoSplit(sRemoteInfo, "downloadLink", "keywordString").Replace("\\", "");
             }           
             
 
             //对比版本 新的版本小于等于当前版本，或获取的httpVersionNew为空
-            if ((!string.IsNullOrEmpty(Program.httpVersionNew) && !string.IsNullOrEmpty(oldVersion) && decimal.Parse(Program.httpVersionNew.Trim()) <= decimal.Parse(oldVersion.Trim())) || Program.httpVersionNew == string.Empty)//已经是最新版本
+            if ((!string.IsNullOrEmpty(Program.httpVersionNew) && !string.IsNullOrEmpty(oldVersion) && System.Version.Parse(Program.httpVersionNew.Trim()) <= System.Version.Parse(oldVersion.Trim())) || Program.httpVersionNew == string.Empty)//已经是最新版本
             {
                 strMessage = GetINI.Language_Load(iniLanguage, Name, "frmCheckUpdate_CheckError");
-                pbTip.BackgroundImage = System.Drawing.Image.FromFile(spathicon + "\\work.png");
+                pbTip.BackgroundImage = System.Drawing.Image.FromFile(spathicon + "/work.png");
                 aleadyNew = true;
             }
             else      //还不是最新版本，如果需要自动升级的话
             {
-                pbTip.BackgroundImage = System.Drawing.Image.FromFile(spathicon + "\\Error.png");
+                pbTip.BackgroundImage = System.Drawing.Image.FromFile(spathicon + "/Error.png");
                 strMessage = GetINI.Language_Load(iniLanguage, Name, "frmCheckUpdate_000_Start");
                 string[] args = new string[1];
                 args[0] = Program.httpVersionNew;
@@ -321,7 +321,7 @@ namespace PDFConvert.WinForm
             if (e.Button == MouseButtons.Left)
             {
                 
-                pbClose.BackgroundImage = System.Drawing.Image.FromFile(spathicon + @"\work.png");
+                pbClose.BackgroundImage = System.Drawing.Image.FromFile(spathicon + @"/work.png");
                 this.DialogResult = DialogResult.Cancel;
                 this.Close();
             }
@@ -329,17 +329,17 @@ namespace PDFConvert.WinForm
         //悬浮在上
         private void pbClose_MouseEnter(object sender, EventArgs e)
         {
-            pbClose.BackgroundImage = System.Drawing.Image.FromFile(spathicon + @"\load.png");
+            pbClose.BackgroundImage = System.Drawing.Image.FromFile(spathicon + @"/load.png");
         }
         //离开
         private void pbClose_MouseLeave(object sender, EventArgs e)
         {
-            pbClose.BackgroundImage = System.Drawing.Image.FromFile(spathicon + @"\close.png");
+            pbClose.BackgroundImage = System.Drawing.Image.FromFile(spathicon + @"/close.png");
         }
         //鼠标在PictureBox外按下左键事件
         private void pbClose_MouseDown(object sender, MouseEventArgs e)
         {
-            pbClose.BackgroundImage = System.Drawing.Image.FromFile(spathicon + @"\work.png");
+            pbClose.BackgroundImage = System.Drawing.Image.FromFile(spathicon + @"/work.png");
         }
 
         #region 升级

@@ -22,9 +22,9 @@ namespace PDFConvert.WinForm
         private System.Windows.Forms.Label lblEmail;
         private System.Windows.Forms.Label lblMessage;
         private System.Windows.Forms.Panel pnlEmail;
-        private PDFConvert.WinForm.Ucontrol.ucTextBoxListView txtEmail;
+        private PDFConvert.WinForm.Ucontrol.ucTextBoxBorder txtEmail;
         private System.Windows.Forms.Panel pnlMessage;
-        private PDFConvert.WinForm.Ucontrol.ucTextBoxListView txtMessage;
+        private PDFConvert.WinForm.Ucontrol.ucTextBoxBorder txtMessage;
         private System.Windows.Forms.Label uctlTitle;
         private System.Windows.Forms.Label lblConfirm;
         private System.Windows.Forms.Panel panel1;
@@ -33,7 +33,7 @@ namespace PDFConvert.WinForm
         /// Read once per form instance, and it selects both the language folder and the
         /// Language_Load lookups.
         /// </summary>
-        string iniLanguage = PDFConvert.bllBase.ini_config.read_ini("System", "Language");
+        string iniLanguage = Program.iniLanguage;
         string spath01 = string.Empty;
         string spathicon = string.Empty;
 
@@ -57,9 +57,9 @@ namespace PDFConvert.WinForm
             this.lblMessage = new System.Windows.Forms.Label();
             this.pnlEmail = new System.Windows.Forms.Panel();
             this.panel1 = new System.Windows.Forms.Panel();
-            this.txtEmail = new PDFConvert.WinForm.Ucontrol.ucTextBoxListView();
+            this.txtEmail = new PDFConvert.WinForm.Ucontrol.ucTextBoxBorder();
             this.pnlMessage = new System.Windows.Forms.Panel();
-            this.txtMessage = new PDFConvert.WinForm.Ucontrol.ucTextBoxListView();
+            this.txtMessage = new PDFConvert.WinForm.Ucontrol.ucTextBoxBorder();
             this.lblConfirm = new System.Windows.Forms.Label();
             this.uctlTitle = new System.Windows.Forms.Label();
             ((System.ComponentModel.ISupportInitialize)(this.pbClose)).BeginInit();
@@ -170,7 +170,7 @@ namespace PDFConvert.WinForm
             this.txtEmail.Name = "txtEmail";
             this.txtEmail.Size = new System.Drawing.Size(436, 14);
             this.txtEmail.TabIndex = 0;
-            this.txtEmail.WaterText = "";
+            this.txtEmail.BackGroundText = "";
             // 
             // pnlMessage
             // 
@@ -189,7 +189,7 @@ namespace PDFConvert.WinForm
             this.txtMessage.Name = "txtMessage";
             this.txtMessage.Size = new System.Drawing.Size(436, 116);
             this.txtMessage.TabIndex = 1;
-            this.txtMessage.WaterText = "";
+            this.txtMessage.BackGroundText = "";
             // 
             // lblConfirm
             // 
@@ -252,8 +252,8 @@ namespace PDFConvert.WinForm
             ret = PDFConvert.bllBase.GetINI.Language_Load(iniLanguage, this.Name, "lbltext");
 
             // Both paths end in a backslash because file names are appended directly.
-            spath01 = System.Windows.Forms.Application.StartupPath + "\\Languageini\\" + iniLanguage + "\\";
-            spathicon = System.Windows.Forms.Application.StartupPath + "\\Image\\Icon\\";
+            spath01 = System.Windows.Forms.Application.StartupPath + "\\Language\\" + iniLanguage + "\\";
+            spathicon = System.Windows.Forms.Application.StartupPath + "/Image/Icon/";
 
             xmlHandle xml = new xmlHandle(iniLanguage, spath01);
             xml.comPropertyForm(this.Name, this);
@@ -303,8 +303,8 @@ namespace PDFConvert.WinForm
             // 8.
             txtEmail.Location = new Point(0, (pnlEmail.Height - txtEmail.Height) / 2);
 
-            txtMessage.WaterText = PDFConvert.bllBase.GetINI.Language_Load(iniLanguage, this.Name, "txtMsgTips");
-            txtEmail.WaterText = PDFConvert.bllBase.GetINI.Language_Load(iniLanguage, this.Name, "txtEmailTips");
+            txtMessage.BackGroundText = PDFConvert.bllBase.GetINI.Language_Load(iniLanguage, this.Name, "txtMsgTips");
+            txtEmail.BackGroundText = PDFConvert.bllBase.GetINI.Language_Load(iniLanguage, this.Name, "txtEmailTips");
 
             txtEmail.TabStop = false;
             txtMessage.TabStop = false;

@@ -43,7 +43,7 @@ namespace PDFConvert.WinForm
 
             // An empty setting falls back to the installed UI culture name, and that name also
             // becomes the language folder under the startup path.
-            iniLanguage = ini_config.read_ini("System_Language", "Language");
+            iniLanguage = Program.iniLanguage;
             if (string.IsNullOrEmpty(iniLanguage))
             {
                 iniLanguage = System.Globalization.CultureInfo.InstalledUICulture.Name;
@@ -53,8 +53,8 @@ namespace PDFConvert.WinForm
             // section key for every language lookup below, so it must come before them.
             this.InitializeComponent();
 
-            spath01 = System.Windows.Forms.Application.StartupPath + @"\" + iniLanguage + @"\";
-            spathicon = System.Windows.Forms.Application.StartupPath + @"\Resources\icon\";
+            spath01 = System.Windows.Forms.Application.StartupPath + @"\Language\" + iniLanguage + @"\";
+            spathicon = System.Windows.Forms.Application.StartupPath + "/Resources/icon/";
 
             xmlHandle xh = new xmlHandle(iniLanguage, spath01);
             xh.comPropertyForm(this.Name, this);
@@ -75,7 +75,7 @@ namespace PDFConvert.WinForm
             uctlContent1.Text = lblContent;
             xh.comPropertyLabel(this.Name, this.uctlContent1);
 
-            var open_password_img_path = Application.StartupPath + @"\Resources\icon\";
+            var open_password_img_path = Application.StartupPath + "/Resources/icon/";
             uctlContent1.Image = Image.FromFile(open_password_img_path + "open_password.png");
 
             lblContent = GetINI.Language_Load(iniLanguage, this.Name, "uctlContent2");
@@ -272,10 +272,9 @@ namespace PDFConvert.WinForm
         {
             this.Refresh();
             this.Text = GetINI.Language_Load(iniLanguage, this.Name, "Caption");
-            // The test is 18 characters but the shortened text is built from
-            // GetFirstString(file_name, 20), so names of 19 or 20 characters also get the ellipsis
-            // and extension. The full name goes into the tooltip only in this case.
-            if (file_name.Length > 18)
+            // Names longer than 20 characters are shortened to their first 20, the ellipsis and
+            // the extension. The full name goes into the tooltip only in this case.
+            if (file_name.Length > 20)
             {
                 string sub_file_name = pubMethod.GetFirstString(file_name, 20) + "..." + Path.GetExtension(file_name);
                 toolTip1.SetToolTip(lblFileName, file_name);

@@ -14,7 +14,7 @@ namespace PDFConvert.WinForm
 
         public frmRegMerge()
         {
-            iniLanguage = PDFConvert.bllBase.ini_config.read_ini("CONFIG", "LANGUAGE");
+            iniLanguage = Program.iniLanguage;
             if (string.IsNullOrEmpty(iniLanguage))
             {
                 // With no language in the config, the installed OS UI culture name picks the
@@ -24,7 +24,7 @@ namespace PDFConvert.WinForm
             // Controls must exist before the language pass below touches them.
             InitializeComponent();
 
-            spath01 = Application.StartupPath + "\\language\\" + iniLanguage + "\\";
+            spath01 = Application.StartupPath + "\\Language\\" + iniLanguage + "\\";
             PDFConvert.WinForm.xmlHandle lag = new PDFConvert.WinForm.xmlHandle(iniLanguage, spath01);
             lag.comPropertyForm(this.Name, this);
 
@@ -33,11 +33,11 @@ namespace PDFConvert.WinForm
             lag.comPropertyLabel(this.Name, lblConfirm);
             lag.comPropertyLabel(this.Name, lblOver);
 
-            pathicon = System.Windows.Forms.Application.StartupPath + "\\images";
+            pathicon = System.Windows.Forms.Application.StartupPath + "/images";
             // Image.FromFile throws if the file is missing and keeps the file locked while the
             // image is alive. This applies to every icon loaded from the images folder below.
-            lblOver.Image = Image.FromFile(pathicon + "\\但留下.png");
-            lblConfirm.Image = Image.FromFile(pathicon + "\\确认升级.png");
+            lblOver.Image = Image.FromFile(pathicon + "/但留下.png");
+            lblConfirm.Image = Image.FromFile(pathicon + "/确认升级.png");
             this.uctlTitle.Text = Program.mainTitle;
             // uctlTitle already holds the program title before the language pass runs on it.
             lag.comPropertyLabel(this.Name, uctlTitle);
@@ -84,7 +84,7 @@ namespace PDFConvert.WinForm
             // example, a width of 360 gives a Left of 340.
             pbClose.Left = this.Width - 20;
 
-            pbClose.BackgroundImage = Image.FromFile(pathicon + "\\关闭.png");
+            pbClose.BackgroundImage = Image.FromFile(pathicon + "/关闭.png");
         }
         #endregion
 
@@ -100,17 +100,17 @@ namespace PDFConvert.WinForm
 
         private void pbClose_MouseEnter(object sender, EventArgs e)
         {
-            pbClose.BackgroundImage = Image.FromFile(pathicon + "\\关闭X.png");
+            pbClose.BackgroundImage = Image.FromFile(pathicon + "/关闭X.png");
         }
 
         private void pbClose_MouseLeave(object sender, EventArgs e)
         {
-            pbClose.BackgroundImage = Image.FromFile(pathicon + "\\关闭.png");
+            pbClose.BackgroundImage = Image.FromFile(pathicon + "/关闭.png");
         }
 
         private void pbClose_MouseDown(object sender, MouseEventArgs e)
         {
-            pbClose.Image = Image.FromFile(pathicon + "\\关闭S.png");
+            pbClose.Image = Image.FromFile(pathicon + "/关闭S.png");
         }
         #endregion
         #region lblOver事件

@@ -29,19 +29,19 @@ namespace  PDFConvert.WinForm
             ini = new ini_config(@"\CalveliaSettings.ini");
 
             //获取主语言
-            iniLanguage = ini_config.read_ini(@"Jisusoftware\UserSetting", "name");
+            iniLanguage = Program.iniLanguage;
             if (String.IsNullOrEmpty(iniLanguage))
             {
                 iniLanguage = System.Globalization.CultureInfo.InstalledUICulture.Name;
             }
             InitializeComponent();
-            spath01 = Application.StartupPath + @"\" + iniLanguage + @"\";
+            spath01 = Application.StartupPath + @"\Language\" + iniLanguage + @"\";
             xmlHandle xmlH = new xmlHandle(iniLanguage, spath01);
             xmlH.comPropertyForm(this.Name, this);
             xmlH.comPropertyPictureBox(this.Name, pbShow1);
             xmlH.comPropertyLabel(this.Name, lblConfirm);
             xmlH.comPropertyLabel(this.Name, lblOver);
-            pathicon = Application.StartupPath + @"\Language\icon\";
+            pathicon = Application.StartupPath + "/Language/icon/";
             lblOver.Image = Image.FromFile(pathicon + @"friday-times.png");
             lblConfirm.Image = Image.FromFile(pathicon + @"friday-ok.png");
             uctlTitle.Text = Program.mainTitle;

@@ -423,7 +423,7 @@ namespace PDFConvert.WinForm
         /// Position rule as for the radio button, with no final branch, so with both coordinates
         /// empty the location is simply left alone. Here "auto" does switch AutoSize on.
         /// </summary>
-        public void comPropertyUcTextBoxListView(string formName, Ucontrol.ucTextBoxListView obj) 
+        public void comPropertyUcTextBoxListView(string formName, Ucontrol.ucTextBoxBorder obj) 
         {
             xmlRead(formName, obj.Name);
             System.Drawing.FontConverter fcvt = new System.Drawing.FontConverter();

@@ -216,15 +216,15 @@ namespace PDFConvert.WinForm.Ucontrol
 			{
 				case "mobi":
 					return FileTypeDefine.MOBI;
-				case "ppt":
-				case "jpg":
-					return FileTypeDefine.Excel;
 				case "xls":
+					return FileTypeDefine.Excel;
 				case "doc":
 					return FileTypeDefine.WORD;
+				case "ppt":
+					return FileTypeDefine.PPT;
+				case "jpg":
 				case "tiff":
 				case "tif":
-					return FileTypeDefine.PPT;
 				case "png":
 				case "bmp":
 				case "emf":
