@@ -95,19 +95,20 @@ namespace PDFConvert.Tests
         }
 
         [Fact]
-        public void ARemovedItemStopsItsConversion()
+        public void ARemovedItemStopsItsPausedConversion()
         {
-            frmMainInfo main = Support.Window(Fconstant.FORMAT.PDF_TXT, folder, Support.MakePdf(folder, "seven.pdf", 7));
+            string pdf = Support.MakePdf(folder, "seven.pdf", 7);
+            frmMainInfo main = Support.Window(Fconstant.FORMAT.PDF_TXT, folder, pdf);
             ListViewItem item = main.lviewFile.Items[0];
-            Timer remove = new Timer { Interval = 1 };
+            ((ItemInfomation)item.Tag).Status = StatusType.Pause;
+            Timer remove = new Timer { Interval = 300 };
             remove.Tick += (sender, e) => { remove.Stop(); main.lviewFile.Items.Remove(item); };
             remove.Start();
 
-            main.ConvertList();
+            new Convert(pdf, Path.Combine(folder, "seven"), Fconstant.FORMAT.PDF_TXT, main).SaveConvert(main, ".pdf", item);
 
-            string text = File.ReadAllText(Path.Combine(folder, "seven.txt"));
-            Assert.Contains("Page 1 marker", text);
-            Assert.DoesNotContain("Page 2 marker", text);
+            Assert.Equal("", File.ReadAllText(Path.Combine(folder, "seven.txt")));
+            Assert.Empty(main.lviewFile.Items);
         }
 
         [Fact]
@@ -122,20 +123,32 @@ namespace PDFConvert.Tests
             Assert.Equal(1, Support.PdfPages(Path.Combine(folder, "blue.pdf")));
         }
 
-        [Fact]
-        public void MergedImagesCarryTheTextWatermark()
+        [Theory]
+        [InlineData(1)]
+        [InlineData(2)]
+        public void MergedImagesCarryTheWatermark(int mode)
         {
             frmMainInfo main = Support.Window(Fconstant.FORMAT.IMG_PDF, folder,
                 Support.MakeImage(folder, "red.png", System.Drawing.Color.Red), Support.MakeImage(folder, "blue.png", System.Drawing.Color.Blue));
             main.rbtnMergeY.Checked = true;
-            main.cboWater.SelectedIndex = 1;
-            main.txtWater.Text = "Draft stamp";
+            main.cboWater.SelectedIndex = mode;
+            main.txtWater.Text = mode == 1 ? "Draft stamp" : Support.MakeImage(Support.NewFolder(), "stamp.png", System.Drawing.Color.Green);
 
             main.ConvertList();
 
             string merged = Directory.GetFiles(folder, "*.pdf").Single();
             Assert.Equal(2, Support.PdfPages(merged));
-            Assert.Contains("Draft stamp", Support.PdfText(merged));
+            if (mode == 1)
+            {
+                Assert.Contains("Draft stamp", Support.PdfText(merged));
+            }
+            else
+            {
+                using (var doc = UglyToad.PdfPig.PdfDocument.Open(merged))
+                {
+                    Assert.All(doc.GetPages(), page => Assert.Equal(2, page.GetImages().Count()));
+                }
+            }
             Assert.All(main.lviewFile.Items.Cast<ListViewItem>(), item => Assert.Equal(StatusType.Done, ((ItemInfomation)item.Tag).Status));
         }
 

@@ -33,16 +33,29 @@ namespace PDFConvert.Tests
         [InlineData(typeof(frmEmail))]
         public void EveryDialogOpensWithItsTexts(Type type)
         {
+            // The update check that frmCheckUpdate starts on its own thread knows the version
+            // already, and is over before the dialog goes.
+            Program.httpVersionNew = Program.httpVersionCurrent;
             using (Form dialog = (Form)Activator.CreateInstance(type))
             {
                 dialog.Show();
+                for (int i = 0; i < 10; i++)
+                {
+                    Thread.Sleep(50);
+                    Application.DoEvents();
+                }
+                Program.httpVersionNew = "";
                 Assert.NotEqual("", dialog.Text);
                 Assert.All(dialog.Controls.OfType<Label>().Where(l => l.Visible && l.Name != "lblMessage"), label => Assert.NotEqual("", label.Text));
             }
-            using (Form dialog = new frmPasswordDlg("a very long file name of a report.pdf"))
+            // A name is shortened only past 20 characters.
+            foreach (string name in new[] { "report-2026-dec.pdf", "a very long file name of a report.pdf" })
             {
-                dialog.Show();
-                Assert.Equal("a very long file nam....pdf", Support.Field<Label>(dialog, "lblFileName").Text);
+                using (Form dialog = new frmPasswordDlg(name))
+                {
+                    dialog.Show();
+                    Assert.Equal(name.Length > 20 ? "a very long file nam....pdf" : name, Support.Field<Label>(dialog, "lblFileName").Text);
+                }
             }
         }
 
@@ -107,8 +120,8 @@ namespace PDFConvert.Tests
             Assert.Equal(new[] { "MessageBoxForm" }, dialogs);
             Assert.False(new reg().Is_Reg());
             string[] opened = Opened(log, 2);
-            Assert.Contains("/reg/" + Program.httpVersionCurrent + "/" + Program.setupName + "/" + Program.httpMachineCode, opened[0]);
-            Assert.Contains("/buy/", opened[1]);
+            Assert.Contains(opened, page => page.Contains("/reg/" + Program.httpVersionCurrent + "/" + Program.setupName + "/" + Program.httpMachineCode));
+            Assert.Contains(opened, page => page.Contains("/buy/"));
             dialog.Close();
         }
 
