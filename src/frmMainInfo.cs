@@ -374,10 +374,7 @@ namespace PDFConvert.WinForm
 
         private void picClearList_Click(object sender, EventArgs e)
         {
-            if (picClearList.Enabled && lblStart.Enabled || lviewFile.IsAllFinished)
-            {
-                ClearList();
-            }
+            ClearList();
         }
 
         /// <summary>

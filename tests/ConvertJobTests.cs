@@ -16,10 +16,13 @@ namespace PDFConvert.Tests
     {
         readonly string folder = Support.NewFolder();
 
-        [Fact]
-        public void PdfToWordKeepsTheFirstFivePagesOfATrial()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void PdfToWordKeepsTheFirstFivePagesOfATrial(bool nativeConverter)
         {
             frmMainInfo main = Support.Window(Fconstant.FORMAT.PDF_WORD, folder, Support.MakePdf(folder, "seven.pdf", 7));
+            main.rbtnEngine.Checked = nativeConverter;
 
             main.ConvertList();
 
@@ -38,20 +41,6 @@ namespace PDFConvert.Tests
             main.ConvertList();
 
             Assert.Contains("Page 3 marker", File.ReadAllText(Path.Combine(folder, "three.doc")));
-        }
-
-        [Fact]
-        public void PdfToWordRunsTheNativeConverter()
-        {
-            frmMainInfo main = Support.Window(Fconstant.FORMAT.PDF_WORD, folder, Support.MakePdf(folder, "seven.pdf", 7));
-            main.rbtnEngine.Checked = true;
-
-            main.ConvertList();
-
-            string text = Support.DocxText(Path.Combine(folder, "seven.docx"));
-            Assert.Contains("Page 5 marker", text);
-            Assert.DoesNotContain("Page 6 marker", text);
-            Assert.Equal(StatusType.Done, Support.Item(main, 0).Status);
         }
 
         [Fact]
