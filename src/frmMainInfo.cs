@@ -52,9 +52,10 @@ namespace PDFConvert.WinForm
                 pnlNav.Controls.Add(bar);
             }
             xmlhandle.comPropertyucPicNavigationBar(this.Name, navBars);
-            xmlhandle.comPropertyTmenu(this.Name, new Label[] { lblAddFile, lblRemove, lblPause, lblClearListTxt, lblRegister, lblCheckUpdate, lblFeedback });
+            Label[] toolbar = { lblAddFile, lblRemove, lblPause, lblClearListTxt, lblRegister, lblCheckUpdate, lblFeedback };
+            xmlhandle.comPropertyTmenu(this.Name, toolbar);
 
-            foreach (Label label in new Label[] { lblAddFile, lblRemove, lblPause, lblClearListTxt, lblRegister, lblCheckUpdate, lblFeedback, lblPicFormat, lblSplitMode, lblWater, lblWaterImage, lblOutPath, lblBrowse, lblStart })
+            foreach (Label label in toolbar.Concat(new Label[] { lblPicFormat, lblSplitMode, lblWater, lblWaterImage, lblOutPath, lblBrowse, lblStart }))
             {
                 label.Text = LanguageText(label.Name);
             }

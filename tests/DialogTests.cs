@@ -21,7 +21,6 @@ namespace PDFConvert.Tests
     {
         readonly string folder = Support.NewFolder();
         static readonly string SystemIni = Path.Combine(Application.StartupPath, "system.ini");
-        static readonly string Stubs = Path.GetFullPath(Path.Combine(Application.StartupPath, "..", "..", "..", "..", "stubs"));
 
         [Theory]
         [InlineData(typeof(frmMainInfo))]
@@ -221,9 +220,9 @@ namespace PDFConvert.Tests
         {
             string log = Path.Combine(folder, "browser.log");
             Environment.SetEnvironmentVariable("XDG_OPEN_LOG", log);
-            if (!Environment.GetEnvironmentVariable("PATH").StartsWith(Path.Combine(Stubs, "bin")))
+            if (!Environment.GetEnvironmentVariable("PATH").StartsWith(Path.Combine(Support.Stubs, "bin")))
             {
-                Environment.SetEnvironmentVariable("PATH", Path.Combine(Stubs, "bin") + ":" + Environment.GetEnvironmentVariable("PATH"));
+                Environment.SetEnvironmentVariable("PATH", Path.Combine(Support.Stubs, "bin") + ":" + Environment.GetEnvironmentVariable("PATH"));
             }
             return log;
         }

@@ -25,6 +25,11 @@ namespace PDFConvert.Tests
             new Aspose.Pdf.Document().Pages.Add().AddStamp(new Aspose.Pdf.TextStamp("fonts"));
         }
 
+        /// <summary>
+        /// The repository's stubs/ folder, seen from the output folder the tests run in.
+        /// </summary>
+        public static readonly string Stubs = Path.GetFullPath(Path.Combine(Application.StartupPath, "..", "..", "..", "..", "stubs"));
+
         public static string NewFolder()
         {
             string folder = Path.Combine(Path.GetTempPath(), "pdfconvert-tests", Guid.NewGuid().ToString("N"));
@@ -211,8 +216,7 @@ namespace PDFConvert.Tests
         /// </summary>
         public static Process StartServer(string script, params string[] args)
         {
-            string root = Path.GetFullPath(Path.Combine(Application.StartupPath, "..", "..", "..", ".."));
-            Process server = Process.Start(new ProcessStartInfo("python3", "\"" + Path.Combine(root, "stubs", script) + "\" " + string.Join(" ", args)) { UseShellExecute = false });
+            Process server = Process.Start(new ProcessStartInfo("python3", "\"" + Path.Combine(Stubs, script) + "\" " + string.Join(" ", args)) { UseShellExecute = false });
             System.Threading.Thread.Sleep(1500);
             return server;
         }

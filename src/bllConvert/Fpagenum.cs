@@ -29,9 +29,10 @@ namespace PDFConvert.bllConvert
         /// </summary>
         public static List<int> GetPage(string s, int max, string tips)
         {
-            if (s == tips || Pages(strRemoveTrim(s, true), int.MaxValue).Count == 0)
+            List<int> named = Pages(strRemoveTrim(s, true), int.MaxValue);
+            if (s == tips || named.Count == 0)
                 return null;
-            return Pages(strRemoveTrim(s, true), max);
+            return named.Where(p => p <= max).ToList();
         }
 
         /// <summary>
