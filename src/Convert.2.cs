@@ -541,12 +541,12 @@ namespace PDFConvert.WinForm
                 Aspose.Pdf.ExcelSaveOptions xlsOptions = new Aspose.Pdf.ExcelSaveOptions();
                 xlsOptions.UniformWorksheets = true;
                 xlsOptions.MinimizeTheNumberOfWorksheets = false;
-                // Unregistered copies are limited to 5 pages when no explicit list is used.
+                // Unregistered copies are limited to the first 5 pages.
                 if (!new PDFConvert.bllBase.reg().Is_Reg() && enPdfDoc1.Pages.Count >= 5)
                 {
                     num3 = 5;
                 }
-                List<int> pageLst = PDFConvert.bllConvert.Fpagenum.GetPage(strPages, enPdfDoc1.Pages.Count, strappTips);
+                List<int> pageLst = PDFConvert.bllConvert.Fpagenum.GetPage(strPages, num3, strappTips);
                 // This branch is taken when a registered copy has no page selection, or when a
                 // Word or PowerPoint source was converted to PDF first. Those sources always go
                 // through the whole-document path, whatever pageLst holds.

@@ -109,10 +109,12 @@ namespace PDFConvert.WinForm
                         // set to a number above.
                         int totalPage = int.Parse(lv.SubItems[2].Text);
                         // Unregistered copies are capped at five pages. Example: a 7-page file is
-                        // treated as 5 pages.
+                        // treated as 5 pages, and its pages 6 and 7 are deleted before the range.
                         if (new reg().Is_Reg() == false && totalPage >= 5)
                         {
                             totalPage = 5;
+                            for (int i = pdfDoc02.Pages.Count; i > totalPage; i--)
+                                pdfDoc02.Pages.Delete(new int[] { i });
                         }
                         string strPageAll = GetINI.Language_Load(strLan, "PageArea", "strPageAll");
                         if (strPages != string.Empty && !strPages.Contains(strPageAll) && newstartBar == 0)

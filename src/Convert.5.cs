@@ -50,9 +50,6 @@ namespace PDFConvert.WinForm
                 }
                 else
                 {
-                    // The page list is parsed against the full slide count, before the free-user
-                    // cap below is applied.
-                    List<int> plist = Fpagenum.GetPage(strPages, total, strappTips);
                     TextAbsorber textAbsorber = new TextAbsorber();
 
                     //需要转换的总页数
@@ -62,6 +59,7 @@ namespace PDFConvert.WinForm
                         // example, 12 slides with intFnum 5 gives 5, and 3 slides stays 3.
                         total = intFnum;
                     }
+                    List<int> plist = Fpagenum.GetPage(strPages, total, strappTips);
                     MemoryStream ms = new MemoryStream();
                     // The slides are rendered to an in-memory PDF so that text extraction runs
                     // through WriteTXT, the same way as for Word files.
@@ -129,7 +127,6 @@ namespace PDFConvert.WinForm
                 }
                 else
                 {
-                    List<int> plist = Fpagenum.GetPage(strPages, total, strappTips);
                     TextAbsorber textAbsorber = new TextAbsorber();
 
                     //需要转换的总页数
@@ -137,6 +134,7 @@ namespace PDFConvert.WinForm
                     {
                         total = intFnum;
                     }
+                    List<int> plist = Fpagenum.GetPage(strPages, total, strappTips);
                     if (plist == null || plist.Count < 1)//全文转换
                     {
                         plist = new List<int>();
@@ -222,8 +220,7 @@ namespace PDFConvert.WinForm
                 {
                     total = intFnum;
                 }
-                // Unlike the slide and sheet paths, the range here is parsed against the capped
-                // total.
+                // The range is parsed against the capped total.
                 List<int> plist = Fpagenum.GetPage(strPages, total, strappTips);
                 // For a registered user with no range, Aspose.Words saves straight to
                 // fileSavePath. The format comes from the path's extension.

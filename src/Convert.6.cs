@@ -324,34 +324,26 @@ namespace PDFConvert.WinForm
 
 
             string strINI = string.Empty;
+            int trialCount = !new reg().Is_Reg() && PageCount > 5 ? 5 : PageCount;
 
             // An explicit strPages takes precedence over the range saved on the item.
             if (strPages != null && strPages.Length > 0)
             {
-                strINI = Fpagenum.numberDeduction(strPages, this.strappTips, PageCount);
+                strINI = Fpagenum.numberDeduction(strPages, this.strappTips, trialCount);
 
             }
             else
             {
-                strINI = Fpagenum.numberDeduction(((ItemInfomation)lv.Tag).pageRangeSave, this.strappTips, PageCount);
+                strINI = Fpagenum.numberDeduction(((ItemInfomation)lv.Tag).pageRangeSave, this.strappTips, trialCount);
             }
 
             // The pages in this list are deleted from the converted PDF.
-            List<int> _pagenumList;
-            // An unregistered copy with no range keeps only pages 1–5. For example, 8 pages
-            // gives the list 6, 7, 8 for deletion.
-            if (string.IsNullOrEmpty(strINI) && !new reg().Is_Reg() && PageCount > 5)
+            List<int> _pagenumList = Fpagenum.GetPage(strINI, PageCount, this.strappTips) ?? new List<int>();
+            // An unregistered copy keeps only pages of 1–5. For example, 8 pages add 6, 7, 8 to
+            // the list.
+            for (int i = trialCount + 1; i <= PageCount; i++)
             {
-                _pagenumList = new List<int>();
-                for (int i = 6; i <= PageCount; i++)
-                {
-                    _pagenumList.Add(i);
-                }
-
-            }
-            else
-            {
-                _pagenumList = Fpagenum.GetPage(strINI, PageCount, this.strappTips);
+                _pagenumList.Add(i);
             }
             // The document is rendered to PDF in memory and reloaded with Aspose.Pdf, so that
             // pages can be deleted before saving.

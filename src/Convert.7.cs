@@ -540,9 +540,9 @@ namespace PDFConvert.WinForm
                     lv.SubItems[2].Text = pageCount.ToString();
                 }
 
-                // Pages are resolved against the full page count. The trial cap only limits how
-                // many entries the loop below takes.
-                List<int> pageNum = Fpagenum.GetPage(((ItemInfomation)lv.Tag).pageRangeSave, doc.Pages.Count, strappTips);
+                // Pages are resolved against the trial-capped count; the loop below takes at most
+                // five entries for a trial.
+                List<int> pageNum = Fpagenum.GetPage(((ItemInfomation)lv.Tag).pageRangeSave, new reg().Is_Reg() ? pageCount : Math.Min(pageCount, 5), strappTips);
                 if (pageNum == null || pageNum.Count < 1)
                 {
                     pageNum = new List<int>();

@@ -512,7 +512,7 @@ namespace PDFConvert.WinForm
                     ImageResolutionY = 300
                 };
                 frmMainInfo mainInfo = dlg as frmMainInfo;
-                List<int> pageLst = Fpagenum.GetPage(strPages, pdfDoc.Pages.Count, strappTips);
+                List<int> pageLst = Fpagenum.GetPage(strPages, new reg().Is_Reg() ? count : Math.Min(count, 5), strappTips);
                 // This takes the whole-document path when the source was first converted from PPT
                 // or Excel (startRate > 0), or when a registered user gave no page list. Otherwise
                 // only the listed pages, or the first five for unregistered users, are converted.

@@ -17,18 +17,25 @@ namespace PDFConvert.Tests
         readonly string folder = Support.NewFolder();
 
         [Theory]
-        [InlineData(false)]
-        [InlineData(true)]
-        public void PdfToWordKeepsTheFirstFivePagesOfATrial(bool nativeConverter)
+        [InlineData(Fconstant.FORMAT.PDF_WORD, false, "", 1)]
+        [InlineData(Fconstant.FORMAT.PDF_WORD, true, "", 1)]
+        [InlineData(Fconstant.FORMAT.PDF_WORD, false, "3-7", 3)]
+        [InlineData(Fconstant.FORMAT.PDF_HTML, false, "", 1)]
+        public void ATrialKeepsNoPagePastTheFifth(Fconstant.FORMAT format, bool nativeConverter, string range, int firstPage)
         {
-            frmMainInfo main = Support.Window(Fconstant.FORMAT.PDF_WORD, folder, Support.MakePdf(folder, "seven.pdf", 7));
+            frmMainInfo main = Support.Window(format, folder, Support.MakePdf(folder, "seven.pdf", 7));
             main.rbtnEngine.Checked = nativeConverter;
+            main.SetPageRange(main.lviewFile.Items[0], range);
 
             main.ConvertList();
 
-            string text = Support.DocxText(Path.Combine(folder, "seven.docx"));
-            Assert.Contains("Page 5 marker", text);
-            Assert.DoesNotContain("Page 6 marker", text);
+            string text = format == Fconstant.FORMAT.PDF_HTML
+                ? string.Concat(Directory.GetFiles(Path.Combine(folder, "seven_files"), "*.html").Select(File.ReadAllText))
+                : Support.DocxText(Path.Combine(folder, "seven.docx"));
+            for (int n = 1; n <= 7; n++)
+            {
+                Assert.Equal(n >= firstPage && n <= 5, text.Contains("Page " + n + " marker"));
+            }
             Assert.Equal(StatusType.Done, Support.Item(main, 0).Status);
         }
 

@@ -44,7 +44,8 @@ namespace PDFConvert.Tests
             Assert.Equal("1,4-5", Fpagenum.numberDeduction("2-3", Tips, 5));
             Assert.Equal("", Fpagenum.numberDeduction("1-5", Tips, 5));
             Assert.Equal("", Fpagenum.numberDeduction("", Tips, 5));
-            Assert.Equal(Tips, Fpagenum.numberDeduction("4-6", Tips, 5));
+            Assert.Equal("1-3", Fpagenum.numberDeduction("4-6", Tips, 5));
+            Assert.Equal("", Fpagenum.numberDeduction("6-7", Tips, 5));
         }
 
         [Fact]

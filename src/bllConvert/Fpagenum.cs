@@ -37,15 +37,13 @@ namespace PDFConvert.bllConvert
 
         /// <summary>
         /// The pages of 1..total that s does not name, as range text: "2-3" of 5 gives "1,4-5".
-        /// "" when s names no page, tips when it names a page past total.
+        /// "" when s names no page of 1..total.
         /// </summary>
         public static string numberDeduction(string s, string tips, int total)
         {
-            List<int> named = GetPage(s, int.MaxValue, tips);
-            if (named == null)
+            List<int> named = GetPage(s, total, tips);
+            if (named == null || named.Count == 0)
                 return "";
-            if (named.Last() > total)
-                return tips;
             return ToText(Enumerable.Range(1, total).Except(named).ToList());
         }
 
