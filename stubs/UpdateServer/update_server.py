@@ -4,10 +4,11 @@
 The program reaches it as its HTTP proxy (http_proxy=http://127.0.0.1:PORT), so request lines carry
 absolute URIs such as http://www.update.example/setup.json?edition=...; only the path is looked at.
   GET  .../setup.json        -> the data file's bytes, re-read on every request
-  GET  <downloadLink's path> -> a small generated download ("installer for version X")
+  GET  <downloadLink's path> -> the installer stand-in's bytes (bin/SetupStandIn.exe, built from
+                                Installer.csproj), 404 when it is not built
   POST .../reg.aspx          -> 403 "refused" (the licence registration post is always refused)
   anything else              -> 404
-Usage: python3 update_server.py [--port 8631] [--data setup.json]
+Usage: python3 update_server.py [--port 8631] [--data setup.json] [--installer bin/SetupStandIn.exe]
 """
 import argparse
 import json
@@ -16,6 +17,7 @@ from http.server import BaseHTTPRequestHandler, ThreadingHTTPServer
 from urllib.parse import urlsplit
 
 DATA = os.path.join(os.path.dirname(os.path.abspath(__file__)), "setup.json")
+INSTALLER = os.path.join(os.path.dirname(os.path.abspath(__file__)), "bin", "SetupStandIn.exe")
 
 
 def read_data():
@@ -49,8 +51,11 @@ class Handler(BaseHTTPRequestHandler):
             info = {}
         link = info.get("downloadLink", "") if isinstance(info, dict) else ""
         if link and path == urlsplit(link).path:
-            body = ("installer for version %s\n" % info.get("edition", "")).encode("utf-8")
-            self.send(200, body, "application/octet-stream")
+            try:
+                with open(INSTALLER, "rb") as f:
+                    self.send(200, f.read(), "application/octet-stream")
+            except OSError:
+                self.send(404, b"installer stand-in not built")
             return
         self.send(404, b"not found")
 
@@ -70,12 +75,14 @@ class Handler(BaseHTTPRequestHandler):
 
 
 def main():
-    global DATA
+    global DATA, INSTALLER
     ap = argparse.ArgumentParser(description=__doc__.splitlines()[0])
     ap.add_argument("--port", type=int, default=8631)
     ap.add_argument("--data", default=DATA)
+    ap.add_argument("--installer", default=INSTALLER)
     a = ap.parse_args()
     DATA = os.path.abspath(a.data)
+    INSTALLER = os.path.abspath(a.installer)
     server = ThreadingHTTPServer(("127.0.0.1", a.port), Handler)
     print("update server on 127.0.0.1:%d, data %s" % (a.port, DATA), flush=True)
     try:
