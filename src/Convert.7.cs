@@ -540,18 +540,6 @@ namespace PDFConvert.WinForm
                     lv.SubItems[2].Text = pageCount.ToString();
                 }
 
-                // Pages are resolved against the trial-capped count; the loop below takes at most
-                // five entries for a trial.
-                List<int> pageNum = Fpagenum.GetPage(((ItemInfomation)lv.Tag).pageRangeSave, new reg().Is_Reg() ? pageCount : Math.Min(pageCount, 5), strappTips);
-                if (pageNum == null || pageNum.Count < 1)
-                {
-                    pageNum = new List<int>();
-                    for (int k = 1; k <= pageCount; ++k)
-                    {
-                        pageNum.Add(k);
-                    }
-                }
-
                 int iii = pageCount;
 
                 #region 试用版限制，最多只能5页
@@ -563,6 +551,18 @@ namespace PDFConvert.WinForm
                     }
                 }
                 #endregion
+
+                // Pages are resolved against the trial-capped count iii; the loop below takes at
+                // most iii entries.
+                List<int> pageNum = Fpagenum.GetPage(((ItemInfomation)lv.Tag).pageRangeSave, iii, strappTips);
+                if (pageNum == null || pageNum.Count < 1)
+                {
+                    pageNum = new List<int>();
+                    for (int k = 1; k <= pageCount; ++k)
+                    {
+                        pageNum.Add(k);
+                    }
+                }
 
                 doc.Decrypt();
                 int i = 0;

@@ -512,7 +512,12 @@ namespace PDFConvert.WinForm
                     ImageResolutionY = 300
                 };
                 frmMainInfo mainInfo = dlg as frmMainInfo;
-                List<int> pageLst = Fpagenum.GetPage(strPages, new reg().Is_Reg() ? count : Math.Min(count, 5), strappTips);
+                int tpCount = count;
+                // Unregistered users get at most five pages. A 3-page document stays at 3, a
+                // 12-page one becomes 5.
+                if (!new reg().Is_Reg() && count >= 5)//非付费用户,仅转换前5页
+                    tpCount = 5;
+                List<int> pageLst = Fpagenum.GetPage(strPages, tpCount, strappTips);
                 // This takes the whole-document path when the source was first converted from PPT
                 // or Excel (startRate > 0), or when a registered user gave no page list. Otherwise
                 // only the listed pages, or the first five for unregistered users, are converted.
@@ -538,12 +543,6 @@ namespace PDFConvert.WinForm
                 }
                 else
                 {
-                    int tpCount = count;
-                    // Unregistered users get at most five pages. A 3-page document stays at 3, a
-                    // 12-page one becomes 5.
-                    if (!new reg().Is_Reg() && count >= 5)//非付费用户,仅转换前5页
-                        tpCount = 5;
-
                     if (pageLst == null || pageLst.Count < 1)
                     {
                         pageLst = new List<int>();

@@ -8,7 +8,7 @@ absolute URIs such as http://www.update.example/setup.json?edition=...; only the
                                 Installer.csproj), 404 when it is not built
   POST .../reg.aspx          -> 403 "refused" (the licence registration post is always refused)
   anything else              -> 404
-Usage: python3 update_server.py [--port 8631] [--data setup.json] [--installer bin/SetupStandIn.exe]
+Usage: python3 update_server.py [--port 8631] [--data setup.json]
 """
 import argparse
 import json
@@ -75,14 +75,12 @@ class Handler(BaseHTTPRequestHandler):
 
 
 def main():
-    global DATA, INSTALLER
+    global DATA
     ap = argparse.ArgumentParser(description=__doc__.splitlines()[0])
     ap.add_argument("--port", type=int, default=8631)
     ap.add_argument("--data", default=DATA)
-    ap.add_argument("--installer", default=INSTALLER)
     a = ap.parse_args()
     DATA = os.path.abspath(a.data)
-    INSTALLER = os.path.abspath(a.installer)
     server = ThreadingHTTPServer(("127.0.0.1", a.port), Handler)
     print("update server on 127.0.0.1:%d, data %s" % (a.port, DATA), flush=True)
     try:
