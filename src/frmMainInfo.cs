@@ -323,6 +323,23 @@ namespace PDFConvert.WinForm
             }
         }
 
+        /// <summary>
+        /// A second copy started with a file hands its path over in WM_COPYDATA, dwData 100.
+        /// </summary>
+        protected override void WndProc(ref Message m)
+        {
+            if (m.Msg == 0x004A && lblAddFile.Enabled)
+            {
+                Program.COPYDATASTRUCT cds = (Program.COPYDATASTRUCT)m.GetLParam(typeof(Program.COPYDATASTRUCT));
+                if (cds.dwData == (IntPtr)100)
+                {
+                    AddFiles(new[] { cds.lpData });
+                    return;
+                }
+            }
+            base.WndProc(ref m);
+        }
+
         private void lviewFile_DragEnter(object sender, DragEventArgs e)
         {
             e.Effect = e.Data.GetDataPresent(DataFormats.FileDrop) ? DragDropEffects.Copy : DragDropEffects.None;

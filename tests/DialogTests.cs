@@ -3,6 +3,8 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 using PDFConvert.bllBase;
@@ -94,6 +96,17 @@ namespace PDFConvert.Tests
                 Assert.Equal("1", main.lviewFile.Items[0].SubItems[2].Text);
                 Assert.Equal("", ini_config.read_ini("setup", ".\\system.ini"));
                 Assert.Equal("False", ini_config.read_ini("run first", ".\\system.ini"));
+
+                // A second copy started with a file sends it to the running window as Windows
+                // delivers WM_COPYDATA.
+                string second = Support.MakePdf(folder, "second.pdf", 2);
+                IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(Program.COPYDATASTRUCT)));
+                Marshal.StructureToPtr(new Program.COPYDATASTRUCT { dwData = (IntPtr)100, lpData = second, cbData = second.Length + 1 }, data, false);
+                object[] message = { Message.Create(main.Handle, 0x004A, IntPtr.Zero, data) };
+                typeof(frmMainInfo).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(main, message);
+                Marshal.DestroyStructure(data, typeof(Program.COPYDATASTRUCT));
+                Marshal.FreeHGlobal(data);
+                Assert.Equal(second, Support.Item(main, 1).FileFullPath);
             }
             finally
             {
