@@ -4,6 +4,9 @@ using System.Windows.Forms;
 using PDFConvert.bllConvert;
 using PDFConvert.WinForm;
 using PDFConvert.WinForm.Ucontrol;
+using PdfSharp.Drawing;
+using PdfSharp.Pdf;
+using PdfSharp.Pdf.IO;
 using Xunit;
 
 namespace PDFConvert.Tests
@@ -256,11 +259,23 @@ namespace PDFConvert.Tests
         [Fact]
         public void ExtractedImagesLandInTheImagesFolder()
         {
-            frmMainInfo main = Support.Window(Fconstant.FORMAT.PDF_EXTRACT_IMAGE, folder, Support.MakePdf(folder, "picture.pdf", 2, picture: true));
+            // Page 2 holds a JPEG stored behind a second filter, [/ASCII85Decode /DCTDecode].
+            string pdf = Support.MakePdf(folder, "picture.pdf", 2, picture: true);
+            PdfDocument doc = PdfReader.Open(pdf, PdfDocumentOpenMode.Modify);
+            using (XGraphics g = XGraphics.FromPdfPage(doc.Pages[1]))
+            {
+                g.DrawImage(XImage.FromFile(Support.MakeImage(folder, "photo.jpg", System.Drawing.Color.Blue)), 72, 200, 100, 100);
+            }
+            PdfDictionary jpeg = doc.Internals.GetAllObjects().OfType<PdfDictionary>().Single(d => d.Elements.GetName("/Filter") == "/DCTDecode");
+            jpeg.Stream.Value = new PdfSharp.Pdf.Filters.Ascii85Decode().Encode(jpeg.Stream.Value);
+            jpeg.Elements["/Filter"] = new PdfArray(doc, new PdfName("/ASCII85Decode"), new PdfName("/DCTDecode"));
+            doc.Save(pdf);
+            frmMainInfo main = Support.Window(Fconstant.FORMAT.PDF_EXTRACT_IMAGE, folder, pdf);
 
             main.ConvertList();
 
             Assert.Single(Directory.GetFiles(Path.Combine(folder, "picture_images"), "picture_1_*.jpg"));
+            Assert.Single(Directory.GetFiles(Path.Combine(folder, "picture_images"), "picture_2_*.jpg"));
             Assert.Equal(StatusType.Done, Support.Item(main, 0).Status);
         }
 

@@ -78,7 +78,7 @@ namespace PDFConvert.Tests
                 {
                     g.Clear(color);
                 }
-                bitmap.Save(path, System.Drawing.Imaging.ImageFormat.Png);
+                bitmap.Save(path, name.EndsWith(".jpg") ? System.Drawing.Imaging.ImageFormat.Jpeg : System.Drawing.Imaging.ImageFormat.Png);
             }
             return path;
         }

@@ -140,7 +140,12 @@ namespace Aspose
             try
             {
                 if (img.TryGetPng(out var png)) return png;
-                var raw = img.RawBytes.ToArray();
+                // Filters stored before DCTDecode (e.g. ASCII85Decode) are undone; PdfPig leaves DCT itself undecoded.
+                var data = img.RawMemory;
+                var filters = Pig.Filters.DefaultFilterProvider.Instance.GetFilters(img.ImageDictionary);
+                for (int i = 0; i < filters.Count && filters[i].IsSupported; i++)
+                    data = filters[i].Decode(data, img.ImageDictionary, Pig.Filters.DefaultFilterProvider.Instance, i);
+                var raw = data.ToArray();
                 return IsJpeg(raw) ? raw : null;
             }
             catch (Exception) { return null; }
