@@ -202,6 +202,18 @@ namespace PDFConvert.Tests
         }
 
         [Theory]
+        [InlineData("letter.doc", "Second paragraph, 第二段")]
+        [InlineData("slides.ppt", "Page 2 marker")]
+        public void BinaryWordAndPowerPointFilesConvertToText(string name, string text)
+        {
+            string input = Path.Combine(Application.StartupPath, "data", name);
+
+            Support.Window(Fconstant.FORMAT.PDF_TXT, folder, input).ConvertList();
+
+            Assert.Contains(text, File.ReadAllText(Path.Combine(folder, Path.GetFileNameWithoutExtension(name) + ".txt")));
+        }
+
+        [Theory]
         [InlineData(Fconstant.tsplitpagemode.mode_each, "", "1 2 3 4 5")]
         [InlineData(Fconstant.tsplitpagemode.mode_odd, "", "1 3 5")]
         [InlineData(Fconstant.tsplitpagemode.mode_odd_not, "", "2 4")]

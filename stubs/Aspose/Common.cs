@@ -78,6 +78,9 @@ namespace Aspose
             return ms.ToArray();
         }
 
+        /// <summary>A stream of an OLE2 compound file (binary .doc, .ppt).</summary>
+        internal static byte[] OleStream(byte[] file, string name) => ReadAll(new NPOI.POIFS.FileSystem.POIFSFileSystem(new MemoryStream(file)).CreateDocumentInputStream(name));
+
         internal static bool IsZip(byte[] b) => b.Length > 3 && b[0] == 'P' && b[1] == 'K';
         internal static bool IsOle(byte[] b) => b.Length > 7 && b[0] == 0xD0 && b[1] == 0xCF && b[2] == 0x11 && b[3] == 0xE0;
         static bool IsJpeg(byte[] b) => b.Length > 2 && b[0] == 0xFF && b[1] == 0xD8;

@@ -1,8 +1,9 @@
 // Stand-in for the commercial office-document library that the converter was written against:
 // the presentation part (Aspose.Slides, Aspose.Slides.Export), written from the converter's calls
 // only. A presentation is a list of slides holding text boxes and pictures. .pptx is read and
-// written through OpenXml (binary .ppt input throws); PDF output is a plain stand-in that draws
-// each slide's pictures and text on a page of the slide's size with PDFsharp.
+// written through OpenXml, binary .ppt input gives its slides' text (NPOI's OLE2 reader); PDF
+// output is a plain stand-in that draws each slide's pictures and text on a page of the slide's
+// size with PDFsharp.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -163,7 +164,8 @@ namespace Aspose.Slides
 
         void Load(byte[] bytes)
         {
-            if (!Kit.IsZip(bytes)) throw new NotSupportedException("Only .pptx presentations can be read by this stand-in.");
+            if (Kit.IsOle(bytes)) { LoadPpt(bytes); return; }
+            if (!Kit.IsZip(bytes)) throw new NotSupportedException("Only .pptx and .ppt presentations can be read by this stand-in.");
             using (var pd = PresentationDocument.Open(new MemoryStream(bytes), false))
             {
                 var part = pd.PresentationPart ?? throw new InvalidDataException("The package has no presentation.");
@@ -197,6 +199,40 @@ namespace Aspose.Slides
                         if (shape.Image == null || shape.Placed) slide.Shapes.List.Add(shape);
                     }
                 }
+            }
+        }
+
+        /// <summary>
+        /// A binary .ppt as it is saved in full: a slide per Slide record, holding as flowing text the
+        /// text atoms of its drawing and of its entry in the slides' text list.
+        /// </summary>
+        void LoadPpt(byte[] bytes)
+        {
+            var listed = new List<List<string>>();
+            var drawn = new List<List<string>>();
+            Records(Kit.OleStream(bytes, "PowerPoint Document"), 0, int.MaxValue, null, listed, drawn);
+            for (int i = 0; i < Math.Max(listed.Count, drawn.Count); i++)
+            {
+                var slide = (Slide)Slides.AddEmptySlide(LayoutSlides[0]);
+                var texts = (i < listed.Count ? listed[i] : new List<string>()).Concat(i < drawn.Count ? drawn[i] : new List<string>());
+                slide.Shapes.List.AddRange(texts.Select(t => new Shape { Text = t.Replace('\r', '\n').Replace('\v', '\n'), Placed = false }));
+            }
+        }
+
+        /// <summary>Walks the records from pos to end; a text atom goes to into, the current slide's texts.</summary>
+        static void Records(byte[] s, int pos, int end, List<string> into, List<List<string>> listed, List<List<string>> drawn)
+        {
+            end = Math.Min(end, s.Length);
+            while (pos + 8 <= end)
+            {
+                int head = BitConverter.ToUInt16(s, pos), type = BitConverter.ToUInt16(s, pos + 2), len = BitConverter.ToInt32(s, pos + 4);
+                pos += 8;
+                if (type == 0x03F3) listed.Add(into = new List<string>());            // SlidePersistAtom: the next slide in the text list
+                else if (type == 0x0FA0) into?.Add(Encoding.Unicode.GetString(s, pos, len));   // TextCharsAtom
+                else if (type == 0x0FA8) into?.Add(new string(s.Skip(pos).Take(len).Select(b => (char)b).ToArray()));   // TextBytesAtom
+                else if (type == 0x03EE) { drawn.Add(new List<string>()); Records(s, pos, pos + len, drawn[drawn.Count - 1], listed, drawn); }   // Slide
+                else if ((head & 0xF) == 0xF && !(type == 0x0FF0 && head >> 4 != 0)) Records(s, pos, pos + len, into, listed, drawn);   // containers but the masters' and notes' text lists
+                pos += len;
             }
         }
 

@@ -2,7 +2,8 @@
 // the Word part (Aspose.Words, Aspose.Words.Saving), written from the converter's calls only.
 // A document is a list of sections holding plain paragraphs. .docx is read and written through
 // OpenXml; .doc is written as RTF (a plain stand-in, and read back as RTF), binary .doc input
-// throws. PDF output lays the text out on pages with PDFsharp, and PageCount counts those pages.
+// gives its text (NPOI's OLE2 reader). PDF output lays the text out on pages with PDFsharp, and
+// PageCount counts those pages.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -132,7 +133,7 @@ namespace Aspose.Words
 
         void Load(byte[] bytes)
         {
-            if (Kit.IsOle(bytes)) throw new NotSupportedException("Binary Word (.doc) files cannot be read by this stand-in.");
+            if (Kit.IsOle(bytes)) { LoadDoc(bytes); return; }
             if (bytes.Length > 5 && Encoding.ASCII.GetString(bytes, 0, 5) == "{\\rtf") { LoadRtf(new string(bytes.Select(b => (char)b).ToArray())); return; }
             using (var wd = WordprocessingDocument.Open(new MemoryStream(bytes), false))
             {
@@ -188,6 +189,40 @@ namespace Aspose.Words
             var size = sp.GetFirstChild<W.PageSize>();
             if (size?.Width != null) s.W = size.Width.Value / 20.0;
             if (size?.Height != null) s.H = size.Height.Value / 20.0;
+        }
+
+        /// <summary>
+        /// Reads the main text of a binary Word 97+ file through its piece table (the Clx the FIB
+        /// points to in the table stream): '\r' ends a paragraph and a table row, '\a' a cell, '\f' breaks
+        /// the page; field codes are dropped.
+        /// </summary>
+        void LoadDoc(byte[] bytes)
+        {
+            byte[] word = Kit.OleStream(bytes, "WordDocument");
+            byte[] table = Kit.OleStream(bytes, (BitConverter.ToUInt16(word, 0x0A) & 0x0200) != 0 ? "1Table" : "0Table");
+            int ccpText = BitConverter.ToInt32(word, 0x4C), pos = BitConverter.ToInt32(word, 0x1A2);
+            while (table[pos] == 1) pos += 3 + BitConverter.ToUInt16(table, pos + 1);   // Prc entries before the Pcdt
+            int pieces = (BitConverter.ToInt32(table, pos + 1) - 4) / 12, cps = pos + 5, pcds = cps + 4 * (pieces + 1);
+            var sb = new StringBuilder();
+            for (int i = 0; i < pieces && sb.Length < ccpText; i++)
+            {
+                int count = BitConverter.ToInt32(table, cps + 4 * i + 4) - BitConverter.ToInt32(table, cps + 4 * i);
+                uint fc = BitConverter.ToUInt32(table, pcds + 8 * i + 2);
+                // A compressed piece holds one byte per character (code page 1252) at half the offset.
+                sb.Append((fc & 0x40000000) != 0 ? Encoding.GetEncoding(1252).GetString(word, (int)(fc & 0x3FFFFFFF) / 2, count) : Encoding.Unicode.GetString(word, (int)fc, count * 2));
+            }
+            string text = Regex.Replace(sb.ToString(0, Math.Min(ccpText, sb.Length)), "\x13[^\x13\x14\x15]*\x14?|\x15", "");
+            var section = new Section();
+            Add(section);
+            foreach (var para in text.Replace("\a\a", "\r").Replace('\a', '\t').Replace('\v', '\n').TrimEnd('\r').Split('\r'))
+            {
+                var parts = para.Split('\f');
+                for (int i = 0; i < parts.Length; i++)
+                {
+                    if (i > 0) section.Paras.Add("\f");
+                    if (parts[i].Length > 0 || parts.Length == 1) section.Paras.Add(parts[i]);
+                }
+            }
         }
 
         /// <summary>Reads the text of an RTF file (what this stand-in writes for .doc): \par, \page, \sect, \tab, \line, \u and \'hh.</summary>
