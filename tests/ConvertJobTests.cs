@@ -208,7 +208,8 @@ namespace PDFConvert.Tests
         {
             string input = Path.Combine(Application.StartupPath, "data", name);
 
-            Support.Window(Fconstant.FORMAT.PDF_TXT, folder, input).ConvertList();
+            // A file the library cannot read ends in the password prompt, which is closed.
+            Assert.Empty(Support.Answering(dialog => false, Support.Window(Fconstant.FORMAT.PDF_TXT, folder, input).ConvertList));
 
             Assert.Contains(text, File.ReadAllText(Path.Combine(folder, Path.GetFileNameWithoutExtension(name) + ".txt")));
         }

@@ -210,7 +210,8 @@ namespace Aspose.Slides
         {
             var listed = new List<List<string>>();
             var drawn = new List<List<string>>();
-            Records(Kit.OleStream(bytes, "PowerPoint Document"), 0, int.MaxValue, null, listed, drawn);
+            var records = Kit.OleStream(bytes, "PowerPoint Document");
+            Records(records, 0, records.Length, null, listed, drawn);
             for (int i = 0; i < Math.Max(listed.Count, drawn.Count); i++)
             {
                 var slide = (Slide)Slides.AddEmptySlide(LayoutSlides[0]);
@@ -222,7 +223,6 @@ namespace Aspose.Slides
         /// <summary>Walks the records from pos to end; a text atom goes to into, the current slide's texts.</summary>
         static void Records(byte[] s, int pos, int end, List<string> into, List<List<string>> listed, List<List<string>> drawn)
         {
-            end = Math.Min(end, s.Length);
             while (pos + 8 <= end)
             {
                 int head = BitConverter.ToUInt16(s, pos), type = BitConverter.ToUInt16(s, pos + 2), len = BitConverter.ToInt32(s, pos + 4);
