@@ -78,8 +78,10 @@ namespace Aspose
             return ms.ToArray();
         }
 
-        /// <summary>A stream of an OLE2 compound file (binary .doc, .ppt).</summary>
-        internal static byte[] OleStream(byte[] file, string name) => ReadAll(new NPOI.POIFS.FileSystem.POIFSFileSystem(new MemoryStream(file)).CreateDocumentInputStream(name));
+        /// <summary>An OLE2 compound file (binary .doc, .ppt), read once for all its streams.</summary>
+        internal static NPOI.POIFS.FileSystem.POIFSFileSystem Ole(byte[] file) => new NPOI.POIFS.FileSystem.POIFSFileSystem(new MemoryStream(file));
+
+        internal static byte[] OleStream(NPOI.POIFS.FileSystem.POIFSFileSystem ole, string name) => ReadAll(ole.CreateDocumentInputStream(name));
 
         internal static bool IsZip(byte[] b) => b.Length > 3 && b[0] == 'P' && b[1] == 'K';
         internal static bool IsOle(byte[] b) => b.Length > 7 && b[0] == 0xD0 && b[1] == 0xCF && b[2] == 0x11 && b[3] == 0xE0;

@@ -210,7 +210,7 @@ namespace Aspose.Slides
         {
             var listed = new List<List<string>>();
             var drawn = new List<List<string>>();
-            var records = Kit.OleStream(bytes, "PowerPoint Document");
+            var records = Kit.OleStream(Kit.Ole(bytes), "PowerPoint Document");
             Records(records, 0, records.Length, null, listed, drawn);
             for (int i = 0; i < Math.Max(listed.Count, drawn.Count); i++)
             {
@@ -229,7 +229,7 @@ namespace Aspose.Slides
                 pos += 8;
                 if (type == 0x03F3) listed.Add(into = new List<string>());            // SlidePersistAtom: the next slide in the text list
                 else if (type == 0x0FA0) into?.Add(Encoding.Unicode.GetString(s, pos, len));   // TextCharsAtom
-                else if (type == 0x0FA8) into?.Add(new string(s.Skip(pos).Take(len).Select(b => (char)b).ToArray()));   // TextBytesAtom
+                else if (type == 0x0FA8) into?.Add(Encoding.GetEncoding(28591).GetString(s, pos, len));   // TextBytesAtom: the low bytes of UTF-16 (Latin-1)
                 else if (type == 0x03EE) { drawn.Add(new List<string>()); Records(s, pos, pos + len, drawn[drawn.Count - 1], listed, drawn); }   // Slide
                 else if ((head & 0xF) == 0xF && !(type == 0x0FF0 && head >> 4 != 0)) Records(s, pos, pos + len, into, listed, drawn);   // containers but the masters' and notes' text lists
                 pos += len;

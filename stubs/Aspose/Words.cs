@@ -198,8 +198,9 @@ namespace Aspose.Words
         /// </summary>
         void LoadDoc(byte[] bytes)
         {
-            byte[] word = Kit.OleStream(bytes, "WordDocument");
-            byte[] table = Kit.OleStream(bytes, (BitConverter.ToUInt16(word, 0x0A) & 0x0200) != 0 ? "1Table" : "0Table");
+            var ole = Kit.Ole(bytes);
+            byte[] word = Kit.OleStream(ole, "WordDocument");
+            byte[] table = Kit.OleStream(ole, (BitConverter.ToUInt16(word, 0x0A) & 0x0200) != 0 ? "1Table" : "0Table");
             int ccpText = BitConverter.ToInt32(word, 0x4C), pos = BitConverter.ToInt32(word, 0x1A2);
             while (table[pos] == 1) pos += 3 + BitConverter.ToUInt16(table, pos + 1);   // Prc entries before the Pcdt
             int pieces = (BitConverter.ToInt32(table, pos + 1) - 4) / 12, cps = pos + 5, pcds = cps + 4 * (pieces + 1);
