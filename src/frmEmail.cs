@@ -357,12 +357,12 @@ namespace PDFConvert.WinForm
                 string emailstr = "support@feedback.example";
                 string[] emails = emailstr.Split(';');
 
-                string content = "," + Program.httpVersionCurrent + "," + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+                string content = txtEmail.Text.Trim() + "," + Program.httpVersionCurrent + "," + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
                 string message = txtMessage.Text.Trim();
 
-                // Subject and body are passed crosswise here: the subject gets "," + version + ","
-                // + the time as yyyy-MM-dd HH:mm:ss, so it always begins with a comma. The body
-                // gets the user's trimmed message.
+                // Subject and body are passed crosswise here: the subject gets the trimmed e-mail address
+                // + "," + version + "," + the time as yyyy-MM-dd HH:mm:ss. The body gets the user's
+                // trimmed message.
                 bool IsSuccess = SendEmail("sender@feedback.example", "YOUR_SMTP_PASSWORD", emails, content, message, null, "smtp.126.com") == 1 ? true : false;
                 if (IsSuccess)
                 {
@@ -459,12 +459,12 @@ namespace PDFConvert.WinForm
                 // address gives a one-element array.
                 string[] emails = emailstr.Split(';');
 
-                string content = "," + Program.httpVersionCurrent + "," + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+                string content = txtEmail.Text.Trim() + "," + Program.httpVersionCurrent + "," + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
                 string message = txtMessage.Text.Trim();
 
-                // Subject and body are passed crosswise here: the subject gets "," + version + ","
-                // + the time as yyyy-MM-dd HH:mm:ss, so it always begins with a comma. The body
-                // gets the user's trimmed message.
+                // Subject and body are passed crosswise here: the subject gets the trimmed e-mail address
+                // + "," + version + "," + the time as yyyy-MM-dd HH:mm:ss. The body gets the user's
+                // trimmed message.
                 bool IsSuccess = SendEmail("sender@feedback.example", "YOUR_SMTP_PASSWORD", emails, content, message, null, "smtp.126.com") == 1 ? true : false;
                 if (IsSuccess)
                 {
