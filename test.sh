@@ -5,7 +5,7 @@ set -e
 cd "$(dirname "$0")"
 SUDO=$([ "$(id -u)" = 0 ] || echo sudo)
 need=""
-for package in mono-devel libgdiplus xvfb xauth fonts-dejavu-core gcc python3; do
+for package in mono-devel libgdiplus xvfb xauth fonts-dejavu-core fonts-droid-fallback gcc python3; do
     dpkg -s "$package" >/dev/null 2>&1 || need="$need $package"
 done
 if [ -n "$need" ]; then

@@ -154,7 +154,7 @@ namespace PDFConvert.Tests
         [Fact]
         public void OfficeFilesConvertThroughPdf()
         {
-            string docx = Support.MakeDocx(folder, "letter.docx", "Dear reader", "Second paragraph");
+            string docx = Support.MakeDocx(folder, "letter.docx", "Dear reader", "Second paragraph, 第二段 end");
             string xlsx = Support.MakeXlsx(folder, "book.xlsx", "First sheet", "Second sheet");
 
             Support.Window(Fconstant.FORMAT.PDF_TXT, folder, docx).ConvertList();
@@ -165,7 +165,7 @@ namespace PDFConvert.Tests
             Assert.Contains("Second paragraph", File.ReadAllText(Path.Combine(folder, "letter.txt")));
             Assert.Contains("Dear reader", string.Concat(Directory.GetFiles(Path.Combine(folder, "letter_files")).Select(File.ReadAllText)));
             Assert.Contains("Second sheet", Support.DocxText(Path.Combine(folder, "book.docx")));
-            Assert.Contains("Dear reader", Support.ExcelText(Path.Combine(folder, "letter.xls")));
+            Assert.Contains("Second paragraph, 第二段 end", Support.ExcelText(Path.Combine(folder, "letter.xls")));
         }
 
         [Theory]

@@ -172,7 +172,24 @@ namespace Aspose
 
         internal static double Width(string s, double size)
         {
-            lock (Meter) return Meter.MeasureString(s, Font(size, s)).Width;
+            lock (Meter) return Runs(s).Sum(run => Meter.MeasureString(run, Font(size, run)).Width);
+        }
+
+        /// <summary>A line cut where it changes between CJK text (from U+2E80) and the rest, so each run has one font.</summary>
+        static IEnumerable<string> Runs(string s)
+        {
+            for (int start = 0, i = 1; i <= s.Length; i++)
+                if (i == s.Length || (s[i] >= '\u2E80') != (s[i - 1] >= '\u2E80')) { yield return s.Substring(start, i - start); start = i; }
+        }
+
+        /// <summary>Draws a line run by run on one baseline, each run in the font that holds its glyphs.</summary>
+        internal static void DrawLine(XGraphics g, string s, double size, XBrush brush, double x, double baseline)
+        {
+            foreach (var run in Runs(s))
+            {
+                g.DrawString(run, Font(size, run), brush, x, baseline, XStringFormats.BaseLineLeft);
+                x += Width(run, size);
+            }
         }
 
         /// <summary>Greedy word wrap to a width; over-long words are cut between characters.</summary>
@@ -225,7 +242,7 @@ namespace Aspose
             {
                 if (it.Image != null) g.DrawImage(PdfImage(it.Image), it.X, it.Y, it.W, it.H);
                 else if (it.Text.Trim().Length > 0)
-                    g.DrawString(it.Text.Replace("\t", "    "), Font(it.Size, it.Text), XBrushes.Black, it.X, it.Y, XStringFormats.TopLeft);
+                    DrawLine(g, it.Text.Replace("\t", "    "), it.Size, XBrushes.Black, it.X, it.Y + it.Size * 0.93);
             }
         }
 

@@ -433,8 +433,8 @@ namespace Aspose.Pdf
         internal override void Draw(XGraphics g, double width, double height)
         {
             double size = Math.Max(4, Math.Min(48, 48 * width * 0.8 / Math.Max(1, Kit.Width(_text, 48))));
-            g.DrawString(_text, Kit.Font(size, _text), new XSolidBrush(XColor.FromArgb(110, 128, 128, 128)),
-                new XRect(0, 0, width, height), XStringFormats.Center);
+            Kit.DrawLine(g, _text, size, new XSolidBrush(XColor.FromArgb(110, 128, 128, 128)),
+                (width - Kit.Width(_text, size)) / 2, height / 2 + size * 0.35);
         }
     }
 
