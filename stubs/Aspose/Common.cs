@@ -125,7 +125,7 @@ namespace Aspose
                 var sb = new StringBuilder(line[0].Text);
                 for (int i = 1; i < line.Count; i++)
                     sb.Append(line[i].BoundingBox.Left - line[i - 1].BoundingBox.Right > size ? '\t' : ' ').Append(line[i].Text);
-                pp.Items.Add(new Item { X = line[0].BoundingBox.Left, Y = page.Height - line[0].Letters[0].StartBaseLine.Y - size * 0.93, Size = size, Text = Clean(sb.ToString()) });
+                pp.Items.Add(new Item { X = line[0].BoundingBox.Left, Y = page.Height - line[0].Letters[0].StartBaseLine.Y - size * Ascent, Size = size, Text = Clean(sb.ToString()) });
             }
             if (pictures)
                 foreach (var img in page.GetImages())
@@ -160,7 +160,7 @@ namespace Aspose
 
         internal static XFont Font(double size, string text = null)
         {
-            string family = text != null && text.Any(c => c >= '\u2E80') && File.Exists(FontFiles.Cjk) ? "Fallback" : "DejaVu";
+            string family = text != null && text.Any(IsCjk) && File.Exists(FontFiles.Cjk) ? "Fallback" : "DejaVu";
             lock (Fonts)
             {
                 string key = family + size;
@@ -175,11 +175,17 @@ namespace Aspose
             lock (Meter) return Runs(s).Sum(run => Meter.MeasureString(run, Font(size, run)).Width);
         }
 
-        /// <summary>A line cut where it changes between CJK text (from U+2E80) and the rest, so each run has one font.</summary>
+        /// <summary>Top of a line to its baseline, as a share of the font size (DejaVu Sans), when drawing and reading pages.</summary>
+        const double Ascent = 0.93;
+
+        /// <summary>CJK text (from U+2E80), drawn in Droid Sans Fallback.</summary>
+        static bool IsCjk(char c) => c >= '\u2E80';
+
+        /// <summary>A line cut where it changes between CJK text and the rest, so each run has one font.</summary>
         static IEnumerable<string> Runs(string s)
         {
             for (int start = 0, i = 1; i <= s.Length; i++)
-                if (i == s.Length || (s[i] >= '\u2E80') != (s[i - 1] >= '\u2E80')) { yield return s.Substring(start, i - start); start = i; }
+                if (i == s.Length || IsCjk(s[i]) != IsCjk(s[i - 1])) { yield return s.Substring(start, i - start); start = i; }
         }
 
         /// <summary>Draws a line run by run on one baseline, each run in the font that holds its glyphs.</summary>
@@ -242,7 +248,7 @@ namespace Aspose
             {
                 if (it.Image != null) g.DrawImage(PdfImage(it.Image), it.X, it.Y, it.W, it.H);
                 else if (it.Text.Trim().Length > 0)
-                    DrawLine(g, it.Text.Replace("\t", "    "), it.Size, XBrushes.Black, it.X, it.Y + it.Size * 0.93);
+                    DrawLine(g, it.Text.Replace("\t", "    "), it.Size, XBrushes.Black, it.X, it.Y + it.Size * Ascent);
             }
         }
 

@@ -432,9 +432,10 @@ namespace Aspose.Pdf
 
         internal override void Draw(XGraphics g, double width, double height)
         {
-            double size = Math.Max(4, Math.Min(48, 48 * width * 0.8 / Math.Max(1, Kit.Width(_text, 48))));
+            double width48 = Kit.Width(_text, 48);
+            double size = Math.Max(4, Math.Min(48, 48 * width * 0.8 / Math.Max(1, width48)));
             Kit.DrawLine(g, _text, size, new XSolidBrush(XColor.FromArgb(110, 128, 128, 128)),
-                (width - Kit.Width(_text, size)) / 2, height / 2 + size * 0.35);
+                (width - width48 * size / 48) / 2, height / 2 + size * 0.35);
         }
     }
 
