@@ -82,6 +82,10 @@ namespace PDFConvert.WinForm.Ucontrol
             {
                 components.Dispose();
             }
+            if (disposing && (btntimer != null))
+            {
+                btntimer.Dispose();
+            }
             base.Dispose(disposing);
         }
 

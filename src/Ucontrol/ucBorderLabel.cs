@@ -158,6 +158,8 @@ namespace PDFConvert.WinForm.Ucontrol
                 // A Solid DrawBorder line is one pixel, so this outline does not follow
                 // BorderSize.
                 System.Windows.Forms.ControlPaint.DrawBorder(graphics, rectangle, this.BorderColor, System.Windows.Forms.ButtonBorderStyle.Solid);
+                pen.Dispose();
+                brush.Dispose();
             }
         }
     }

@@ -37,6 +37,7 @@ namespace PDFConvert.WinForm.Ucontrol
             // Integer centring: a height of 30 and a font height of 12 give y = 9. TextAlign and
             // wrapping are not applied.
             g.DrawString(this.Text, f, p, new PointF(40, (this.Height - this.Font.Height) / 2));
+            p.Dispose();
         }
         protected override void Dispose(bool disposing)
         {

@@ -35,6 +35,7 @@ namespace PDFConvert.WinForm.Ucontrol
 
 		private void DrawString()
 		{
+			this.ucTransparentLabel1.Text = this.Value + "%";
 			this.lblProgressColor.Height = base.Height;
 			int top = (base.Height - this.ucTransparentLabel1.Height) / 2;
 			this.ucTransparentLabel1.Top = top;
@@ -48,7 +49,7 @@ namespace PDFConvert.WinForm.Ucontrol
 
 		public static void FillRoundRectangle(Graphics g, Brush brush, Rectangle rect, int cornerRadius)
 		{
-			using (GraphicsPath path = ucProgressBar1_.CreateRoundedRectanglePath2(rect, cornerRadius))
+			using (GraphicsPath path = ucProgressBar1_.CreateRoundedRectanglePath1(rect, cornerRadius))
 			{
 				lock (path)
 				{

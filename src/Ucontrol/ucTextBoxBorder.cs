@@ -133,6 +133,7 @@ namespace PDFConvert.WinForm.Ucontrol
             {
                 Graphics g = this.CreateGraphics();
                 TextRenderer.DrawText(g, this.BackGroundText, this.Font, this.ClientRectangle, Color.Gray, TextFormatFlags.VerticalCenter | TextFormatFlags.HorizontalCenter);
+                g.Dispose();
             }
         }
 
@@ -205,6 +206,7 @@ namespace PDFConvert.WinForm.Ucontrol
                     Graphics g = Graphics.FromHdc(hdc);
                     g.SmoothingMode = SmoothingMode.AntiAlias;
                     g.DrawRectangle(pen, 0, 0, this.Width - 1, this.Height - 1);
+                    g.Dispose();
                     pen.Dispose();
                 }
                 m.Result = IntPtr.Zero;
