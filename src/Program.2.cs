@@ -80,11 +80,11 @@ namespace PDFConvert.WinForm
                 {
                     ccTemp = "zh-cn";
                 }
-                else if (ccTemp.StartsWith("ja-jp") || ccTemp.Substring(2) == "ja-jp")
+                else if (ccTemp.StartsWith("ja-jp") || (ccTemp.Length >= 2 && ccTemp.Substring(2) == "ja-jp"))
                 {
                     ccTemp = "ja-jp";
                 }
-                else if (ccTemp.Substring(0, 5) == "zh-tw" || ccTemp.Substring(0, 5) == "zh-hk")
+                else if (ccTemp.StartsWith("zh-tw") || ccTemp.StartsWith("zh-hk"))
                 {
                     ccTemp = "zh-tw";
                 }
@@ -143,7 +143,7 @@ namespace PDFConvert.WinForm
                 progInfoValue = PDFConvert.bllBase.Version.appReg(progInfoValue);
                 mainTitle = progInfoValue;
 
-                Match m = Regex.Match(progInfoValue, @"\s(?<Result>v\d*.\d*.\d*)$" + httpVersionCurrent.Substring(0, 3));
+                Match m = Regex.Match(progInfoValue, @"\s(?<Result>v\d*.\d*.\d*)$");
                 if (m.Success)
                 {
                     mainTitleShort = m.Result("${Result}");
