@@ -153,18 +153,24 @@ namespace PDFConvert.WinForm
                   )
                 {
                     strMessage = GetINI.Language_Load(iniLanguage, Name, "frmCheckUpdate_CheckError");
-                    lblContent.Text = strMessage;
+                    OnOwnThread(delegate
+                    {
+                        lblContent.Text = strMessage;
 
-                    pbTip.BackgroundImage = System.Drawing.Image.FromFile(spathicon + "/work.png");
+                        pbTip.BackgroundImage = System.Drawing.Image.FromFile(spathicon + "/work.png");
+                    });
                     return;
                 }
                 else if (sRemoteInfo.Contains("status\":\"0"))   // 状态为0,更新失败
                 {
                     strMessage = GetINI.Language_Load(iniLanguage, Name, "frmCheckUpdate_CheckError");
-                    lblContent.Text = strMessage;
+                    OnOwnThread(delegate
+                    {
+                        lblContent.Text = strMessage;
 
-                    pbTip.BackgroundImage = System.Drawing.Image.FromFile(spathicon + "/work.png");
-                    lblConfirm.Left = (this.Width - lblConfirm.Width) / 2;
+                        pbTip.BackgroundImage = System.Drawing.Image.FromFile(spathicon + "/work.png");
+                        lblConfirm.Left = (this.Width - lblConfirm.Width) / 2;
+                    });
                     return;
                 }
 
@@ -175,42 +181,57 @@ namespace PDFConvert.WinForm
             
 
             //对比版本 新的版本小于等于当前版本，或获取的httpVersionNew为空
-            if ((!string.IsNullOrEmpty(Program.httpVersionNew) && !string.IsNullOrEmpty(oldVersion) && System.Version.Parse(Program.httpVersionNew.Trim()) <= System.Version.Parse(oldVersion.Trim())) || Program.httpVersionNew == string.Empty)//已经是最新版本
+            OnOwnThread(delegate
             {
-                strMessage = GetINI.Language_Load(iniLanguage, Name, "frmCheckUpdate_CheckError");
-                pbTip.BackgroundImage = System.Drawing.Image.FromFile(spathicon + "/work.png");
-                aleadyNew = true;
-            }
-            else      //还不是最新版本，如果需要自动升级的话
-            {
-                pbTip.BackgroundImage = System.Drawing.Image.FromFile(spathicon + "/Error.png");
-                strMessage = GetINI.Language_Load(iniLanguage, Name, "frmCheckUpdate_000_Start");
-                string[] args = new string[1];
-                args[0] = Program.httpVersionNew;
-                strMessage = GetINI.strReplace(strMessage, "%S1%", args);
-                aleadyNew = false;
-            }
+                if ((!string.IsNullOrEmpty(Program.httpVersionNew) && !string.IsNullOrEmpty(oldVersion) && System.Version.Parse(Program.httpVersionNew.Trim()) <= System.Version.Parse(oldVersion.Trim())) || Program.httpVersionNew == string.Empty)//已经是最新版本
+                {
+                    strMessage = GetINI.Language_Load(iniLanguage, Name, "frmCheckUpdate_CheckError");
+                    pbTip.BackgroundImage = System.Drawing.Image.FromFile(spathicon + "/work.png");
+                    aleadyNew = true;
+                }
+                else      //还不是最新版本，如果需要自动升级的话
+                {
+                    pbTip.BackgroundImage = System.Drawing.Image.FromFile(spathicon + "/Error.png");
+                    strMessage = GetINI.Language_Load(iniLanguage, Name, "frmCheckUpdate_000_Start");
+                    string[] args = new string[1];
+                    args[0] = Program.httpVersionNew;
+                    strMessage = GetINI.strReplace(strMessage, "%S1%", args);
+                    aleadyNew = false;
+                }
 
-            lblContent.Text = strMessage;
+                lblContent.Text = strMessage;
 
-            if (aleadyNew)
-            {
-                lblOver.Visible = false;
-                lblConfirm.Visible = true;
+                if (aleadyNew)
+                {
+                    lblOver.Visible = false;
+                    lblConfirm.Visible = true;
 
                 
 
-                lblOver.Visible = false;
-                lblConfirm.Visible = true;
-            }
-            else
-            {
-                ucProgressBar1.Left = lblContent.Left;
-                ucProgressBar1.Top = lblContent.Top - 16;
+                    lblOver.Visible = false;
+                    lblConfirm.Visible = true;
+                }
+                else
+                {
+                    ucProgressBar1.Left = lblContent.Left;
+                    ucProgressBar1.Top = lblContent.Top - 16;
 
-                lblOver.Visible = true;
-                lblConfirm.Visible = true;
-            }
+                    lblOver.Visible = true;
+                    lblConfirm.Visible = true;
+                }
+            });
+        }
+
+        /// <summary>
+        /// Runs a change of the dialog's controls on the thread that made them, once the dialog
+        /// has its window: the check and the download run on threads of their own.
+        /// </summary>
+        private void OnOwnThread(MethodInvoker change)
+        {
+            if (IsHandleCreated)
+                BeginInvoke(change);
+            else
+                change();
         }
 
         /// <summary>
@@ -220,7 +241,7 @@ namespace PDFConvert.WinForm
         /// <returns>转换后</returns>
         public static string DeUnicode(string s)
         {
-            Regex reg = new Regex(@"(?i)\\((?:u[\da-f]{4}))", RegexOptions.Compiled);
+            Regex reg = new Regex(@"(?i)\\u((?:[\da-f]{4}))", RegexOptions.Compiled);
             return reg.Replace(s, m =>
             {
                 short sr;
@@ -293,7 +314,7 @@ namespace PDFConvert.WinForm
                     osize = st.Read(bytes, 0, (int)bytes.Length);
 
                     float nPos = (float)totalDownloadByte / (float)totalBytes * 100;
-                    ucProgressBar1.Value = (int)Math.Round(((double)nPos), 0); ;
+                    OnOwnThread(delegate { ucProgressBar1.Value = (int)Math.Round(((double)nPos), 0); });
 
                     Application.DoEvents();
                 }
@@ -302,9 +323,12 @@ namespace PDFConvert.WinForm
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message + "\r\n" + urlDownload + "\r\n", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                this.DialogResult = DialogResult.Cancel;
-                this.Close();
+                OnOwnThread(delegate
+                {
+                    MessageBox.Show(ex.Message + "\r\n" + urlDownload + "\r\n", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    this.DialogResult = DialogResult.Cancel;
+                    this.Close();
+                });
                 return;
             }
 
@@ -329,16 +353,19 @@ namespace PDFConvert.WinForm
         //悬浮在上
         private void pbClose_MouseEnter(object sender, EventArgs e)
         {
+            pbClose.BackgroundImage.Dispose();
             pbClose.BackgroundImage = System.Drawing.Image.FromFile(spathicon + @"/load.png");
         }
         //离开
         private void pbClose_MouseLeave(object sender, EventArgs e)
         {
+            pbClose.BackgroundImage.Dispose();
             pbClose.BackgroundImage = System.Drawing.Image.FromFile(spathicon + @"/close.png");
         }
         //鼠标在PictureBox外按下左键事件
         private void pbClose_MouseDown(object sender, MouseEventArgs e)
         {
+            pbClose.BackgroundImage.Dispose();
             pbClose.BackgroundImage = System.Drawing.Image.FromFile(spathicon + @"/work.png");
         }
 
