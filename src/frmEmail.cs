@@ -316,15 +316,18 @@ namespace PDFConvert.WinForm
 
         private void pbClose_MouseEnter(object sender, EventArgs e)
         {
+            if (pbClose.Image != null) pbClose.Image.Dispose();
             pbClose.Image = Image.FromFile(spathicon + "Email_close_enter.png");
         }
 
         private void pbClose_MouseLeave(object sender, EventArgs e)
         {
+            if (pbClose.Image != null) pbClose.Image.Dispose();
             pbClose.Image = Image.FromFile(spathicon + "Email_close.png");
         }
         private void pbClose_MouseDown(object sender, MouseEventArgs e)
         {
+            if (pbClose.Image != null) pbClose.Image.Dispose();
             pbClose.Image = Image.FromFile(spathicon + "Email_close_click.png");
         }
         private void pbClose_MouseClick(object sender, MouseEventArgs e)
@@ -363,7 +366,7 @@ namespace PDFConvert.WinForm
                 // Subject and body are passed crosswise here: the subject gets the trimmed e-mail address
                 // + "," + version + "," + the time as yyyy-MM-dd HH:mm:ss. The body gets the user's
                 // trimmed message.
-                bool IsSuccess = SendEmail("sender@feedback.example", "YOUR_SMTP_PASSWORD", emails, content, message, null, "smtp.126.com") == 1 ? true : false;
+                bool IsSuccess = SendEmail("sender@feedback.example", PDFConvert.bllBase.ini_config.read_ini("mail password", ".\\system.ini"), emails, content, message, null, "smtp.126.com") == 1 ? true : false;
                 if (IsSuccess)
                 {
                     string prompTitle = PDFConvert.bllBase.GetINI.Language_Load(iniLanguage, this.Name, "lblPromp");
@@ -432,6 +435,11 @@ namespace PDFConvert.WinForm
             {
                 return 0;
             }
+            finally
+            {
+                msg.Dispose();
+                client.Dispose();
+            }
         }
 
         private void lblConfirm_MouseClick(object sender, MouseEventArgs e)
@@ -465,7 +473,7 @@ namespace PDFConvert.WinForm
                 // Subject and body are passed crosswise here: the subject gets the trimmed e-mail address
                 // + "," + version + "," + the time as yyyy-MM-dd HH:mm:ss. The body gets the user's
                 // trimmed message.
-                bool IsSuccess = SendEmail("sender@feedback.example", "YOUR_SMTP_PASSWORD", emails, content, message, null, "smtp.126.com") == 1 ? true : false;
+                bool IsSuccess = SendEmail("sender@feedback.example", PDFConvert.bllBase.ini_config.read_ini("mail password", ".\\system.ini"), emails, content, message, null, "smtp.126.com") == 1 ? true : false;
                 if (IsSuccess)
                 {
                     string prompTitle = PDFConvert.bllBase.GetINI.Language_Load(iniLanguage, this.Name, "lblPromp");
