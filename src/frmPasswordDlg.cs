@@ -299,17 +299,20 @@ namespace PDFConvert.WinForm
 
         private void pbClose_MouseEnter(object sender, EventArgs e)
         {
+            pbClose.BackgroundImage.Dispose();
             pbClose.BackgroundImage = Image.FromFile(spathicon + "closeMouseOver.png");//绑定鼠标划过图片
         }
 
         private void pbClose_MouseLeave(object sender, EventArgs e)
         {
+            pbClose.BackgroundImage.Dispose();
             pbClose.BackgroundImage = Image.FromFile(spathicon + "close.png");//绑定图片
         }
 
         private void pbClose_MouseDown(object sender, MouseEventArgs e)
         {
-            pbClose.Image = Image.FromFile(spathicon + "close.png");
+            pbClose.BackgroundImage.Dispose();
+            pbClose.BackgroundImage = Image.FromFile(spathicon + "close.png");
         }
 
         private void lblConfirm_MouseClick(object sender, MouseEventArgs e)

@@ -100,17 +100,20 @@ namespace PDFConvert.WinForm
 
         private void pbClose_MouseEnter(object sender, EventArgs e)
         {
+            pbClose.BackgroundImage.Dispose();
             pbClose.BackgroundImage = Image.FromFile(pathicon + "/关闭X.png");
         }
 
         private void pbClose_MouseLeave(object sender, EventArgs e)
         {
+            pbClose.BackgroundImage.Dispose();
             pbClose.BackgroundImage = Image.FromFile(pathicon + "/关闭.png");
         }
 
         private void pbClose_MouseDown(object sender, MouseEventArgs e)
         {
-            pbClose.Image = Image.FromFile(pathicon + "/关闭S.png");
+            pbClose.BackgroundImage.Dispose();
+            pbClose.BackgroundImage = Image.FromFile(pathicon + "/关闭S.png");
         }
         #endregion
         #region lblOver事件

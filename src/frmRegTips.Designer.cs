@@ -91,17 +91,20 @@ namespace  PDFConvert.WinForm
 
         private void pbClose_MouseEnter(object sender, EventArgs e)
         {
+            pbClose.BackgroundImage.Dispose();
             pbClose.BackgroundImage = Image.FromFile(pathicon + @"friday-close-r.png");
         }
 
         private void pbClose_MouseLeave(object sender, EventArgs e)
         {
+            pbClose.BackgroundImage.Dispose();
             pbClose.BackgroundImage = Image.FromFile(pathicon + @"friday-close.png");
         }
 
         private void pbClose_MouseDown(object sender, MouseEventArgs e)
         {
-            pbClose.Image = Image.FromFile(pathicon + @"friday-close-d.png");
+            pbClose.BackgroundImage.Dispose();
+            pbClose.BackgroundImage = Image.FromFile(pathicon + @"friday-close-d.png");
         }
 
         private void lblOver_MouseClick(object sender, MouseEventArgs e)
@@ -296,6 +299,7 @@ namespace  PDFConvert.WinForm
             this.Controls.Add(this.pbClose);
             this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
             this.Name = "frmRegTips";
+            this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.frmRegTips_KeyDown);
             this.Text = "Dialog";
             ((System.ComponentModel.ISupportInitialize)(this.pbClose)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.pbShow1)).EndInit();
