@@ -67,7 +67,11 @@ namespace PDFConvert.Tests
             string pdf = Support.MakePdf(folder, "handed.pdf", 1);
             try
             {
-                Process first = Process.Start(new ProcessStartInfo("mono", "PDFConvert.exe \"" + pdf + "\"") { UseShellExecute = false, WorkingDirectory = Application.StartupPath });
+                // With no language in system.ini the program takes the culture's: the C locale's is "".
+                new ini_config(".\\system.ini").write_ini("language", "", ".\\system.ini");
+                ProcessStartInfo start = new ProcessStartInfo("mono", "PDFConvert.exe \"" + pdf + "\"") { UseShellExecute = false, WorkingDirectory = Application.StartupPath };
+                start.EnvironmentVariables["LANG"] = start.EnvironmentVariables["LC_ALL"] = "C";
+                Process first = Process.Start(start);
                 try
                 {
                     // Main records the file under "setup"; the window of the first run writes
@@ -177,6 +181,23 @@ namespace PDFConvert.Tests
                 Assert.Contains("3.1.0", Support.Field<Label>(check, "lblContent").Text);
                 Assert.DoesNotContain("%S1%", Support.Field<Label>(check, "lblContent").Text);
                 Assert.Equal("http://www.update.example/download/setup.exe", typeof(frmCheckUpdate).GetField("urlDownload", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null));
+
+                // The open dialog checks on a thread of its own and shows the answer on its own thread.
+                Program.httpVersionNew = "";
+                using (frmCheckUpdate dialog = new frmCheckUpdate())
+                {
+                    Label content = Support.Field<Label>(dialog, "lblContent");
+                    int shownOn = 0;
+                    content.TextChanged += (sender, e) => shownOn = Thread.CurrentThread.ManagedThreadId;
+                    dialog.Show();
+                    for (int i = 0; i < 50 && !content.Text.Contains("3.1.0"); i++)
+                    {
+                        Thread.Sleep(100);
+                        Application.DoEvents();
+                    }
+                    Assert.Contains("3.1.0", content.Text);
+                    Assert.Equal(Thread.CurrentThread.ManagedThreadId, shownOn);
+                }
             }
         }
 
