@@ -292,10 +292,7 @@ namespace PDFConvert.WinForm
 
                 }
             }
-            catch (Exception ex)
-            {
-                ex.ToString();
-            }
+            catch { (lv.Tag as ItemInfomation).HasError = true; UpdateProcess(dlg as frmMainInfo, lv, 100); }
 
         }
         #region PDF to 各种类型
@@ -552,10 +549,7 @@ namespace PDFConvert.WinForm
                     FileToWord_Page_Stream(dlg, startBar, endBar, pdfDoc, docXOptions, outPath, pageLst, lv);
                 }
             }
-            catch (Exception ex)
-            {
-                ex.ToString();
-            }
+            catch { (lv.Tag as ItemInfomation).HasError = true; UpdateProcess(dlg as frmMainInfo, lv, 100); }
         }
 
         /// <summary>
@@ -634,10 +628,7 @@ namespace PDFConvert.WinForm
 
                 Fconstant.memoryDispose(this);
             }
-            catch (Exception ex)
-            {
-                ex.ToString();
-            }
+            catch { (lv.Tag as ItemInfomation).HasError = true; UpdateProcess(dlg as frmMainInfo, lv, 100); }
         }
         #endregion
     }

@@ -54,6 +54,20 @@ namespace PDFConvert.Tests
         }
 
         [Fact]
+        public void AWordOutputThatCannotBeSavedFailsTheItem()
+        {
+            frmMainInfo main = Support.Window(Fconstant.FORMAT.PDF_WORD, folder, Support.MakePdf(folder, "three.pdf", 3));
+
+            // The output is open elsewhere, as in Word.
+            using (File.Open(Path.Combine(folder, "three.docx"), FileMode.Create, FileAccess.ReadWrite, FileShare.None))
+            {
+                main.ConvertList();
+            }
+
+            Assert.Equal(StatusType.Error, Support.Item(main, 0).Status);
+        }
+
+        [Fact]
         public void PdfToExcelPutsEachPageOnASheet()
         {
             frmMainInfo main = Support.Window(Fconstant.FORMAT.PDF_EXCEL, folder, Support.MakePdf(folder, "three.pdf", 3));
