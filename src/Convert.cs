@@ -159,8 +159,9 @@ namespace PDFConvert.WinForm
                         //检测密码是否正确
                         try
                         {
-                            // A new stream is opened for each password attempt, and the document
-                            // is loaded with the entered password.
+                            // A new stream is opened for each password attempt, once the previous
+                            // one is closed, and the document is loaded with the entered password.
+                            fileStream.Dispose();
                             fileStream = new System.IO.FileStream(file_path, FileMode.Open, FileAccess.Read);
                             pdf_doc = new Aspose.Pdf.Document(fileStream, dlg.new_password);
                             pages = pdf_doc.Pages.Count;
@@ -187,8 +188,13 @@ namespace PDFConvert.WinForm
                         MessageBox.Show(msg, cap, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         CloseDirect = true;
                     }
-                    fileStream.Close();
-                    fileStream.Dispose();
+                    // A document loaded with the password keeps reading its stream, which
+                    // Dispose closes; only a stream no document was loaded from is closed here.
+                    if (isKeyErr)
+                    {
+                        fileStream.Close();
+                        fileStream.Dispose();
+                    }
                 }
                 #endregion
             }
