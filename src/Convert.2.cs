@@ -447,7 +447,7 @@ namespace PDFConvert.WinForm
             int num2 = 100;
             // Without ';' there is one range and one output file. Otherwise each range gets its
             // own file, named by appending the range to the base path.
-            if (!strPages.Contains(";"))
+            if (strPages == null || !strPages.Contains(";"))
             {
                 this.outPath = outpath_all;
                 this.FileToExcel(outPath, num1, num2, strPages, dlg, fileType, lv);

@@ -174,7 +174,7 @@ namespace PDFConvert.WinForm
             // A single range uses the whole 5..100 span.
             int k = 5;
             int i = 100;
-            if (curName.Contains(fRetSql.ToDString(1788340)) == false)
+            if (curName == null || curName.Contains(fRetSql.ToDString(1788340)) == false)
             {
                 outPath = temppath;
                 FileToPPT(outPath, k, i, curName, dlg, fileType, lv);
@@ -635,7 +635,7 @@ namespace PDFConvert.WinForm
             }
             int k = 5;
             int i = 100;
-            if (curName.Contains(fRetSql.ToDString(1788340)) == false)
+            if (curName == null || curName.Contains(fRetSql.ToDString(1788340)) == false)
             {
                 outPath = temppath;
                 FileToHTML(outPath, k, i, curName, dlg, fileType, lv);

@@ -319,7 +319,7 @@ namespace PDFConvert.WinForm
             int endRate = 100;
 
             // With no ';' there is a single range, or none, and one output file.
-            if (!pageNums.Contains(";"))
+            if (pageNums == null || !pageNums.Contains(";"))
             {
                 outPath = outPath1;
                 FileToWord(outPath, startRate, endRate, pageNums, dlg, fileType, lv);
