@@ -421,9 +421,9 @@ namespace PDFConvert.WinForm
         #region Private Methods
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void PagePrompt(int Vindex, int Pcount)
+        private void PagePrompt(Form dlg, int Vindex, int Pcount)
         {
-            frmMainInfo mainInfo = new frmMainInfo();
+            var mainInfo = dlg as frmMainInfo;
             string filePath = ((Ucontrol.ItemInfomation)(mainInfo.lviewFile.Items[Vindex].Tag)).FileFullPath;
             string path = System.IO.Path.GetFileName(filePath);
             string pptitle = PDFConvert.bllBase.GetINI.Language_Load(strLan, "Prompt", "PPprompt");
