@@ -573,7 +573,7 @@ namespace PDFConvert.WinForm
                     else
                     {
                         enPdfDoc1.Save(outPath, xlsOptions);
-                        UpdateProcess(mainInfo, lv, 100);
+                        UpdateProcess(mainInfo, lv, endBar);
                     }
                     return;
                 }
