@@ -536,7 +536,11 @@ namespace PDFConvert.WinForm
 
                 fso1.Close();
                 fso1.Dispose();
-                ppt1.Dispose();
+                // The first batch is the result, so only later batches are disposed.
+                if (k != 1)
+                {
+                    ppt1.Dispose();
+                }
                 if (System.IO.File.Exists(tmppath1))
                 {
                     System.IO.File.Delete(tmppath1);
@@ -591,7 +595,6 @@ namespace PDFConvert.WinForm
                     Aspose.Slides.IPPImage imgx = resPPT.Images.AddImage(new Bitmap(imgStream));
                     Aspose.Slides.IPictureFrame pf = mySlide.Shapes.AddPictureFrame(Aspose.Slides.ShapeType.Rectangle, 0, 0, (float)pdfDoc.Pages[i].Rect.Width, (float)pdfDoc.Pages[i].Rect.Height, imgx);
                     pf.LineFormat.FillFormat.FillType = Aspose.Slides.FillType.Picture;
-                    resPPT.Slides.AddClone(mySlide);
                     if (startRate == 50)
                     {
                         // For example, page 10 of 20 gives 10 * 49 / 20 + 50 = 74.
@@ -616,6 +619,9 @@ namespace PDFConvert.WinForm
             // Drops the default slide a new presentation starts with.
             resPPT.Slides.RemoveAt(0);
             resPPT.Save(SaveFilePath, Aspose.Slides.Export.SaveFormat.Pptx);
+            resPPT.Dispose();
+            pdfDoc.Dispose();
+            s.Close();
             UpdateProcess(mainInfo, lv, 100);
         }
 
