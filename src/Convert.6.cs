@@ -494,7 +494,14 @@ namespace PDFConvert.WinForm
                                 MessageBox.Show(strCanot, strCanTip, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                             }
                         }
-
+                        // A file whose password prompt was cancelled is marked failed and left
+                        // out of the merge.
+                        if (document2 == null)
+                        {
+                            ((ItemInfomation)mainInfo.lviewFile.Items[index].Tag).HasError = true;
+                            this.UpdateProcess(mainInfo, mainInfo.lviewFile.Items[index], 100);
+                            continue;
+                        }
 
                         int Pcount = document2.Pages.Count;
                         // Each file is capped at 5 pages when the copy is unregistered.
@@ -565,6 +572,8 @@ namespace PDFConvert.WinForm
             }
             catch
             {
+                ((ItemInfomation)lv.Tag).HasError = true;
+                this.UpdateProcess(mainInfo, lv, 100);
             }
         }
 
