@@ -420,9 +420,9 @@ namespace PDFConvert.WinForm
                 Byte[] bytes = new Byte[fs.Length];
                 fs.Read(bytes, 0, int.Parse(fs.Length.ToString()));
                 MemoryStream ms = new MemoryStream(bytes);
-                Bitmap bitmap = new Bitmap(fs);
                 fs.Close();
                 fs.Dispose();
+                Bitmap bitmap = new Bitmap(ms);
                 // Zero margins and a page size equal to the bitmap's pixel size make the image
                 // fill the page. One pixel maps to one page unit.
                 page.PageInfo.Margin.Bottom = 0;
@@ -431,6 +431,7 @@ namespace PDFConvert.WinForm
                 page.PageInfo.Margin.Right = 0;
                 page.SetPageSize(bitmap.Width, bitmap.Height);
                 page.CropBox = new Aspose.Pdf.Rectangle(0, 0, (float)bitmap.Width, (float)bitmap.Height);
+                bitmap.Dispose();
                 Aspose.Pdf.Image pdfImage = new Aspose.Pdf.Image();
                 page.Paragraphs.Add(pdfImage);
                 pdfImage.ImageStream = ms;
@@ -459,7 +460,9 @@ namespace PDFConvert.WinForm
             {
                 imageStamp = new ImageStamp(Fconstant.g_WaterSettings.imageStamp);
             }
-            Fwatermark.PdfWaterMark(new Aspose.Pdf.Document(fileSavePath), textStamp, imageStamp).Save(fileSavePath);
+            Aspose.Pdf.Document markedDoc = Fwatermark.PdfWaterMark(new Aspose.Pdf.Document(fileSavePath), textStamp, imageStamp);
+            markedDoc.Save(fileSavePath);
+            markedDoc.Dispose();
 
         }
         /// <summary>
@@ -480,15 +483,16 @@ namespace PDFConvert.WinForm
             Bitmap bitmap;
             using (ms)
             {
-                bitmap = new Bitmap(fs);
                 fs.Close();
                 fs.Dispose();
+                bitmap = new Bitmap(ms);
                 page.PageInfo.Margin.Bottom = 0;
                 page.PageInfo.Margin.Top = 0;
                 page.PageInfo.Margin.Left = 0;
                 page.PageInfo.Margin.Right = 0;
                 page.SetPageSize(bitmap.Width, bitmap.Height);
                 page.CropBox = new Aspose.Pdf.Rectangle(0, 0, (float)bitmap.Width, (float)bitmap.Height);
+                bitmap.Dispose();
                 Aspose.Pdf.Image pdfImage = new Aspose.Pdf.Image();
                 page.Paragraphs.Add(pdfImage);
                 pdfImage.ImageStream = ms;

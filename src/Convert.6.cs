@@ -376,7 +376,9 @@ namespace PDFConvert.WinForm
                 Aspose.Pdf.ImageStamp isp = (Fconstant.g_WaterSettings.int_mode == 2 && Fconstant.g_WaterSettings.imageStamp.Length > 0) ? new Aspose.Pdf.ImageStamp(Fconstant.g_WaterSettings.imageStamp) : null;
                 if (tsp != null || isp != null)
                 {
-                    Fwatermark.PdfWaterMark(new Aspose.Pdf.Document(this.outPath), tsp, isp).Save(this.outPath);
+                    Aspose.Pdf.Document markedDoc = Fwatermark.PdfWaterMark(new Aspose.Pdf.Document(this.outPath), tsp, isp);
+                    markedDoc.Save(this.outPath);
+                    markedDoc.Dispose();
                 }
 
 
