@@ -117,7 +117,7 @@ namespace PDFConvert.WinForm
                                 pdfDoc02.Pages.Delete(new int[] { i });
                         }
                         string strPageAll = GetINI.Language_Load(strLan, "PageArea", "strPageAll");
-                        if (strPages != string.Empty && !strPages.Contains(strPageAll) && newstartBar == 0)
+                        if (!string.IsNullOrEmpty(strPages) && !strPages.Contains(strPageAll) && newstartBar == 0)
                         {
                             string strNewPages03 = Fpagenum.numberDeduction(strPages, strappTips, totalPage);
                             List<int> lstPages03 = Fpagenum.GetPage(Fpagenum.strMergeNum(strNewPages03, true), totalPage, strappTips);
@@ -525,7 +525,7 @@ namespace PDFConvert.WinForm
 
             int startBar = 5;
             int endBar = 100;
-            if (pageRangeSave.Contains(";") == false)
+            if (pageRangeSave == null || pageRangeSave.Contains(";") == false)
             {
                 outPath = outPath02;
                 FileToTXT(outPath, startBar, endBar, pageRangeSave, dlg, fileType, lv);

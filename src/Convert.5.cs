@@ -315,7 +315,7 @@ namespace PDFConvert.WinForm
             int startBar = 5;
             int endBar = 100;
             // Without a split marker there is one pass using the whole 5..100 bar.
-            if (!strPages.Contains(Con.Msg(id:"split")))
+            if (strPages == null || !strPages.Contains(Con.Msg(id:"split")))
             {
 
                 outPath = tmpPath;
@@ -699,7 +699,7 @@ namespace PDFConvert.WinForm
                 int startBar = 5;
                 int endBar = 100;
 
-                if (!strPages.Contains(Con.Msg(id:"split")))
+                if (strPages == null || !strPages.Contains(Con.Msg(id:"split")))
                 {
 
                     outPath = tmpPath;
