@@ -516,11 +516,12 @@ namespace PDFConvert.WinForm
                             strfile = JpgFile + Con.Msg(id: "TIFF");
                             // TIFF output goes through a BMP written beside the target, which
                             // System.Drawing then re-encodes. The Bitmap is disposed to release
-                            // its lock on that BMP.
+                            // its lock on that BMP, which is then deleted.
                             bmpdev.Process(PdfFile.Pages[curPage], JpgFile + Con.Msg(id: "BMP"));
                             Bitmap b = new Bitmap(JpgFile + Con.Msg(id: "BMP"));
                             b.Save(strfile, ImageFormat.Tiff);
                             b.Dispose();
+                            File.Delete(JpgFile + Con.Msg(id: "BMP"));
                             break;
                         case Fconstant.picFormat.PDFToWMF:
                             strfile = JpgFile + Con.Msg(id: "WMF");
@@ -529,6 +530,7 @@ namespace PDFConvert.WinForm
                             Bitmap b1 = new Bitmap(JpgFile + Con.Msg(id: "BMP"));
                             b1.Save(strfile, ImageFormat.Wmf);
                             b1.Dispose();
+                            File.Delete(JpgFile + Con.Msg(id: "BMP"));
                             break;
                     }
                     // strfile stays empty when pictureFormat matches no case, and the recorded
@@ -660,7 +662,8 @@ namespace PDFConvert.WinForm
                         SheetRender sr = new SheetRender(sheet, iOpt);
                         // Only the first rendered page of each sheet is saved.
                         Bitmap bmp = sr.ToImage(0);
-                        bmp.Save(strfile);
+                        bmp.Save(strfile, iOpt.ImageFormat);
+                        bmp.Dispose();
                         if (!string.IsNullOrEmpty(strfile))
                         {
                             ((ItemInfomation) (lv.Tag)).FileFullConvertPath = strfile;
