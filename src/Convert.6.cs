@@ -173,10 +173,12 @@ namespace PDFConvert.WinForm
                                         break;
                                 }
                                 isConvert = true;
-
+                                img.Dispose();
+                                ms.Dispose();
                             }
                             catch
                             {
+                                ((ItemInfomation)lv.Tag).HasError = true;
                             }
                         }
                     }
@@ -471,12 +473,11 @@ namespace PDFConvert.WinForm
                             {
                                 try
                                 {
-                                    FileStream file_stream = new FileStream(fileFullPath, System.IO.FileMode.Open, System.IO.FileAccess.Read);
-                                    document2 = new Aspose.Pdf.Document(file_stream, frmPasswordDlg.new_password);
+                                    using (FileStream file_stream = new FileStream(fileFullPath, System.IO.FileMode.Open, System.IO.FileAccess.Read))
+                                    {
+                                        document2 = new Aspose.Pdf.Document(file_stream, frmPasswordDlg.new_password);
+                                    }
                                     isPwdIn = false;
-
-                                    file_stream.Close();
-                                    file_stream.Dispose();
                                 }
                                 catch
                                 {

@@ -625,6 +625,8 @@ namespace PDFConvert.WinForm
                 OpotimizeOption.ImageQuality = 30;
                 NewDoc_compressed.OptimizeResources(OpotimizeOption);
                 NewDoc_compressed.Save(outPath);
+                NewDoc_compressed.FreeMemory();
+                NewDoc_compressed.Dispose();
                 #endregion
 
                 #region 内存清理
