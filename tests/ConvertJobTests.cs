@@ -262,7 +262,7 @@ namespace PDFConvert.Tests
         }
 
         [Fact]
-        public void MergingSkipsAFileWhosePasswordIsCancelled()
+        public void AMergeLeavesOutACancelledFileAndFailsWhenItCannotBeSaved()
         {
             frmMainInfo main = Support.Window(Fconstant.FORMAT.PDF_MERGE, Path.Combine(folder, "out"),
                 Support.MakePdf(folder, "a.pdf", 2), Support.MakePdf(folder, "secret.pdf", 2, userPassword: "right"), Support.MakePdf(folder, "b.pdf", 3));
@@ -271,14 +271,10 @@ namespace PDFConvert.Tests
 
             Assert.Equal(5, Support.PdfPages(Directory.GetFiles(Path.Combine(folder, "out")).Single()));
             Assert.Equal(StatusType.Error, Support.Item(main, 1).Status);
-        }
 
-        [Fact]
-        public void AMergeThatCannotBeSavedIsMarkedFailed()
-        {
             // A folder already holds the merged file's name.
-            Directory.CreateDirectory(Path.Combine(folder, "out", "merged_a_b.pdf"));
-            frmMainInfo main = Support.Window(Fconstant.FORMAT.PDF_MERGE, Path.Combine(folder, "out"), Support.MakePdf(folder, "a.pdf", 2), Support.MakePdf(folder, "b.pdf", 3));
+            Directory.CreateDirectory(Path.Combine(folder, "blocked", "merged_a_b.pdf"));
+            main = Support.Window(Fconstant.FORMAT.PDF_MERGE, Path.Combine(folder, "blocked"), Support.MakePdf(folder, "a.pdf", 2), Support.MakePdf(folder, "b.pdf", 3));
 
             main.ConvertList();
 
