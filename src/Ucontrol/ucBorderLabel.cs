@@ -21,7 +21,6 @@ namespace PDFConvert.WinForm.Ucontrol
         private GraphicsPath drawPath;
         private SolidBrush forecolorBrush;
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected override void Dispose(bool disposing)
         {
             // The pen, path and brush belong to this control and are released only on explicit
@@ -38,7 +37,6 @@ namespace PDFConvert.WinForm.Ucontrol
             base.Dispose(disposing);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
@@ -54,7 +52,6 @@ namespace PDFConvert.WinForm.Ucontrol
             this.ResumeLayout(false);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public ucBorderLabel()
         {
             LOES243EbYKmKmg9PG.GnrIWmdSCJyrvlrpKd.pqRx9nrzcfaN8();
@@ -76,9 +73,7 @@ namespace PDFConvert.WinForm.Ucontrol
         [System.ComponentModel.Browsable(true)]
         public float BorderSize
         {
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get { return this.borderSize; }
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set
             {
                 this.borderSize = value;
@@ -104,9 +99,7 @@ namespace PDFConvert.WinForm.Ucontrol
         [System.ComponentModel.Description("The border color of this component")]
         public System.Drawing.Color BorderColor
         {
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get { return this.borderColor; }
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set
             {
                 this.borderColor = value;
@@ -120,14 +113,12 @@ namespace PDFConvert.WinForm.Ucontrol
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected override void OnBackColorChanged(System.EventArgs e)
         {
             base.OnBackColorChanged(e);
             this.Invalidate();
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected override void OnForeColorChanged(System.EventArgs e)
         {
             // The brush follows ForeColor and is updated before base raises ForeColorChanged.
@@ -136,30 +127,22 @@ namespace PDFConvert.WinForm.Ucontrol
             this.Invalidate();
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected override void OnPaint(System.Windows.Forms.PaintEventArgs e)
         {
             base.OnPaint(e);
             // Nothing beyond the base label is drawn while BorderColor is White.
             if (this.BorderColor != System.Drawing.Color.White)
             {
-                System.Drawing.Graphics graphics = e.Graphics;
-
-                System.Drawing.SolidBrush brush = new System.Drawing.SolidBrush(this.BorderColor);
-                System.Drawing.Pen pen = new System.Drawing.Pen(brush, 1f);
                 // Keeps the standard Label border off so only the drawn border shows.
                 this.BorderStyle = System.Windows.Forms.BorderStyle.None;
                 this.BackColor = this.BackColor;
-                pen.Color = System.Drawing.Color.White;
                 // DrawBorder puts right and bottom lines at x+width-1 and y+height-1. For a 100x30
                 // label the lines run at x=1 and x=99, y=1 and y=29, leaving column 0 and row 0
                 // unpainted.
                 System.Drawing.Rectangle rectangle = new System.Drawing.Rectangle(1, 1, this.Width - 1, this.Height - 1);
                 // A Solid DrawBorder line is one pixel, so this outline does not follow
                 // BorderSize.
-                System.Windows.Forms.ControlPaint.DrawBorder(graphics, rectangle, this.BorderColor, System.Windows.Forms.ButtonBorderStyle.Solid);
-                pen.Dispose();
-                brush.Dispose();
+                System.Windows.Forms.ControlPaint.DrawBorder(e.Graphics, rectangle, this.BorderColor, System.Windows.Forms.ButtonBorderStyle.Solid);
             }
         }
     }
