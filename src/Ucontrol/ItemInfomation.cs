@@ -8,13 +8,13 @@ namespace PDFConvert.WinForm.Ucontrol
 	/// </summary>
 	public class ItemInfomation
 	{
-		private string v_convertformat;
+		private string m_ConvertFormat;
 
 		private StatusType m_Status;
 
 		private int m_PersentValue;
 
-		private string m_PresentStr;
+		private string m_PersentStr;
 
 		private bool m_HasError;
 
@@ -91,11 +91,11 @@ namespace PDFConvert.WinForm.Ucontrol
 		{
 			get
 			{
-				return this.m_PresentStr;
+				return this.m_PersentStr;
 			}
 			set
 			{
-				this.m_PresentStr = value;
+				this.m_PersentStr = value;
 			}
 		}
 
@@ -103,11 +103,11 @@ namespace PDFConvert.WinForm.Ucontrol
 		{
 			get
 			{
-				return this.v_convertformat;
+				return this.m_ConvertFormat;
 			}
 			set
 			{
-				this.v_convertformat = value;
+				this.m_ConvertFormat = value;
 			}
 		}
 
@@ -177,8 +177,8 @@ namespace PDFConvert.WinForm.Ucontrol
 
 		public ItemInfomation(string fileFullPath)
 		{
-			this.v_convertformat = "";
-			this.m_PresentStr = "";
+			this.m_ConvertFormat = "";
+			this.m_PersentStr = "";
 			this.m_HasError = false;
 			this.m_pageRange = "";
 			this.FileFullPath = fileFullPath;
@@ -211,8 +211,7 @@ namespace PDFConvert.WinForm.Ucontrol
 			text = text.Replace(".", string.Empty);
 			// The comparison ignores case and the dot, so "Report.PDF" matches "pdf". Only the
 			// last extension counts.
-			string text2 = text.ToLower();
-			switch (text2)
+			switch (text.ToLower())
 			{
 				case "mobi":
 					return FileTypeDefine.MOBI;

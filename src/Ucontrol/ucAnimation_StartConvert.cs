@@ -14,8 +14,8 @@ namespace PDFConvert.WinForm.Ucontrol
         private string imgFN = string.Empty;
         private int aniCount = 6;
         public bool runtimes = false;
-        int incementCur = 1;
-        private System.Windows.Forms.Timer btntimer;
+        int currentFrame = 1;
+        private System.Windows.Forms.Timer frameTimer;
 
         public ucAnimation_StartConvert()
         {
@@ -41,20 +41,20 @@ namespace PDFConvert.WinForm.Ucontrol
         {
             // filePath is a prefix joined directly with the frame number and a fixed suffix, so a
             // folder needs its trailing separator.
-            string imgFileName = this.imgFN + incementCur.ToString() + PRyNfW6mjuaTGj2S0j.x2e4SAFyXo7xT4t2H1.x18ZyIKtY(4722);
+            string imgFileName = this.imgFN + currentFrame.ToString() + PRyNfW6mjuaTGj2S0j.x2e4SAFyXo7xT4t2H1.x18ZyIKtY(4722);
             pictureBox1.BackgroundImage = Image.FromFile(imgFileName);
             // The counter runs 1..6, then wraps. Replaced frames are not disposed here; the
             // collection after each full cycle lets finalizers release them.
-            incementCur++;
-            if (incementCur > aniCount)
+            currentFrame++;
+            if (currentFrame > aniCount)
             {
-                incementCur = 1;
+                currentFrame = 1;
                 GC.Collect();
                 GC.WaitForPendingFinalizers();
             }
         }
 
-        private void ucWaiting_StartConvert_Load(object sender, EventArgs e)
+        private void ucAnimation_StartConvert_Load(object sender, EventArgs e)
         {
             bool imgLoaded = true;
             for (int i = 1; i <= aniCount; i++)
@@ -68,11 +68,11 @@ namespace PDFConvert.WinForm.Ucontrol
             // One missing frame leaves the timer uncreated, so the panel stays blank.
             if (imgLoaded)
             {
-                btntimer = new Timer();
+                frameTimer = new Timer();
                 // Six frames at 200 ms give a 1.2 s cycle.
-                btntimer.Interval = 200;
-                btntimer.Enabled = true;
-                btntimer.Tick += new EventHandler(timer_Tick);
+                frameTimer.Interval = 200;
+                frameTimer.Enabled = true;
+                frameTimer.Tick += new EventHandler(timer_Tick);
             }
         }
 
@@ -82,9 +82,9 @@ namespace PDFConvert.WinForm.Ucontrol
             {
                 components.Dispose();
             }
-            if (disposing && (btntimer != null))
+            if (disposing && (frameTimer != null))
             {
-                btntimer.Dispose();
+                frameTimer.Dispose();
             }
             base.Dispose(disposing);
         }
@@ -104,14 +104,14 @@ namespace PDFConvert.WinForm.Ucontrol
             this.pictureBox1.TabIndex = 0;
             this.pictureBox1.TabStop = false;
             // 
-            // ucWaiting_StartConvert
+            // ucAnimation_StartConvert
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
             this.BackgroundImageLayout = System.Windows.Forms.ImageLayout.None;
             this.Controls.Add(this.pictureBox1);
             this.Name = PRyNfW6mjuaTGj2S0j.x2e4SAFyXo7xT4t2H1.x18ZyIKtY(4760);
             this.Size = new System.Drawing.Size(220, 85);
-            this.Load += new System.EventHandler(this.ucWaiting_StartConvert_Load);
+            this.Load += new System.EventHandler(this.ucAnimation_StartConvert_Load);
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).EndInit();
             this.ResumeLayout(false);
 

@@ -32,12 +32,11 @@ namespace PDFConvert.WinForm.Ucontrol
             Graphics g = pe.Graphics;
             g.Clear(this.BackColor);
             if (BackgroundImg != null) g.DrawImage(BackgroundImg, 0, 0, this.Width, this.Height);
-            Brush p = new SolidBrush(this.ForeColor);
-            Font f = this.Font;
+            Brush brush = new SolidBrush(this.ForeColor);
             // Integer centring: a height of 30 and a font height of 12 give y = 9. TextAlign and
             // wrapping are not applied.
-            g.DrawString(this.Text, f, p, new PointF(40, (this.Height - this.Font.Height) / 2));
-            p.Dispose();
+            g.DrawString(this.Text, this.Font, brush, new PointF(40, (this.Height - this.Font.Height) / 2));
+            brush.Dispose();
         }
         protected override void Dispose(bool disposing)
         {

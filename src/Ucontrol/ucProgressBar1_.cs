@@ -11,7 +11,7 @@ namespace PDFConvert.WinForm.Ucontrol
 	/// </summary>
 	public class ucProgressBar1_ : UserControl
 	{
-		private int m_BackGroundText;
+		private int m_Value;
 		private IContainer components;
 		private Label lblProgressColor;
 		private ucTransparentLabel ucTransparentLabel1;
@@ -29,22 +29,18 @@ namespace PDFConvert.WinForm.Ucontrol
 			this.lblProgressColor.Left = 0;
 			this.lblProgressColor.Height = base.Height;
 			// Centres the label vertically, e.g. Height 30 and label 19 gives top 5.
-			int top = (base.Height - this.ucTransparentLabel1.Height) / 2;
-			this.ucTransparentLabel1.Top = top;
+			this.ucTransparentLabel1.Top = (base.Height - this.ucTransparentLabel1.Height) / 2;
 		}
 
 		private void DrawString()
 		{
 			this.ucTransparentLabel1.Text = this.Value + "%";
 			this.lblProgressColor.Height = base.Height;
-			int top = (base.Height - this.ucTransparentLabel1.Height) / 2;
-			this.ucTransparentLabel1.Top = top;
-			int left = (base.Width - this.ucTransparentLabel1.Width) / 2;
-			this.ucTransparentLabel1.Left = left;
+			this.ucTransparentLabel1.Top = (base.Height - this.ucTransparentLabel1.Height) / 2;
+			this.ucTransparentLabel1.Left = (base.Width - this.ucTransparentLabel1.Width) / 2;
 			// Value is a percentage of the control width, e.g. Width 195 and Value 40 gives 78 px.
 			// Multiplying before dividing keeps integer precision.
-			int width = base.Width * this.Value / 100;
-			this.lblProgressColor.Width = width;
+			this.lblProgressColor.Width = base.Width * this.Value / 100;
 		}
 
 		public static void FillRoundRectangle(Graphics g, Brush brush, Rectangle rect, int cornerRadius)
@@ -85,11 +81,11 @@ namespace PDFConvert.WinForm.Ucontrol
 		{
 			get
 			{
-				return this.m_BackGroundText;
+				return this.m_Value;
 			}
 			set
 			{
-				this.m_BackGroundText = value;
+				this.m_Value = value;
 				// Passing false leaves child controls un-invalidated, so the labels repaint
 				// through their own resize and move.
 				base.Invalidate(false);
