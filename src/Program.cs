@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics;
 using System.Windows.Forms;
-using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Threading;
 using System.Text.RegularExpressions;
@@ -38,7 +37,6 @@ namespace PDFConvert.WinForm
         [DllImport("user32.dll", EntryPoint = "FindWindow")]
         private static extern int FindWindow(string lpClassName, string lpWindowName);
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         static internal void Main(string[] args)
         {
             string inFileName_Mouse = "";
@@ -68,35 +66,34 @@ namespace PDFConvert.WinForm
             iniLanguage = PDFConvert.bllBase.ini_config.read_ini("language", ".\\system.ini").ToLower();
             if (string.IsNullOrEmpty(iniLanguage))
             {
-                string ccTemp = string.Empty;
-                ccTemp = System.Threading.Thread.CurrentThread.CurrentCulture.Name.ToLower();
-                if (string.IsNullOrEmpty(ccTemp) || string.Equals(ccTemp, ""))
+                string cultureName = System.Threading.Thread.CurrentThread.CurrentCulture.Name.ToLower();
+                if (string.IsNullOrEmpty(cultureName) || string.Equals(cultureName, ""))
                 {
-                    ccTemp = CultureInfo.InstalledUICulture.Name.ToLower();
+                    cultureName = CultureInfo.InstalledUICulture.Name.ToLower();
                 }
                 // Only four languages are used, e.g. "zh-CN" gives "zh-cn", "zh-HK" gives "zh-tw",
                 // and anything unmatched gives "en-us".
-                if (ccTemp.StartsWith("zh-cn"))//chinese
+                if (cultureName.StartsWith("zh-cn"))//chinese
                 {
-                    ccTemp = "zh-cn";
+                    cultureName = "zh-cn";
                 }
-                else if (ccTemp.StartsWith("ja-jp") || (ccTemp.Length >= 2 && ccTemp.Substring(2) == "ja-jp"))
+                else if (cultureName.StartsWith("ja-jp") || (cultureName.Length >= 2 && cultureName.Substring(2) == "ja-jp"))
                 {
-                    ccTemp = "ja-jp";
+                    cultureName = "ja-jp";
                 }
-                else if (ccTemp.StartsWith("zh-tw") || ccTemp.StartsWith("zh-hk"))
+                else if (cultureName.StartsWith("zh-tw") || cultureName.StartsWith("zh-hk"))
                 {
-                    ccTemp = "zh-tw";
+                    cultureName = "zh-tw";
                 }
-                else if (string.IsNullOrEmpty(ccTemp) || string.Equals(ccTemp, ""))
+                else if (string.IsNullOrEmpty(cultureName) || string.Equals(cultureName, ""))
                 {
-                    ccTemp = "en-us";
+                    cultureName = "en-us";
                 }
                 else
                 {
-                    ccTemp = "en-us";
+                    cultureName = "en-us";
                 }
-                iniLanguage = ccTemp.ToLower();
+                iniLanguage = cultureName.ToLower();
             }
             else
             {
@@ -157,7 +154,6 @@ namespace PDFConvert.WinForm
             RunForm(inFileName_Mouse);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static void RunForm(string inFileName_Mouse)
         {
             bool createdNew;
@@ -184,8 +180,8 @@ namespace PDFConvert.WinForm
 
                     WindowsIdentity identity = WindowsIdentity.GetCurrent();
                     WindowsPrincipal principal = new WindowsPrincipal(identity);
-                    bool isAdmain = principal.IsInRole(WindowsBuiltInRole.Administrator);
-                    if (isAdmain)
+                    bool isAdmin = principal.IsInRole(WindowsBuiltInRole.Administrator);
+                    if (isAdmin)
                     {
                         // directly run program
                         Application.Run(new frmMainInfo());
@@ -246,17 +242,16 @@ namespace PDFConvert.WinForm
                 {
                     try
                     {
-                        string strTemp = PDFConvert.bllBase.ini_config.read_ini("appname", ".\\system.ini").ToLower();
+                        string appName = PDFConvert.bllBase.ini_config.read_ini("appname", ".\\system.ini").ToLower();
                         // The receiving window is found by its title, taken from "appname" in
                         // lower case. A null class name matches any class, and 0 means no window
                         // was found.
-                        int rint = Program.FindWindow(null, strTemp);
-                        if (rint != 0)
+                        int windowHandle = Program.FindWindow(null, appName);
+                        if (windowHandle != 0)
                         {
                             // Encoding.Default is the system ANSI code page, which matches the
                             // CharSet.Ansi marshalling of lpData.
-                            byte[] sarr = System.Text.Encoding.Default.GetBytes(inFileName_Mouse);
-                            int len = sarr.Length;
+                            byte[] bytes = System.Text.Encoding.Default.GetBytes(inFileName_Mouse);
 
                             Program.COPYDATASTRUCT cds;
                             // The receiver gets 100 in dwData for this message.
@@ -264,10 +259,10 @@ namespace PDFConvert.WinForm
                             cds.lpData = inFileName_Mouse;
                             // Adds one byte for the terminating null that the LPStr marshalling
                             // writes, e.g. "a.pdf" gives 5 + 1 = 6.
-                            cds.cbData = len + 1;
+                            cds.cbData = bytes.Length + 1;
                             // 0x004A is WM_COPYDATA. SendMessage blocks until the other window has
                             // handled it, and the data is valid only during that call.
-                            int iii = Program.SendMessage(rint, 0x004A, 0, ref cds);
+                            Program.SendMessage(windowHandle, 0x004A, 0, ref cds);
                         }
                     }
                     catch
