@@ -13,9 +13,9 @@ namespace PDFConvert.WinForm
         #region 参数传递
         //语言设置
         private string iniLanguage = string.Empty;
-        private string spath01 = string.Empty;
+        private string languagePath = string.Empty;
         //图标路径
-        private string pagthicon = string.Empty;
+        private string pathicon = string.Empty;
         #endregion
 
         #region 控件声明
@@ -52,9 +52,9 @@ namespace PDFConvert.WinForm
                 iniLanguage = System.Globalization.CultureInfo.InstalledUICulture.Name;
             }
 
-            spath01 = Application.StartupPath + @"\Language\" + iniLanguage + @"\";
-            pagthicon = Application.StartupPath + "/images/";
-            xmlHandle xmlhandle = new xmlHandle(iniLanguage, spath01);
+            languagePath = Application.StartupPath + @"\Language\" + iniLanguage + @"\";
+            pathicon = Application.StartupPath + "/images/";
+            xmlHandle xmlhandle = new xmlHandle(iniLanguage, languagePath);
 
             xmlhandle.comPropertyForm(this.Name, this);
             xmlhandle.comPropertyPanel(this.Name, pnlMachineCode);
@@ -64,15 +64,15 @@ namespace PDFConvert.WinForm
             xmlhandle.comPropertyTextBox(this.Name, txtMachineCode);
             xmlhandle.comPropertyTextBox(this.Name, txtRegCode);
 
-            pbShow1.BackgroundImage = System.Drawing.Image.FromFile(pagthicon + "reg_show1.png");
+            pbShow1.BackgroundImage = System.Drawing.Image.FromFile(pathicon + "reg_show1.png");
             xmlhandle.comPropertyPictureBox(this.Name, pbShow1);
-            pbShow2.BackgroundImage = System.Drawing.Image.FromFile(pagthicon + "reg_show2.png");
+            pbShow2.BackgroundImage = System.Drawing.Image.FromFile(pathicon + "reg_show2.png");
             xmlhandle.comPropertyPictureBox(this.Name, pbShow2);
-            pbShow3.BackgroundImage = System.Drawing.Image.FromFile(pagthicon + "reg_show3.png");
+            pbShow3.BackgroundImage = System.Drawing.Image.FromFile(pathicon + "reg_show3.png");
             xmlhandle.comPropertyPictureBox(this.Name, pbShow3);
 
             uctlContent.Text = GetINI.Language_Load(iniLanguage, this.Name, "uctlContent");
-            picCopy.Image = System.Drawing.Image.FromFile(pagthicon + "copy.png");
+            picCopy.Image = System.Drawing.Image.FromFile(pathicon + "copy.png");
             xmlhandle.comPropertyPictureBox(this.Name, picCopy);
 
             xmlhandle.comPropertyLabel(this.Name, lblTrial);
@@ -87,9 +87,9 @@ namespace PDFConvert.WinForm
             lblRegCode.Text = GetINI.Language_Load(iniLanguage, this.Name, "lblRegCode");
             #endregion
 
-            lblTrial.Image = System.Drawing.Image.FromFile(pagthicon + "trial.png");
-            lblRegCodeGet.Image = System.Drawing.Image.FromFile(pagthicon + "register.png");
-            lblBuy.Image = System.Drawing.Image.FromFile(pagthicon + "buy.png");
+            lblTrial.Image = System.Drawing.Image.FromFile(pathicon + "trial.png");
+            lblRegCodeGet.Image = System.Drawing.Image.FromFile(pathicon + "register.png");
+            lblBuy.Image = System.Drawing.Image.FromFile(pathicon + "buy.png");
 
             this.Text = GetINI.Language_Load(iniLanguage, this.Name, "frmTitle");
             uctlTitle.Text = Program.mainTitle;
@@ -98,7 +98,7 @@ namespace PDFConvert.WinForm
 
             pbClose.Top = 2;
             pbClose.Left = this.Width - 20;
-            pbClose.BackgroundImage = System.Drawing.Image.FromFile(pagthicon + "close.png");
+            pbClose.BackgroundImage = System.Drawing.Image.FromFile(pathicon + "close.png");
         }
 
         private void frmRegDlg_Load(object sender, EventArgs e)
@@ -190,17 +190,17 @@ namespace PDFConvert.WinForm
         #region 关闭按钮
         private void pbClose_MouseEnter(object sender, EventArgs e)
         {
-            pbClose.BackgroundImage = System.Drawing.Image.FromFile(pagthicon + "close_hover.png");
+            pbClose.BackgroundImage = System.Drawing.Image.FromFile(pathicon + "close_hover.png");
         }
 
         private void pbClose_MouseLeave(object sender, EventArgs e)
         {
-            pbClose.BackgroundImage = System.Drawing.Image.FromFile(pagthicon + "close.png");
+            pbClose.BackgroundImage = System.Drawing.Image.FromFile(pathicon + "close.png");
         }
 
         private void pbClose_MouseDown(object sender, MouseEventArgs e)
         {
-            pbClose.BackgroundImage = System.Drawing.Image.FromFile(pagthicon + "close_down.png");
+            pbClose.BackgroundImage = System.Drawing.Image.FromFile(pathicon + "close_down.png");
         }
 
         private void pbClose_MouseClick(object sender, MouseEventArgs e)
@@ -215,7 +215,7 @@ namespace PDFConvert.WinForm
 
         private void txtRegCode_KeyDown(object sender, KeyEventArgs e)
         {
-            if (e.KeyValue == 13)
+            if (e.KeyValue == (int)Keys.Enter)
             {
                 registerCodeEnter();
             }
@@ -234,21 +234,21 @@ namespace PDFConvert.WinForm
         private void lblTrial_MouseDown(object sender, MouseEventArgs e)
         {
             lblTrial.BackColor = System.Drawing.ColorTranslator.FromHtml("#009fbc");
-            lblTrial.Image = System.Drawing.Image.FromFile(pagthicon + "trial_down.png");
+            lblTrial.Image = System.Drawing.Image.FromFile(pathicon + "trial_down.png");
             lblTrial.ForeColor = System.Drawing.Color.FromArgb(255, 255, 255);
         }
 
         private void lblTrial_MouseEnter(object sender, EventArgs e)
         {
             lblTrial.BackColor = System.Drawing.ColorTranslator.FromHtml("#e6f6f9");
-            lblTrial.Image = System.Drawing.Image.FromFile(pagthicon + "trial.png");
+            lblTrial.Image = System.Drawing.Image.FromFile(pathicon + "trial.png");
             lblTrial.ForeColor = System.Drawing.Color.FromArgb(0, 159, 188);
         }
 
         private void lblTrial_MouseLeave(object sender, EventArgs e)
         {
             lblTrial.BackColor = System.Drawing.ColorTranslator.FromHtml("#ffffff");
-            lblTrial.Image = System.Drawing.Image.FromFile(pagthicon + "trial.png");
+            lblTrial.Image = System.Drawing.Image.FromFile(pathicon + "trial.png");
             lblTrial.ForeColor = System.Drawing.Color.FromArgb(0, 159, 188);
         }
         #endregion
@@ -323,17 +323,17 @@ namespace PDFConvert.WinForm
 
         private void picCopy_MouseLeave(object sender, EventArgs e)
         {
-            picCopy.Image = System.Drawing.Image.FromFile(pagthicon + "copy.png");
+            picCopy.Image = System.Drawing.Image.FromFile(pathicon + "copy.png");
         }
 
         private void picCopy_MouseEnter(object sender, EventArgs e)
         {
-            picCopy.Image = System.Drawing.Image.FromFile(pagthicon + "copy_hover.png");
+            picCopy.Image = System.Drawing.Image.FromFile(pathicon + "copy_hover.png");
         }
 
         private void picCopy_MouseDown(object sender, MouseEventArgs e)
         {
-            picCopy.Image = System.Drawing.Image.FromFile(pagthicon + "copy_down.png");
+            picCopy.Image = System.Drawing.Image.FromFile(pathicon + "copy_down.png");
         }
         #endregion
 

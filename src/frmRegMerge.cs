@@ -8,7 +8,7 @@ namespace PDFConvert.WinForm
     public partial class frmRegMerge : PDFConvert.bllSkinForm.SkinChild
     {
         private string iniLanguage = string.Empty;
-        private string spath01 = string.Empty;
+        private string languagePath = string.Empty;
         private string pathicon = string.Empty;
         private PDFConvert.bllBase.ini_config ini = new PDFConvert.bllBase.ini_config("\\bin\\config.ini");   
 
@@ -24,14 +24,14 @@ namespace PDFConvert.WinForm
             // Controls must exist before the language pass below touches them.
             InitializeComponent();
 
-            spath01 = Application.StartupPath + "\\Language\\" + iniLanguage + "\\";
-            PDFConvert.WinForm.xmlHandle lag = new PDFConvert.WinForm.xmlHandle(iniLanguage, spath01);
-            lag.comPropertyForm(this.Name, this);
+            languagePath = Application.StartupPath + "\\Language\\" + iniLanguage + "\\";
+            PDFConvert.WinForm.xmlHandle xmlhandle = new PDFConvert.WinForm.xmlHandle(iniLanguage, languagePath);
+            xmlhandle.comPropertyForm(this.Name, this);
 
-            lag.comPropertyPictureBox(this.Name, pbShow1);
+            xmlhandle.comPropertyPictureBox(this.Name, pbShow1);
 
-            lag.comPropertyLabel(this.Name, lblConfirm);
-            lag.comPropertyLabel(this.Name, lblOver);
+            xmlhandle.comPropertyLabel(this.Name, lblConfirm);
+            xmlhandle.comPropertyLabel(this.Name, lblOver);
 
             pathicon = System.Windows.Forms.Application.StartupPath + "/images";
             // Image.FromFile throws if the file is missing and keeps the file locked while the
@@ -40,9 +40,9 @@ namespace PDFConvert.WinForm
             lblConfirm.Image = Image.FromFile(pathicon + "/确认升级.png");
             this.uctlTitle.Text = Program.mainTitle;
             // uctlTitle already holds the program title before the language pass runs on it.
-            lag.comPropertyLabel(this.Name, uctlTitle);
-            lag.comPropertyLabel(this.Name, uctlContent1);
-            lag.comPropertyLabel(this.Name, uctlContent2);
+            xmlhandle.comPropertyLabel(this.Name, uctlTitle);
+            xmlhandle.comPropertyLabel(this.Name, uctlContent1);
+            xmlhandle.comPropertyLabel(this.Name, uctlContent2);
 
             // This runs after the comProperty calls, so the Language_Load texts are what the form
             // finally shows for these labels.
@@ -50,16 +50,16 @@ namespace PDFConvert.WinForm
             this.Text = PDFConvert.bllBase.GetINI.Language_Load(iniLanguage, this.Name, "frmRegMerge");
         }
 
-        private void ffrmRegMerge_KeyDown(object sender, KeyEventArgs e)
+        private void frmRegMerge_KeyDown(object sender, KeyEventArgs e)
         {
-            // 27 is Esc and closes with Cancel. 13 (Enter) and 32 (Space) close with OK.
-            if (e.KeyValue == 27)
+            // Esc closes with Cancel. Enter and Space close with OK.
+            if (e.KeyValue == (int)Keys.Escape)
             {
                 lblConfirm.BackColor = ColorTranslator.FromHtml("#2477FE");
                 this.DialogResult = DialogResult.Cancel;
                 this.Close();
             }
-            if ((e.KeyValue == 13) || (e.KeyValue == 32))
+            if ((e.KeyValue == (int)Keys.Enter) || (e.KeyValue == (int)Keys.Space))
             {
                 lblConfirm.BackColor = ColorTranslator.FromHtml("#2477FE");
                 this.DialogResult = DialogResult.OK;

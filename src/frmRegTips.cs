@@ -12,7 +12,7 @@ namespace  PDFConvert.WinForm
     public class frmRegTips : SkinChild
     {
         private string iniLanguage;
-        private string spath01;
+        private string languagePath;
         private string pathicon;
         private ini_config ini;
 
@@ -24,7 +24,7 @@ namespace  PDFConvert.WinForm
         public frmRegTips()
         {
             iniLanguage = String.Empty;
-            spath01 = String.Empty;
+            languagePath = String.Empty;
             pathicon = String.Empty;
             ini = new ini_config(@"\CalveliaSettings.ini");
 
@@ -35,8 +35,8 @@ namespace  PDFConvert.WinForm
                 iniLanguage = System.Globalization.CultureInfo.InstalledUICulture.Name;
             }
             InitializeComponent();
-            spath01 = Application.StartupPath + @"\Language\" + iniLanguage + @"\";
-            xmlHandle xmlH = new xmlHandle(iniLanguage, spath01);
+            languagePath = Application.StartupPath + @"\Language\" + iniLanguage + @"\";
+            xmlHandle xmlH = new xmlHandle(iniLanguage, languagePath);
             xmlH.comPropertyForm(this.Name, this);
             xmlH.comPropertyPictureBox(this.Name, pbShow1);
             xmlH.comPropertyLabel(this.Name, lblConfirm);
@@ -54,13 +54,13 @@ namespace  PDFConvert.WinForm
         }
         private void frmRegTips_KeyDown(object sender, KeyEventArgs e)
         {
-            if (e.KeyValue == 27)
+            if (e.KeyValue == (int)Keys.Escape)
             {
                 lblConfirm.BackColor = ColorTranslator.FromHtml("#3b90ff");
                 this.DialogResult = DialogResult.Cancel;
                 this.Close();
             }
-            if (e.KeyValue == 13 || e.KeyValue == 32)
+            if (e.KeyValue == (int)Keys.Enter || e.KeyValue == (int)Keys.Space)
             {
                 lblConfirm.BackColor = ColorTranslator.FromHtml("#3b90ff");
                 this.DialogResult = DialogResult.OK;
