@@ -12,7 +12,7 @@ namespace PDFConvert.WinForm
     public class frmAutoUpdate : SkinChild
     {
         private string iniLanguage;
-        private string spath01;
+        private string languagePath;
         private bllBase.ini_config ini;
         /// <summary>
         /// Set this before the form loads. When it is false, Load hides the cancel label and
@@ -29,7 +29,7 @@ namespace PDFConvert.WinForm
         public frmAutoUpdate()
         {
             iniLanguage = string.Empty;
-            spath01 = string.Empty;
+            languagePath = string.Empty;
             ini = new bllBase.ini_config("host.ini");
             components = null;
             // An empty program language falls back to the installed UI culture name. That name
@@ -42,8 +42,8 @@ namespace PDFConvert.WinForm
             // This must run before the xmlHandle calls, which style the controls created here. It
             // also sets Name to "frmAutoUpdate", the key used for every text lookup below.
             InitializeComponent();
-            spath01 = Application.StartupPath + @"\Language\" + iniLanguage + @"\";
-            xmlHandle xmlHandle = new xmlHandle(iniLanguage, spath01);
+            languagePath = Application.StartupPath + @"\Language\" + iniLanguage + @"\";
+            xmlHandle xmlHandle = new xmlHandle(iniLanguage, languagePath);
             xmlHandle.comPropertyForm(Name, this);
             xmlHandle.comPropertyPictureBox(Name, pbShow1);
             xmlHandle.comPropertyLabel(Name, lblConfirm);
@@ -53,11 +53,9 @@ namespace PDFConvert.WinForm
             // styling is applied from xml.
             uctlTitle.Text = Program.mainTitle;
             xmlHandle.comPropertyLabel(Name, uctlTitle);
-            var temp = bllBase.GetINI.Language_Load(iniLanguage, Name, "Content1");
-            uctlContent1.Text = temp;
+            uctlContent1.Text = bllBase.GetINI.Language_Load(iniLanguage, Name, "Content1");
             xmlHandle.comPropertyLabel(Name, uctlContent1);
-            temp = bllBase.GetINI.Language_Load(iniLanguage, Name, "Content2");
-            uctlContent2.Text = temp;
+            uctlContent2.Text = bllBase.GetINI.Language_Load(iniLanguage, Name, "Content2");
             xmlHandle.comPropertyLabel(Name, uctlContent2);
         }
         private void frmAutoUpdate_Load(object sender, EventArgs e)

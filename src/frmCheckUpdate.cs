@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Specialized;
 using System.Drawing;
 using System.IO;
 using System.Diagnostics;
@@ -19,7 +18,7 @@ namespace PDFConvert.WinForm
     public partial class frmCheckUpdate : PDFConvert.bllSkinForm.SkinChild
     {
         string iniLanguage = Program.iniLanguage;
-        string spath01  = String.Empty; //resources 源路径
+        string languagePath  = String.Empty; //resources 源路径
         string spathicon = String.Empty; //Resources/image/icon 源路径
 
         PDFConvert.bllBase.ini_config ini = new ini_config(pub.appAppConf);
@@ -44,15 +43,14 @@ namespace PDFConvert.WinForm
             if (String.IsNullOrEmpty(iniLanguage)) //首次进入程序
                 iniLanguage = System.Globalization.CultureInfo.InstalledUICulture.Name; //获得操作系统的语言
             ucProgressBar1.Visible = false;
-            spath01 = Application.StartupPath + @"\Language\" + iniLanguage + @"\";
+            languagePath = Application.StartupPath + @"\Language\" + iniLanguage + @"\";
             spathicon = Application.StartupPath + "/" + pub.iconPath;
 
-            string strContent = GetINI.Language_Load(iniLanguage, Name, "frmCheckUpdate_000_strContent");
-            lblContent.Text = strContent;
+            lblContent.Text = GetINI.Language_Load(iniLanguage, Name, "frmCheckUpdate_000_strContent");
 
             pbTip.BackgroundImage = System.Drawing.Image.FromFile(spathicon + @"/tip.png");
 
-            xmlHandle hand = new xmlHandle(iniLanguage, spath01);
+            xmlHandle hand = new xmlHandle(iniLanguage, languagePath);
             hand.comPropertyForm(base.Name, this);
             hand.comPropertyLabel(base.Name, lblConfirm);    //语言设置
             hand.comPropertyLabel(base.Name, lblOver);
@@ -66,8 +64,7 @@ namespace PDFConvert.WinForm
             uctlTitle.Text = Program.mainTitle;
             hand.comPropertyLabel(base.Name, uctlTitle);
 
-            string strContent1 = GetINI.Language_Load(iniLanguage, Name, "frmCheckUpdate_000_Version");
-            lblContent.Text = strContent1;
+            lblContent.Text = GetINI.Language_Load(iniLanguage, Name, "frmCheckUpdate_000_Version");
             hand.comPropertyLabel(base.Name, lblContent);
         }
 
@@ -116,9 +113,9 @@ namespace PDFConvert.WinForm
         {
             try
             {
-                Thread threadc = new Thread(new ThreadStart(checkVersion));
-                threadc.IsBackground = true;
-                threadc.Start();
+                Thread checkThread = new Thread(new ThreadStart(checkVersion));
+                checkThread.IsBackground = true;
+                checkThread.Start();
             }
             catch { }
         }
@@ -135,14 +132,12 @@ namespace PDFConvert.WinForm
             aleadyNew = true;
             if ((Program.httpVersionNew.Trim()??"") == "")
             {
-                WebClient myWebClient01 = new WebClient();
-                
-                NameValueCollection myNameValueCollection0101 = new NameValueCollection();
+                WebClient webClient = new WebClient();
 
                 //提取远程信息文件数据
                 try
                 {
-                    byRemoteInfo = myWebClient01.DownloadData("http://www.update.example/setup.json?edition=" + Program.httpVersionCurrent + "&machineCode=" + Program.httpMachineCode + "&name=" + Program.setupName);
+                    byRemoteInfo = webClient.DownloadData("http://www.update.example/setup.json?edition=" + Program.httpVersionCurrent + "&machineCode=" + Program.httpMachineCode + "&name=" + Program.setupName);
                     sRemoteInfo = System.Text.Encoding.Default.GetString(byRemoteInfo);
                 }
                 catch { }
@@ -193,9 +188,7 @@ namespace PDFConvert.WinForm
                 {
                     pbTip.BackgroundImage = System.Drawing.Image.FromFile(spathicon + "/Error.png");
                     strMessage = GetINI.Language_Load(iniLanguage, Name, "frmCheckUpdate_000_Start");
-                    string[] args = new string[1];
-                    args[0] = Program.httpVersionNew;
-                    strMessage = GetINI.strReplace(strMessage, "%S1%", args);
+                    strMessage = GetINI.strReplace(strMessage, "%S1%", Program.httpVersionNew);
                     aleadyNew = false;
                 }
 
@@ -281,14 +274,11 @@ namespace PDFConvert.WinForm
         #region 连线程序下载
         private void DownloadFile()
         {
-            int MinNum = 10;
-            Random myRd = new Random(MinNum);
+            long ticks = DateTime.Now.Ticks;
+            Random random = new Random((int)(ticks & 0xffffffffL) | (int)(ticks >> 32));
+            int randomNumber = random.Next();
 
-            long Tick = DateTime.Now.Ticks;
-            Random Rd = new Random((int)(Tick & 0xffffffffL) | (int)(Tick >> 32));
-            int myRdNUm = Rd.Next();
-
-            filename = Application.StartupPath + @"\setup\SetupNew" + myRdNUm.ToString() + ".exe";
+            filename = Application.StartupPath + @"\setup\SetupNew" + randomNumber.ToString() + ".exe";
             DirectoryInfo setupDir = new DirectoryInfo(Application.StartupPath +"\\setup"); //\Setup文件夹
             try{setupDir.Create();}
             catch { }
@@ -299,27 +289,27 @@ namespace PDFConvert.WinForm
                 HttpWebResponse myHttpWebResponse = (HttpWebResponse)myHttpWebRequest.GetResponse();
                 long totalBytes = myHttpWebResponse.ContentLength;
 
-                Stream st = myHttpWebResponse.GetResponseStream();
-                Stream so = new FileStream(filename, FileMode.Create);
+                Stream responseStream = myHttpWebResponse.GetResponseStream();
+                Stream fileStream = new FileStream(filename, FileMode.Create);
 
                 long totalDownloadByte = 0;
                 byte[] bytes = new byte[1024];
-                int osize = st.Read(bytes, 0, (int)bytes.Length);
-                while (osize > 0)
+                int readSize = responseStream.Read(bytes, 0, bytes.Length);
+                while (readSize > 0)
                 {
-                    totalDownloadByte = (long)osize + totalDownloadByte;
+                    totalDownloadByte = readSize + totalDownloadByte;
 
                     Application.DoEvents();
-                    so.Write(bytes, 0, osize);
-                    osize = st.Read(bytes, 0, (int)bytes.Length);
+                    fileStream.Write(bytes, 0, readSize);
+                    readSize = responseStream.Read(bytes, 0, bytes.Length);
 
-                    float nPos = (float)totalDownloadByte / (float)totalBytes * 100;
-                    OnOwnThread(delegate { ucProgressBar1.Value = (int)Math.Round(((double)nPos), 0); });
+                    float nPos = (float)totalDownloadByte / totalBytes * 100;
+                    OnOwnThread(delegate { ucProgressBar1.Value = (int)Math.Round(nPos, 0); });
 
                     Application.DoEvents();
                 }
-                so.Close();
-                st.Close();
+                fileStream.Close();
+                responseStream.Close();
             }
             catch (Exception ex)
             {
@@ -384,13 +374,8 @@ namespace PDFConvert.WinForm
                 }
                 else
                 {
-                    string str5 = GetINI.Language_Load(iniLanguage, this.Name, "frmCheckUpdate_000_Start");
-                    string str6 = "%S1%";
-                    string[] args = new string[1];
-                    args[0] = Program.httpVersionNew;
-
-                    str5 = GetINI.strReplace(str5, str6, args);
-                    lblContent.Text = str5;
+                    string message = GetINI.Language_Load(iniLanguage, this.Name, "frmCheckUpdate_000_Start");
+                    lblContent.Text = GetINI.strReplace(message, "%S1%", Program.httpVersionNew);
 
                     lblOver.Visible = false;
                     lblConfirm.Visible = false;
@@ -400,9 +385,9 @@ namespace PDFConvert.WinForm
                     ucProgressBar1.Value = 0;
                     try
                     {
-                        Thread thread11 = new Thread(new ThreadStart(DownloadFile));
-                        thread11.IsBackground = true;
-                        thread11.Start();
+                        Thread downloadThread = new Thread(new ThreadStart(DownloadFile));
+                        downloadThread.IsBackground = true;
+                        downloadThread.Start();
                     }
                     catch { }
                 }

@@ -34,7 +34,7 @@ namespace PDFConvert.WinForm
         /// Language_Load lookups.
         /// </summary>
         string iniLanguage = Program.iniLanguage;
-        string spath01 = string.Empty;
+        string languagePath = string.Empty;
         string spathicon = string.Empty;
 
         protected override void Dispose(bool disposing)
@@ -248,14 +248,11 @@ namespace PDFConvert.WinForm
         {
             InitializeComponent();
 
-            string ret = PDFConvert.bllBase.GetINI.Language_Load(iniLanguage, this.Name, "skinTitle");
-            ret = PDFConvert.bllBase.GetINI.Language_Load(iniLanguage, this.Name, "lbltext");
-
             // Both paths end in a backslash because file names are appended directly.
-            spath01 = System.Windows.Forms.Application.StartupPath + "\\Language\\" + iniLanguage + "\\";
+            languagePath = System.Windows.Forms.Application.StartupPath + "\\Language\\" + iniLanguage + "\\";
             spathicon = System.Windows.Forms.Application.StartupPath + "/Image/Icon/";
 
-            xmlHandle xml = new xmlHandle(iniLanguage, spath01);
+            xmlHandle xml = new xmlHandle(iniLanguage, languagePath);
             xml.comPropertyForm(this.Name, this);
             xml.comPropertyLabel(this.Name, lblConfirm);
             // Assigned after comPropertyForm, so this value replaces any Text that call set.
@@ -360,13 +357,12 @@ namespace PDFConvert.WinForm
                 string emailstr = "support@feedback.example";
                 string[] emails = emailstr.Split(';');
 
-                string content = txtEmail.Text.Trim() + "," + Program.httpVersionCurrent + "," + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+                string subject = txtEmail.Text.Trim() + "," + Program.httpVersionCurrent + "," + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
                 string message = txtMessage.Text.Trim();
 
-                // Subject and body are passed crosswise here: the subject gets the trimmed e-mail address
-                // + "," + version + "," + the time as yyyy-MM-dd HH:mm:ss. The body gets the user's
-                // trimmed message.
-                bool IsSuccess = SendEmail("sender@feedback.example", PDFConvert.bllBase.ini_config.read_ini("mail password", ".\\system.ini"), emails, content, message, null, "smtp.126.com") == 1 ? true : false;
+                // The subject is the trimmed e-mail address + "," + version + "," + the time as
+                // yyyy-MM-dd HH:mm:ss. The body is the user's trimmed message.
+                bool IsSuccess = SendEmail("sender@feedback.example", PDFConvert.bllBase.ini_config.read_ini("mail password", ".\\system.ini"), emails, subject, message, null, "smtp.126.com") == 1;
                 if (IsSuccess)
                 {
                     string prompTitle = PDFConvert.bllBase.GetINI.Language_Load(iniLanguage, this.Name, "lblPromp");
@@ -394,7 +390,7 @@ namespace PDFConvert.WinForm
             SmtpClient client = new SmtpClient(host);
             client.UseDefaultCredentials = false;
             client.DeliveryMethod = SmtpDeliveryMethod.Network;
-            client.Credentials = new NetworkCredential(sendName[0].ToString(), sendEmailPwd);
+            client.Credentials = new NetworkCredential(sendName[0], sendEmailPwd);
 
             MailMessage msg = new MailMessage();
 
@@ -467,13 +463,12 @@ namespace PDFConvert.WinForm
                 // address gives a one-element array.
                 string[] emails = emailstr.Split(';');
 
-                string content = txtEmail.Text.Trim() + "," + Program.httpVersionCurrent + "," + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+                string subject = txtEmail.Text.Trim() + "," + Program.httpVersionCurrent + "," + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
                 string message = txtMessage.Text.Trim();
 
-                // Subject and body are passed crosswise here: the subject gets the trimmed e-mail address
-                // + "," + version + "," + the time as yyyy-MM-dd HH:mm:ss. The body gets the user's
-                // trimmed message.
-                bool IsSuccess = SendEmail("sender@feedback.example", PDFConvert.bllBase.ini_config.read_ini("mail password", ".\\system.ini"), emails, content, message, null, "smtp.126.com") == 1 ? true : false;
+                // The subject is the trimmed e-mail address + "," + version + "," + the time as
+                // yyyy-MM-dd HH:mm:ss. The body is the user's trimmed message.
+                bool IsSuccess = SendEmail("sender@feedback.example", PDFConvert.bllBase.ini_config.read_ini("mail password", ".\\system.ini"), emails, subject, message, null, "smtp.126.com") == 1;
                 if (IsSuccess)
                 {
                     string prompTitle = PDFConvert.bllBase.GetINI.Language_Load(iniLanguage, this.Name, "lblPromp");

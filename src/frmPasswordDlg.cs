@@ -33,7 +33,7 @@ namespace PDFConvert.WinForm
         public string new_password = string.Empty;
 
         private string file_name;
-        private string iniLanguage = "", spath01 = "", spathicon = "";
+        private string iniLanguage = "", languagePath = "", spathicon = "";
         private ini_config ini = new ini_config(@"\Config\ini_config.ini");
 
         public frmPasswordDlg(string file_name)
@@ -53,10 +53,10 @@ namespace PDFConvert.WinForm
             // section key for every language lookup below, so it must come before them.
             this.InitializeComponent();
 
-            spath01 = System.Windows.Forms.Application.StartupPath + @"\Language\" + iniLanguage + @"\";
+            languagePath = System.Windows.Forms.Application.StartupPath + @"\Language\" + iniLanguage + @"\";
             spathicon = System.Windows.Forms.Application.StartupPath + "/Resources/icon/";
 
-            xmlHandle xh = new xmlHandle(iniLanguage, spath01);
+            xmlHandle xh = new xmlHandle(iniLanguage, languagePath);
             xh.comPropertyForm(this.Name, this);
             xh.comPropertyLabel(this.Name, lblConfirm);
             xh.comPropertyLabel(this.Name, lblOver);
@@ -70,20 +70,15 @@ namespace PDFConvert.WinForm
             // without Resources\icon\close.png and open_password.png.
             pbClose.BackgroundImage = Image.FromFile(spathicon + "close.png");
 
-            string lblContent;
-            lblContent = GetINI.Language_Load(iniLanguage, this.Name, "uctlContent1");
-            uctlContent1.Text = lblContent;
+            uctlContent1.Text = GetINI.Language_Load(iniLanguage, this.Name, "uctlContent1");
             xh.comPropertyLabel(this.Name, this.uctlContent1);
 
-            var open_password_img_path = Application.StartupPath + "/Resources/icon/";
-            uctlContent1.Image = Image.FromFile(open_password_img_path + "open_password.png");
+            uctlContent1.Image = Image.FromFile(spathicon + "open_password.png");
 
-            lblContent = GetINI.Language_Load(iniLanguage, this.Name, "uctlContent2");
-            uctlContent2.Text = lblContent;
+            uctlContent2.Text = GetINI.Language_Load(iniLanguage, this.Name, "uctlContent2");
             xh.comPropertyLabel(this.Name, this.uctlContent2);
 
-            lblContent = GetINI.Language_Load(iniLanguage, this.Name, "uctlContent3");
-            uctlContent3.Text = lblContent;
+            uctlContent3.Text = GetINI.Language_Load(iniLanguage, this.Name, "uctlContent3");
             xh.comPropertyLabel(this.Name, this.uctlContent3);
 
             xh.comPropertyLabel(this.Name, lblFileName);
