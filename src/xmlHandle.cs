@@ -97,7 +97,6 @@ namespace PDFConvert.WinForm
         public void comPropertyButton(string formName, System.Windows.Forms.Button obj) 
         {
             xmlRead(formName, obj.Name);
-            System.Drawing.FontConverter fcvt = new System.Drawing.FontConverter();
 
             System.Drawing.FontFamily fontFamyly;
             // FontFamily throws for an empty or uninstalled name, so a missing FontFamyly
@@ -137,7 +136,6 @@ namespace PDFConvert.WinForm
         public void comPropertyucPicNavigationBar(string formName, Ucontrol.ucPicNavigationBar[] obj ) 
         {
             xmlRead(formName, "ucPicNavigationBar");
-            System.Drawing.FontConverter fcvt = new System.Drawing.FontConverter();
             System.Drawing.FontFamily fontFamyly;
             try
             {
@@ -163,7 +161,6 @@ namespace PDFConvert.WinForm
         public void comPropertyTmenu(string formName, System.Windows.Forms.Label[] obj )
         {
             xmlRead(formName, "LabelMenu");
-            System.Drawing.FontConverter fcvt = new System.Drawing.FontConverter();
             System.Drawing.FontFamily fontFamyly;
             try
             {
@@ -188,7 +185,6 @@ namespace PDFConvert.WinForm
         public void comPropertyListView(string formName, Ucontrol.ucListViewPlus obj) 
         {
             xmlRead(formName, obj.Name);
-            System.Drawing.FontConverter fcvt = new System.Drawing.FontConverter();
             System.Drawing.FontFamily fontFamyly;
             try
             {
@@ -212,7 +208,6 @@ namespace PDFConvert.WinForm
         public void comPropertyRadioButton(string formName, System.Windows.Forms.RadioButton obj) 
         {
             xmlRead(formName, obj.Name);
-            System.Drawing.FontConverter fcvt = new System.Drawing.FontConverter();
             System.Drawing.FontFamily fontFamyly;
             try
             {
@@ -269,7 +264,6 @@ namespace PDFConvert.WinForm
         public void comPropertyTextBox(string formName, System.Windows.Forms.TextBox obj) 
         {
             xmlRead(formName, obj.Name);
-            System.Drawing.FontConverter fcvt = new System.Drawing.FontConverter();
             System.Drawing.FontFamily fontFamyly;
             try
             {
@@ -309,7 +303,6 @@ namespace PDFConvert.WinForm
         public void comPropertyCLabel(string formName, System.Windows.Forms.Label obj )
         {
             xmlRead(formName, "CLabel");
-            System.Drawing.FontConverter fcvt = new System.Drawing.FontConverter();
             System.Drawing.FontFamily fontFamyly;
             try
             {
@@ -339,7 +332,6 @@ namespace PDFConvert.WinForm
         public void comPropertyCLabelR(string formName, System.Windows.Forms.Label obj) 
         {
             xmlRead(formName, "CLabelR");
-            System.Drawing.FontConverter fcvt = new System.Drawing.FontConverter();
             System.Drawing.FontFamily fontFamyly;
             try
             {
@@ -369,7 +361,6 @@ namespace PDFConvert.WinForm
         public void comPropertyCLinkLabel(string formName, System.Windows.Forms.LinkLabel obj) 
         {
             xmlRead(formName, "CLinkLabel");
-            System.Drawing.FontConverter fcvt = new System.Drawing.FontConverter();
             System.Drawing.FontFamily fontFamyly;
             try
             {
@@ -399,7 +390,6 @@ namespace PDFConvert.WinForm
         public void comPropertyMenuStrip(string formName, System.Windows.Forms.ContextMenuStrip obj) 
         {
             xmlRead(formName, "MenuStrip");
-            System.Drawing.FontConverter fcvt = new System.Drawing.FontConverter();
             System.Drawing.FontFamily fontFamyly;
             try
             {
@@ -413,9 +403,9 @@ namespace PDFConvert.WinForm
             System.Drawing.FontStyle fonUIStyle = dic_ver["FontStyle"].ToLower() == "bold" ? System.Drawing.FontStyle.Bold : System.Drawing.FontStyle.Regular;
 
             obj.Font = new System.Drawing.Font(fontFamyly, float.Parse(dic_ver["FontSize"]), fonUIStyle);
-            foreach (System.Windows.Forms.ToolStripItem strMenu in obj.Items)
+            foreach (System.Windows.Forms.ToolStripItem menuItem in obj.Items)
             {
-                strMenu.Font = new System.Drawing.Font(fontFamyly, float.Parse(dic_ver["FontSize"]), fonUIStyle);
+                menuItem.Font = new System.Drawing.Font(fontFamyly, float.Parse(dic_ver["FontSize"]), fonUIStyle);
             }
         }
 
@@ -426,7 +416,6 @@ namespace PDFConvert.WinForm
         public void comPropertyUcTextBoxListView(string formName, Ucontrol.ucTextBoxBorder obj) 
         {
             xmlRead(formName, obj.Name);
-            System.Drawing.FontConverter fcvt = new System.Drawing.FontConverter();
             System.Drawing.FontFamily fontFamyly;
             try
             {
