@@ -71,7 +71,7 @@ namespace PDFConvert.WinForm
             strPageAll = GetINI.Language_Load(iniLanguage, "PageArea", "strPageAll");
             cboSplitMode.Items.AddRange(Enum.GetNames(typeof(Fconstant.tsplitpagemode)).Select(LanguageText).ToArray());
             cboWater.Items.AddRange(new object[] { LanguageText("waterNone"), LanguageText("waterText"), LanguageText("waterImage") });
-            cboPicFormat.SelectedIndex = 3;
+            cboPicFormat.SelectedIndex = (int)Fconstant.picFormat.JPG;
             cboSplitMode.SelectedIndex = 0;
             cboWater.SelectedIndex = 0;
             txtOutPath.Text = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
@@ -198,7 +198,7 @@ namespace PDFConvert.WinForm
         {
             string folder = txtOutPath.Text;
             Directory.CreateDirectory(folder);
-            Fconstant.pictureFormat = (Fconstant.picFormat)(cboPicFormat.SelectedIndex + (targetFormat == Fconstant.FORMAT.PDF_IMAGE ? 7 : 0));
+            Fconstant.pictureFormat = (Fconstant.picFormat)(cboPicFormat.SelectedIndex + (targetFormat == Fconstant.FORMAT.PDF_IMAGE ? (int)Fconstant.picFormat.PDFToBmp : 0));
             Fconstant.g_splitsettings.split_page_mode = (Fconstant.tsplitpagemode)cboSplitMode.SelectedIndex;
             Fconstant.g_splitsettings.split_page_interval = (int)nudInterval.Value;
             Fconstant.g_WaterSettings.int_mode = cboWater.SelectedIndex;
