@@ -17,7 +17,7 @@ namespace PDFConvert.WinForm
         /// number, each batch is written to a temp workbook, and all batches are then merged into
         /// outPath. lv must not be null.
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] protected void FileToExcel_Page_File(frmMainInfo mainInfo, int startBar, int endBar, Aspose.Pdf.Document pdfDoc, Aspose.Pdf.ExcelSaveOptions xlsOptions, string outPath, List<int> pageLst, ListViewItem lv = null)
+        protected void FileToExcel_Page_File(frmMainInfo mainInfo, int startBar, int endBar, Aspose.Pdf.Document pdfDoc, Aspose.Pdf.ExcelSaveOptions xlsOptions, string outPath, List<int> pageLst, ListViewItem lv = null)
         {
             ItemInfomation item = (ItemInfomation)lv.Tag;
             // For example, 120 pages gives 3 batches of 50, 50 and 20.
@@ -163,7 +163,7 @@ namespace PDFConvert.WinForm
         /// The saved page range may hold several ranges split by ';'. Each range is written to its
         /// own file, with the range text appended to the base path.
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] private void FileToPPT(Form dlg = null, string fileType = null, ListViewItem lv = null)
+        private void FileToPPT(Form dlg = null, string fileType = null, ListViewItem lv = null)
         {
             string temppath = outPath;
             string curName = ((ItemInfomation)lv.Tag).pageRangeSave;
@@ -209,7 +209,7 @@ namespace PDFConvert.WinForm
         /// using the first half of the progress span. The outPath parameter hides the field of the
         /// same name.
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] private void FileToPPT(string outPath, int startBar, int endBar, string strPages, Form dlg = null, string fileType = null, ListViewItem lv = null)
+        private void FileToPPT(string outPath, int startBar, int endBar, string strPages, Form dlg = null, string fileType = null, ListViewItem lv = null)
         {
             frmMainInfo mainInfo = dlg as frmMainInfo;
             try
@@ -353,7 +353,7 @@ namespace PDFConvert.WinForm
         /// Collects every selected page into one PDF document and writes it as PPTX in a single
         /// save.
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] protected void FileToPPT_Page(frmMainInfo mainInfo, int startBar, int endBar, Aspose.Pdf.Document pdfDoc, Aspose.Slides.LoadOptions pptOptions, string outPath, List<int> pageLst, ListViewItem lv = null)
+        protected void FileToPPT_Page(frmMainInfo mainInfo, int startBar, int endBar, Aspose.Pdf.Document pdfDoc, Aspose.Slides.LoadOptions pptOptions, string outPath, List<int> pageLst, ListViewItem lv = null)
         {
             Aspose.Slides.Presentation resPPT = new Aspose.Slides.Presentation();
             foreach (Aspose.Slides.MasterSlide ms in resPPT.Masters) { ms.Shapes.Clear(); }
@@ -399,7 +399,7 @@ namespace PDFConvert.WinForm
         /// is cloned into the batch, and the batch is written to a temp file. The batch files are
         /// then merged into outPath.
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] protected void FileToPPT_Page_File(frmMainInfo mainInfo, int startBar, int endBar, Aspose.Pdf.Document pdfDoc, Aspose.Slides.LoadOptions pptOptions, string outPath, List<int> pageLst, ListViewItem lv = null)
+        protected void FileToPPT_Page_File(frmMainInfo mainInfo, int startBar, int endBar, Aspose.Pdf.Document pdfDoc, Aspose.Slides.LoadOptions pptOptions, string outPath, List<int> pageLst, ListViewItem lv = null)
         {
             Aspose.Pdf.PptxSaveOptions pptxOptions = new Aspose.Pdf.PptxSaveOptions();
             int maxP = pdfDoc.Pages.Count;
@@ -559,7 +559,7 @@ namespace PDFConvert.WinForm
         /// picture sized to the page rectangle. Progress runs over 50..99 when startRate is 50,
         /// otherwise 5..99.
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] private void FileToImgPPT(frmMainInfo mainInfo, ListViewItem lv, Aspose.Pdf.Document pdfDoc, string filePath, string SaveFilePath, int docPcount, int startRate = 0)
+        private void FileToImgPPT(frmMainInfo mainInfo, ListViewItem lv, Aspose.Pdf.Document pdfDoc, string filePath, string SaveFilePath, int docPcount, int startRate = 0)
         {
             FileStream s = new FileStream(filePath, FileMode.Open, FileAccess.Read);
             pdfDoc = new Aspose.Pdf.Document(s);
@@ -631,7 +631,7 @@ namespace PDFConvert.WinForm
         /// Splits the page ranges and shares out progress in the same way as FileToPPT, then
         /// restores outPath.
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] private void FileToHTML(Form dlg = null, string fileType = null, ListViewItem lv = null)
+        private void FileToHTML(Form dlg = null, string fileType = null, ListViewItem lv = null)
         {
             string temppath = outPath;
             string curName = ((ItemInfomation)lv.Tag).pageRangeSave;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Runtime.CompilerServices;
 using System.Management;
 using System.Drawing;
 using System.Drawing.Imaging;
@@ -26,7 +25,6 @@ namespace PDFConvert.WinForm
         /// folder. Registration status and a limit of 5 pages are passed on so that unregistered
         /// copies stop early.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void FileExtractImg(Form dlg = null, string fileType = null, ListViewItem lv = null)
         {
             frmMainInfo mainInfo = null;
@@ -65,7 +63,6 @@ namespace PDFConvert.WinForm
         /// "&lt;name&gt;_&lt;page&gt;_&lt;image&gt;.&lt;ext&gt;". Progress runs from 5 to 99 across
         /// the pages and is set to 100 at the end.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void PDFGetImg(frmMainInfo mainInfo, ListViewItem lv, Aspose.Pdf.Document pdfFile, bool boolReg, int intFnum, string fileSavePath)
         {
             try
@@ -243,7 +240,6 @@ namespace PDFConvert.WinForm
         /// Returns null when there is no word document. Otherwise the document goes through
         /// OfficeToPDF.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private Aspose.Pdf.Document DocToPDF(Form dlg = null, ListViewItem lv = null, string strPages = null, int StartRate = 5, int EndRate = 100)
         {
             if (word_doc == null)
@@ -265,7 +261,6 @@ namespace PDFConvert.WinForm
         /// <summary>
         /// The slides of the PowerPoint document as a PDF, like DocToPDF.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private Aspose.Pdf.Document PptToPDF(Form dlg = null, ListViewItem lv = null, string strPages = null, int StartRate = 5, int EndRate = 100)
         {
             if (ppt_doc == null)
@@ -278,7 +273,6 @@ namespace PDFConvert.WinForm
         /// <summary>
         /// The sheets of the Excel workbook as a PDF, like DocToPDF.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private Aspose.Pdf.Document XlsToPDF(Form dlg = null, ListViewItem lv = null, string strPages = null, int StartRate = 5, int EndRate = 100)
         {
             if (excel_doc == null)
@@ -293,7 +287,6 @@ namespace PDFConvert.WinForm
         /// range. Returns null when the target is PDF, since the result is then already written to
         /// outPath. Otherwise it returns the converted document for further conversion.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private Aspose.Pdf.Document OfficeToPDF(Form dlg, ListViewItem lv, string strPages, int EndRate, int PageCount, Action<MemoryStream> saveAsPdf)
         {
             frmMainInfo mainInfo = null;
@@ -404,7 +397,6 @@ namespace PDFConvert.WinForm
         /// Merges the listed PDFs into one file named after the merge title and the first three
         /// input names. Unregistered copies merge at most 5 files and 5 pages per file.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void PDFMerge(Form dlg = null, string fileType = null, ListViewItem lv = null)
         {
             bool b = false;

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Collections.Generic;
-using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using Aspose.Pdf;
 using Aspose.Words;
@@ -28,7 +27,6 @@ namespace PDFConvert.WinForm
         /// <param name="dlg"></param>
         /// <param name="fileType"></param>
         /// <param name="lv"></param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void FileToHTML(string outPath, int startBar, int endBar, string strPages, Form dlg = null, string fileType = null, ListViewItem lv = null)
         {
             frmMainInfo mainInfo = dlg as frmMainInfo;
@@ -185,7 +183,6 @@ namespace PDFConvert.WinForm
         /// <param name="dlg"></param>
         /// <param name="fileType"></param>
         /// <param name="lv"></param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void FileToHTML(Aspose.Pdf.Document pdfDoc2, int startBar, int endBar, Form dlg = null, string fileType = null, ListViewItem lv = null)
         {
             ((ItemInfomation)lv.Tag).FileFullConvertPath = outPath + ".html";
@@ -336,7 +333,6 @@ namespace PDFConvert.WinForm
         /// <param name="dlg"></param>
         /// <param name="fileType"></param>
         /// <param name="lv"></param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void IMGToPDF(Form dlg = null, string fileType = null, ListViewItem lv = null)
         {
             frmMainInfo mainInfo = dlg as frmMainInfo;
@@ -373,7 +369,6 @@ namespace PDFConvert.WinForm
         /// <param name="mainInfo"></param>
         /// <param name="lv"></param>
         /// <param name="fileSavePath"></param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void PdfAllImg(frmMainInfo mainInfo, ListViewItem lv, string fileSavePath)
         {
             string dirPath = Path.GetDirectoryName(fileSavePath);
@@ -471,7 +466,6 @@ namespace PDFConvert.WinForm
         /// <param name="mainInfo"></param>
         /// <param name="lv"></param>
         /// <param name="fileSavePath"></param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void PdfOneImg(frmMainInfo mainInfo, ListViewItem lv, string fileSavePath)
         {
             Aspose.Pdf.Document pdfDoc = new Aspose.Pdf.Document();
@@ -513,7 +507,6 @@ namespace PDFConvert.WinForm
         /// <param name="dlg"></param>
         /// <param name="fileType"></param>
         /// <param name="lv"></param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void FileToTXT(Form dlg = null, string fileType = null, ListViewItem lv = null)
         {
             string outPath02 = outPath;
@@ -572,7 +565,6 @@ namespace PDFConvert.WinForm
         /// <param name="dlg"></param>
         /// <param name="fileType"></param>
         /// <param name="lv"></param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void FileToTXT(string outPath, int startBar, int endBar, string strPages, Form dlg = null, string fileType = null, ListViewItem lv = null)
         {
             // This outPath is the parameter and shadows the field. Only this local copy gets the
@@ -631,7 +623,6 @@ namespace PDFConvert.WinForm
         /// <param name="mainInfo"></param>
         /// <param name="lv"></param>
         /// <param name="fileSavePath"></param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void PDFToTXT(int startBar, int endBar, string strPages, frmMainInfo mainInfo, ListViewItem lv, Aspose.Pdf.Document PdfFile, bool boolReg, int intFnum, string fileSavePath)
         {
             try
@@ -722,7 +713,6 @@ namespace PDFConvert.WinForm
         /// <param name="fileSavePath"></param>
         /// <param name="pageLst"></param>
         /// <param name="PageTotal"></param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void WriteTXT(int startBar, int endBar, frmMainInfo mainInfo, ListViewItem lv, Aspose.Pdf.Document PdfFile, string fileSavePath, List<int> pageLst, int PageTotal)
         {
             TextWriter tw = new StreamWriter(fileSavePath);

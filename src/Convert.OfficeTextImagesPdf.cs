@@ -6,7 +6,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Resources;
-using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using Aspose.Cells;
 using Aspose.Cells.Rendering;
@@ -37,7 +36,6 @@ namespace PDFConvert.WinForm
         /// <param name="boolReg">是否注册</param>
         /// <param name="intFnum">免费张数</param>
         /// <param name="fileSavePath">转换文件夹路径</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void PPTToTXT(int startBar, int endBar, string strPages, frmMainInfo mainInfo, ListViewItem lv,
             Aspose.Slides.Presentation PptFile, bool boolReg, int intFnum, string fileSavePath)
         {
@@ -110,7 +108,6 @@ namespace PDFConvert.WinForm
         /// <param name="boolReg">是否注册</param>
         /// <param name="intFnum">免费张数</param>
         /// <param name="fileSavePath">转换文件夹路径</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void EXCELToTxt(int startBar, int endBar, string strPages, frmMainInfo mainInfo, ListViewItem lv,
             Workbook CellsFile, bool boolReg, int intFnum, string fileSavePath)
         {
@@ -207,7 +204,6 @@ namespace PDFConvert.WinForm
         /// <param name="boolReg">是否注册</param>
         /// <param name="intFnum">免费张数</param>
         /// <param name="fileSavePath">转换文件夹路径</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void WordToTXT(int startBar, int endBar, string strPages, frmMainInfo mainInfo, ListViewItem lv,
             Document WordFile, bool boolReg, int intFnum, string fileSavePath)
         {
@@ -280,7 +276,6 @@ namespace PDFConvert.WinForm
 
         #endregion
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected void NonePageTips(frmMainInfo mainInfo, ListViewItem lv)
         {
             // The item is marked complete before the message is raised.
@@ -300,7 +295,6 @@ namespace PDFConvert.WinForm
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void FileToIMG(Form dlg = null, string fileType = null, ListViewItem lv = null)
         {
             // outPath is a field that the split loop overwrites for each part, so it is restored
@@ -348,7 +342,6 @@ namespace PDFConvert.WinForm
             outPath = tmpPath;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void FileToIMG(string outPath,int startBar, int endBar, string strPages, Form dlg = null, string fileType = null, ListViewItem lv = null)
         {
 
@@ -407,7 +400,6 @@ namespace PDFConvert.WinForm
         /// <param name="strPages">自定义转换页数</param>
         /// <param name="startBar">显示进度条开始</param>
         /// <param name="endBar">显示进度条结束</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void PDFToImg(frmMainInfo mainInfo, ListViewItem lv, Aspose.Pdf.Document PdfFile, bool boolReg,
             int intFnum, string fileSavePath, string strPages, int startBar, int endBar)
         {
@@ -441,7 +433,6 @@ namespace PDFConvert.WinForm
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void PDFCIMG(frmMainInfo mainInfo, ListViewItem lv, Aspose.Pdf.Document PdfFile, string fileSavePath, string strPages, int total, int startBar = 5, int endBar = 100)
         {
             try
@@ -568,7 +559,6 @@ namespace PDFConvert.WinForm
         /// <param name="strPages">自定义转换页数</param>
         /// <param name="startBar"></param>
         /// <param name="endBar"></param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void ExcelToImg(frmMainInfo mainInfo, ListViewItem lv, Workbook cellsFile, bool boolReg, int intFnum,
             string fileSavePath, string strPages, int startBar, int endBar)
         {
@@ -685,7 +675,6 @@ namespace PDFConvert.WinForm
 
         #endregion
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void FileToPDF(Form dlg = null, string fileType = null, ListViewItem lv = null)
         {
             frmMainInfo mainInfo = dlg as frmMainInfo;

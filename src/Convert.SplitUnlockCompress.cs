@@ -8,7 +8,6 @@ using PDFConvert.bllConvert;
 using PDFConvert.WinForm.Ucontrol;
 using Aspose.Pdf;
 using System.Runtime.InteropServices;
-using System.Runtime.CompilerServices;
 using System.Management;
 namespace PDFConvert.WinForm
 {
@@ -49,7 +48,6 @@ namespace PDFConvert.WinForm
         /// own file, take priority over the page mode. outPath is a shared field: each piece
         /// temporarily sets it, and it is restored to the folder before returning.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void PDFSplit(Form dlg = null, string fileType = null, ListViewItem lv = null)
         {
             frmMainInfo frmmainInfo = dlg as frmMainInfo; ;
@@ -287,7 +285,6 @@ namespace PDFConvert.WinForm
         }
 
         #region 具体分割方法
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void PDFSplit_File(string PageNum, int splitNo, int splitCount, Form dlg = null, string fileType = null, ListViewItem lv = null)
         {
             bool Result = false;
@@ -403,7 +400,6 @@ namespace PDFConvert.WinForm
         /// <param name="dlg"></param>
         /// <param name="fileType"></param>
         /// <param name="lv"></param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void PDFDecode(Form dlg = null, string fileType = null, ListViewItem lv = null)
         {
             frmMainInfo frmmainInfo = dlg as frmMainInfo; ;
@@ -515,7 +511,6 @@ namespace PDFConvert.WinForm
         /// <summary>
         /// 压缩
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void PDFCompress(Form dlg = null, string fileType = null, ListViewItem lv = null)
         {
             frmMainInfo frmmainInfo = dlg as frmMainInfo; ;
@@ -684,7 +679,6 @@ namespace PDFConvert.WinForm
         }
 
         #region dispose
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void LoadLib(string dllPath)
         {
             instance = LoadLibrary(dllPath);
@@ -694,7 +688,6 @@ namespace PDFConvert.WinForm
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static Delegate GetAddress(string functionName, Type t)
         {
             // Returns null when the function is not exported. Callers must check before invoking.
@@ -705,7 +698,6 @@ namespace PDFConvert.WinForm
             }
             return Marshal.GetDelegateForFunctionPointer(ptr, t);
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         //释放函数库
         public static void FreeLib()
         {
@@ -723,7 +715,6 @@ namespace PDFConvert.WinForm
         #endregion
 
         #region 析构
-        [MethodImpl(MethodImplOptions.NoInlining)]
         ~Convert()
         {
             Dispose(false);
@@ -732,7 +723,6 @@ namespace PDFConvert.WinForm
         /// The finalizer passes false, so only an explicit Dispose releases the documents and the
         /// stream. disposed is set either way, so later calls do nothing.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected virtual void Dispose(bool disposing)
         {
             if (!this.disposed)
@@ -753,7 +743,6 @@ namespace PDFConvert.WinForm
             }
             this.disposed = true;
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void Dispose()
         {
             Dispose(true);

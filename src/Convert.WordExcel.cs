@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Management;
 using System.Data.OleDb;
 using System.Linq;
-using System.Runtime.CompilerServices;
 
 namespace PDFConvert.WinForm
 {
@@ -13,7 +12,6 @@ namespace PDFConvert.WinForm
     {
         #region Protected Methods
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected void FileToWord_Page_Stream_File(Form dlg, int startBar, int endBar, Aspose.Pdf.Document pdfDoc, Aspose.Pdf.DocSaveOptions docXOptions, string outPath, List<int> pageLst, ListViewItem lv = null)
         {
             var mainInfo = dlg as frmMainInfo;
@@ -184,7 +182,6 @@ namespace PDFConvert.WinForm
             PDFConvert.bllConvert.Fconstant.memoryDispose(this);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected void FileToWord_Page_Stream_File_Split(Form dlg, int startBar, int endBar, Aspose.Pdf.Document pdfDoc, Aspose.Pdf.DocSaveOptions docXOptions, string outPath, List<int> pageLst, ListViewItem lv = null)
         {
             var mainInfo = dlg as frmMainInfo;
@@ -420,7 +417,6 @@ namespace PDFConvert.WinForm
 
         #region Private Methods
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void PagePrompt(Form dlg, int Vindex, int Pcount)
         {
             var mainInfo = dlg as frmMainInfo;
@@ -433,7 +429,6 @@ namespace PDFConvert.WinForm
             MessageBox.Show(text2 + "\n" + path, pptitle, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void FileToExcel(Form dlg = null, string fileType = null, ListViewItem lv = null)
         {
             string outpath_all = this.outPath;
@@ -481,7 +476,6 @@ namespace PDFConvert.WinForm
             this.outPath = outpath_all;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void FileToExcel(string outPath, int startBar, int endBar, string strPages, Form dlg = null, string fileType = null, ListViewItem lv = null)
         {
             var mainInfo = dlg as frmMainInfo;
@@ -611,7 +605,6 @@ namespace PDFConvert.WinForm
         /// <param name="outPath"></param>
         /// <param name="pageLst"></param>
         /// <param name="lv">File item</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected void FileToExcel_Page(frmMainInfo mainInfo, int startBar, int endBar, Aspose.Pdf.Document pdfDoc, Aspose.Pdf.ExcelSaveOptions xlsOptions, string outPath, List<int> pageLst, ListViewItem lv = null)
         {
             Aspose.Cells.Workbook workbook = new Aspose.Cells.Workbook();
