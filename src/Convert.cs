@@ -177,7 +177,7 @@ namespace PDFConvert.WinForm
                     }
                     // Cancelling marks the file as unusable for SaveConvert and sets CloseDirect
                     // for the caller.
-                    if (result == DialogResult.Cancel || result.ToString() == "Retry")
+                    if (result == DialogResult.Cancel || result == DialogResult.Retry)
                     {
                         err_msg = string.Empty;
                         file_can_work = false;
@@ -307,7 +307,7 @@ namespace PDFConvert.WinForm
         /// </summary>
         private void FileToWord(Form dlg = null, string fileType = null, ListViewItem lv = null)
         {
-            string outPath1 = outPath;
+            string baseOutPath = outPath;
             // A ';' in the saved page range separates ranges that each become a separate Word
             // file.
             string pageNums = ((ItemInfomation)lv.Tag).pageRangeSave;
@@ -321,7 +321,7 @@ namespace PDFConvert.WinForm
             // With no ';' there is a single range, or none, and one output file.
             if (pageNums == null || !pageNums.Contains(";"))
             {
-                outPath = outPath1;
+                outPath = baseOutPath;
                 FileToWord(outPath, startRate, endRate, pageNums, dlg, fileType, lv);
 
             }
@@ -334,7 +334,7 @@ namespace PDFConvert.WinForm
                     strPages[m] = Fpagenum.strMergeNum(strPages[m], true);
                     // Each range is written to its own file, named by appending the normalized
                     // range text to the base output path.
-                    outPath = outPath1 + strPages[m];
+                    outPath = baseOutPath + strPages[m];
                     // Each range gets an equal integer share of the 5–100 span. With three ranges,
                     // 95 / 3 = 31, so the bands are 5–36, 36–67 and 67–98.
                     startRate = (95 / strPages.Length) * m + 5;
@@ -350,7 +350,7 @@ namespace PDFConvert.WinForm
             UpdateProcess(mainInfo, lv, 100);
             // The outPath field was overwritten for every range, so it is restored for later calls
             // on this instance.
-            outPath = outPath1;
+            outPath = baseOutPath;
         }
         protected void FileToWord(string outPath, int startBar, int endBar, string strPages, Form dlg = null, string fileType = null, ListViewItem lv = null)
         {
@@ -465,18 +465,18 @@ namespace PDFConvert.WinForm
             frmMainInfo mainInfo = dlg as frmMainInfo;
             try
             {
-                int i;
+                int result;
                 string dllPath = Path.Combine(Application.StartupPath, "PDFConvert3.dll");
                 // The native converter is loaded from the application folder on every call and
                 // released after the call.
                 LoadLib(dllPath);
-                DlTestMethod td = (DlTestMethod)GetAddress("DocConvert", typeof(DlTestMethod));
-                if (td != null)
+                DlTestMethod docConvert = (DlTestMethod)GetAddress("DocConvert", typeof(DlTestMethod));
+                if (docConvert != null)
                 {
                     // DocConvert returns 0 on success. Any other value marks the item as failed
                     // and jumps its bar to 100.
-                    i = td(filePath, outPath,Path.GetExtension(outPath));
-                    if (i == 0)
+                    result = docConvert(filePath, outPath,Path.GetExtension(outPath));
+                    if (result == 0)
                     { UpdateProcess(mainInfo, lv, endBar); }
                     else
                     { (lv.Tag as ItemInfomation).HasError = true; UpdateProcess(mainInfo, lv, 100); }
@@ -566,12 +566,12 @@ namespace PDFConvert.WinForm
             try
             {
                 frmMainInfo mainInfo = dlg as frmMainInfo;
-                Aspose.Pdf.Document pdfSmx = new Aspose.Pdf.Document();
-                Aspose.Words.Document wordSmx = new Aspose.Words.Document();
-                Aspose.Words.Document wordSmx1 = new Aspose.Words.Document();
+                Aspose.Pdf.Document pagePdf = new Aspose.Pdf.Document();
+                Aspose.Words.Document wordAll = new Aspose.Words.Document();
+                Aspose.Words.Document emptyWord = new Aspose.Words.Document();
                 // The default content of the new Word document is removed, so the output begins
                 // with the first converted page rather than an empty section.
-                foreach (Aspose.Words.Node node in wordSmx.ChildNodes)
+                foreach (Aspose.Words.Node node in wordAll.ChildNodes)
                 {
                     node.Remove();
                 }
@@ -593,8 +593,8 @@ namespace PDFConvert.WinForm
                     int index = pageLst[i];
                     // One single-page PDF is reused: it is cleared and refilled each pass, so
                     // every save converts exactly one page.
-                    pdfSmx.Pages.Delete();
-                    pdfSmx.Pages.Add(pdfDoc.Pages[index]);
+                    pagePdf.Pages.Delete();
+                    pagePdf.Pages.Add(pdfDoc.Pages[index]);
 
                     // 8 MB initial capacity, so a typical page's output does not force the buffer
                     // to regrow.
@@ -602,19 +602,19 @@ namespace PDFConvert.WinForm
 
                     try
                     {
-                        pdfSmx.Save(ms, docXOptions);
+                        pagePdf.Save(ms, docXOptions);
                     }
                     catch
                     {
                         // If a page fails to convert, an empty Word document is written instead,
                         // so the append below still succeeds and the remaining pages continue.
-                        wordSmx1.Save(ms, Aspose.Words.SaveFormat.Docx);
+                        emptyWord.Save(ms, Aspose.Words.SaveFormat.Docx);
                     }
-                    Aspose.Words.Document wordSmx2 = new Aspose.Words.Document(ms);
+                    Aspose.Words.Document pageWord = new Aspose.Words.Document(ms);
                     // KeepSourceFormatting keeps each page's own styles instead of mapping them
                     // onto the target's styles.
-                    wordSmx.AppendDocument(wordSmx2, Aspose.Words.ImportFormatMode.KeepSourceFormatting);
-                    pdfSmx.FreeMemory();
+                    wordAll.AppendDocument(pageWord, Aspose.Words.ImportFormatMode.KeepSourceFormatting);
+                    pagePdf.FreeMemory();
 
                     ms.Close();
                     ms.Dispose();
@@ -626,9 +626,9 @@ namespace PDFConvert.WinForm
                 }
                 // Without the Doc option the save format follows the ".docx" extension of outPath.
                 if (mainInfo.rbtnDoc.Checked)
-                    wordSmx.Save(outPath, Aspose.Words.SaveFormat.Doc);
+                    wordAll.Save(outPath, Aspose.Words.SaveFormat.Doc);
                 else
-                    wordSmx.Save(outPath);
+                    wordAll.Save(outPath);
 
                 UpdateProcess(mainInfo, lv, endBar);
 
