@@ -15,28 +15,28 @@ namespace PDFConvert.WinForm
         protected void FileToWord_Page_Stream_File(Form dlg, int startBar, int endBar, Aspose.Pdf.Document pdfDoc, Aspose.Pdf.DocSaveOptions docXOptions, string outPath, List<int> pageLst, ListViewItem lv = null)
         {
             var mainInfo = dlg as frmMainInfo;
-            Aspose.Words.Document REwordall = new Aspose.Words.Document();
+            Aspose.Words.Document emptyWord = new Aspose.Words.Document();
 
             // Pages are converted in batches of 50, each written to its own temp file. For 120
             // pages that makes 3 batches: indices 0–49, 50–99 and 100–119.
-            int num1 = (int)Math.Ceiling((double)(pageLst.Count / 50.0));
+            int batchCount = (int)Math.Ceiling(pageLst.Count / 50.0);
 
-            string path1 = System.IO.Path.Combine(Application.StartupPath, "temp");
-            // The GUID keeps temp names of separate conversions apart. Since X already ends in
+            string tempDir = System.IO.Path.Combine(Application.StartupPath, "temp");
+            // The GUID keeps temp names of separate conversions apart. Since tempName already ends in
             // ".docx", batch files are named like temp<guid>.docx1.docx.
-            string X = "temp" + Guid.NewGuid().ToString("N") + ".docx";
-            if (!System.IO.Directory.Exists(path1))
+            string tempName = "temp" + Guid.NewGuid().ToString("N") + ".docx";
+            if (!System.IO.Directory.Exists(tempDir))
             {
-                System.IO.Directory.CreateDirectory(path1);
+                System.IO.Directory.CreateDirectory(tempDir);
             }
             // The span is split so the last 4 points go to the merge loop and the rest to page
-            // conversion. For startBar 10 and endBar 90, percent becomes 76 and num4 stays 4. A
+            // conversion. For startBar 10 and endBar 90, percent becomes 76 and mergeBar stays 4. A
             // span under 4 goes wholly to merging, and page progress stays at startBar.
             int percent = (endBar - startBar);
-            int num4 = 4;
+            int mergeBar = 4;
             if (percent < 4)
             {
-                num4 = percent;
+                mergeBar = percent;
                 percent = 0;
             }
             else
@@ -45,7 +45,7 @@ namespace PDFConvert.WinForm
             }
 
 
-            for (int index = 1; index <= num1; ++index)
+            for (int index = 1; index <= batchCount; ++index)
             {
                 if (mainInfo.isClose)
                 {
@@ -63,20 +63,20 @@ namespace PDFConvert.WinForm
                 {
                     break;
                 }
-                Aspose.Words.Document Wordone = new Aspose.Words.Document();
+                Aspose.Words.Document batchWord = new Aspose.Words.Document();
 
                 // A new Words document starts with content. Clearing it means the appended pages
                 // are the only content in the output.
-                foreach (Aspose.Words.Node aChild in Wordone.ChildNodes)
+                foreach (Aspose.Words.Node aChild in batchWord.ChildNodes)
                 {
                     aChild.Remove();
                 }
-                Aspose.Pdf.Document enPdfDoc = new Aspose.Pdf.Document();
-                FileStream nextw = new FileStream(System.IO.Path.Combine(path1, X + index.ToString() + ".docx"), FileMode.OpenOrCreate, FileAccess.ReadWrite);
+                Aspose.Pdf.Document pagePdf = new Aspose.Pdf.Document();
+                FileStream batchStream = new FileStream(System.IO.Path.Combine(tempDir, tempName + index.ToString() + ".docx"), FileMode.OpenOrCreate, FileAccess.ReadWrite);
 
-                int num2 = (index - 1) * 50;
-                int num3 = (int)(index * 50 > pageLst.Count ? pageLst.Count : index * 50);
-                for (int w = num2; w < num3; ++w)
+                int batchStart = (index - 1) * 50;
+                int batchEnd = index * 50 > pageLst.Count ? pageLst.Count : index * 50;
+                for (int w = batchStart; w < batchEnd; ++w)
                 {
                     if (mainInfo.isClose)
                     {
@@ -91,29 +91,29 @@ namespace PDFConvert.WinForm
                     {
                         break;
                     }
-                    int num5 = pageLst[w];
+                    int pageNumber = pageLst[w];
                     // Each save must hold exactly one page, so the previous page is cleared before
                     // the next is added.
-                    enPdfDoc.Pages.Delete();
-                    Aspose.Pdf.Page page = pdfDoc.Pages[num5] as Aspose.Pdf.Page;
-                    enPdfDoc.Pages.Add(page);
+                    pagePdf.Pages.Delete();
+                    Aspose.Pdf.Page page = pdfDoc.Pages[pageNumber];
+                    pagePdf.Pages.Add(page);
                     // Preallocates 8 MB (8 × 1024 × 1024) for the single-page result.
                     MemoryStream memory = new MemoryStream(8388608);
                     try
                     {
-                        enPdfDoc.Save(memory, docXOptions);
+                        pagePdf.Save(memory, docXOptions);
                     }
                     catch
                     {
-                        // If a page fails to convert, the empty document REwordall is written
+                        // If a page fails to convert, the empty document emptyWord is written
                         // instead. The page then adds a blank part and the batch goes on.
-                        REwordall.Save(memory, Aspose.Words.SaveFormat.Docx);
+                        emptyWord.Save(memory, Aspose.Words.SaveFormat.Docx);
                     }
 
-                    Aspose.Words.Document wordsub = new Aspose.Words.Document(memory);
-                    Wordone.AppendDocument(wordsub, Aspose.Words.ImportFormatMode.KeepSourceFormatting);
+                    Aspose.Words.Document pageWord = new Aspose.Words.Document(memory);
+                    batchWord.AppendDocument(pageWord, Aspose.Words.ImportFormatMode.KeepSourceFormatting);
 
-                    enPdfDoc.FreeMemory();
+                    pagePdf.FreeMemory();
                     memory.Flush();
                     memory.Close();
                     memory.Dispose();
@@ -124,20 +124,20 @@ namespace PDFConvert.WinForm
                     page.FreeMemory();
                     PDFConvert.bllConvert.Fconstant.memoryDispose(this);
                 }
-                Wordone.Save(nextw, Aspose.Words.SaveFormat.Docx);
-                nextw.Flush();
-                nextw.Close();
-                nextw.Dispose();
-                enPdfDoc.Dispose();
+                batchWord.Save(batchStream, Aspose.Words.SaveFormat.Docx);
+                batchStream.Flush();
+                batchStream.Close();
+                batchStream.Dispose();
+                pagePdf.Dispose();
             }
 
 
-            Aspose.Words.Document REwordall1 = new Aspose.Words.Document();
-            foreach (Aspose.Words.Node aChild in REwordall1.ChildNodes)
+            Aspose.Words.Document wordAll = new Aspose.Words.Document();
+            foreach (Aspose.Words.Node aChild in wordAll.ChildNodes)
             {
                 aChild.Remove();
             }
-            for (int index = 1; index <= num1; ++index)
+            for (int index = 1; index <= batchCount; ++index)
             {
                 if (mainInfo.isClose)
                 {
@@ -154,29 +154,29 @@ namespace PDFConvert.WinForm
                 }
                 // Batches are read back in index order, so the output keeps page order. Each temp
                 // file is deleted once appended.
-                string path6 = System.IO.Path.Combine(path1, X + index.ToString() + ".docx");
-                FileStream inext = new FileStream(path6, FileMode.Open, FileAccess.Read)
+                string batchPath = System.IO.Path.Combine(tempDir, tempName + index.ToString() + ".docx");
+                FileStream batchStream = new FileStream(batchPath, FileMode.Open, FileAccess.Read)
                     ;
-                Aspose.Words.Document wordall = new Aspose.Words.Document(inext);
-                REwordall1.AppendDocument(wordall, Aspose.Words.ImportFormatMode.KeepSourceFormatting);
-                inext.Close();
-                inext.Dispose();
-                if (File.Exists(path6))
+                Aspose.Words.Document batchWord = new Aspose.Words.Document(batchStream);
+                wordAll.AppendDocument(batchWord, Aspose.Words.ImportFormatMode.KeepSourceFormatting);
+                batchStream.Close();
+                batchStream.Dispose();
+                if (File.Exists(batchPath))
                 {
-                    File.Delete(path6);
+                    File.Delete(batchPath);
                 }
-                // At the last batch this reaches startBar + percent + num4, which equals endBar.
-                UpdateProcess(mainInfo, lv, index * num4 / num1 + percent + startBar);
+                // At the last batch this reaches startBar + percent + mergeBar, which equals endBar.
+                UpdateProcess(mainInfo, lv, index * mergeBar / batchCount + percent + startBar);
             }
             // The Doc radio button forces the binary .doc format. Otherwise the format follows the
             // extension of outPath.
             if (mainInfo.rbtnDoc.Checked)
             {
-                REwordall1.Save(outPath, Aspose.Words.SaveFormat.Doc);
+                wordAll.Save(outPath, Aspose.Words.SaveFormat.Doc);
             }
             else
             {
-                REwordall1.Save(outPath);
+                wordAll.Save(outPath);
             }
             UpdateProcess(mainInfo, lv, endBar);
             PDFConvert.bllConvert.Fconstant.memoryDispose(this);
@@ -185,38 +185,38 @@ namespace PDFConvert.WinForm
         protected void FileToWord_Page_Stream_File_Split(Form dlg, int startBar, int endBar, Aspose.Pdf.Document pdfDoc, Aspose.Pdf.DocSaveOptions docXOptions, string outPath, List<int> pageLst, ListViewItem lv = null)
         {
             var mainInfo = dlg as frmMainInfo;
-            Aspose.Words.Document REword = new Aspose.Words.Document();
+            Aspose.Words.Document emptyWord = new Aspose.Words.Document();
 
             int num_all = pageLst.Count;
-            int num1 = (int)Math.Ceiling((double)(num_all / 50.0));
+            int batchCount = (int)Math.Ceiling(num_all / 50.0);
 
-            string path1= System.IO.Path.Combine(Application.StartupPath, "temp");
-            // Here X is a full path inside the temp folder. Every temp file name is built by
+            string tempDir= System.IO.Path.Combine(Application.StartupPath, "temp");
+            // Here tempName is a full path inside the temp folder. Every temp file name is built by
             // appending to it.
-            string X = System.IO.Path.Combine(path1,"temp" + Guid.NewGuid().ToString("N") + ".docx");
-            if (!System.IO.Directory.Exists(path1))
+            string tempName = System.IO.Path.Combine(tempDir,"temp" + Guid.NewGuid().ToString("N") + ".docx");
+            if (!System.IO.Directory.Exists(tempDir))
             {
-                System.IO.Directory.CreateDirectory(path1);
+                System.IO.Directory.CreateDirectory(tempDir);
             }
-            int num5 = 0;
+            int pagesDone = 0;
             int percent = (endBar - startBar);
-            int num3 = 5;
-            int num4 = 4;
+            int splitBar = 5;
+            int mergeBar = 4;
             // Bands are 5 points for splitting, 4 for merging and the rest for page conversion.
             // For spans under 9, conversion gets nothing. Under 5, merging gets it all. From 5 to
-            // 8, merging gets 5 and splitting the remainder, e.g. span 7 gives num3 = 2 and num4 =
+            // 8, merging gets 5 and splitting the remainder, e.g. span 7 gives splitBar = 2 and mergeBar =
             // 5.
             if (percent < 9)
             {
                 if (percent < 5)
                 {
-                    num3 = 0;
-                    num4 = percent;
+                    splitBar = 0;
+                    mergeBar = percent;
                 }
                 else
                 {
-                    num3 = percent - 5;
-                    num4 = 5;
+                    splitBar = percent - 5;
+                    mergeBar = 5;
                 }
                 percent = 0;
             }
@@ -225,9 +225,9 @@ namespace PDFConvert.WinForm
                 percent = percent - 9;
             }
 
-            // Phase one copies each batch of up to 50 source pages into its own temp PDF, X +
+            // Phase one copies each batch of up to 50 source pages into its own temp PDF, tempName +
             // "pageN.pdf".
-            for (int index = 1; index <= num1; ++index)
+            for (int index = 1; index <= batchCount; ++index)
             {
                 if (mainInfo.isClose)
                 {
@@ -242,10 +242,10 @@ namespace PDFConvert.WinForm
                 {
                     break;
                 }
-                int num2 = (index - 1) * 50;
-                int num6 = (int)(index * 50 > num_all ? num_all : index * 50);
-                Aspose.Pdf.Document enPdfDoc1 = new Aspose.Pdf.Document();
-                for (int num7 = num2; num7 < num6; ++num7)
+                int batchStart = (index - 1) * 50;
+                int batchEnd = index * 50 > num_all ? num_all : index * 50;
+                Aspose.Pdf.Document batchPdf = new Aspose.Pdf.Document();
+                for (int w = batchStart; w < batchEnd; ++w)
                 {
                     if (mainInfo.isClose)
                     {
@@ -260,22 +260,22 @@ namespace PDFConvert.WinForm
                     {
                         break;
                     }
-                    Aspose.Pdf.Page page = pdfDoc.Pages[pageLst[num7]];
-                    enPdfDoc1.Pages.Add(page);
+                    Aspose.Pdf.Page page = pdfDoc.Pages[pageLst[w]];
+                    batchPdf.Pages.Add(page);
                     page.FreeMemory();
                     page.Dispose();
                 }
-                enPdfDoc1.Save(X + string.Format("page{0}.pdf", index));
-                enPdfDoc1.FreeMemory();
-                enPdfDoc1.Dispose();
+                batchPdf.Save(tempName + string.Format("page{0}.pdf", index));
+                batchPdf.FreeMemory();
+                batchPdf.Dispose();
 
-                if (num3 > 0)
+                if (splitBar > 0)
                 {
-                    UpdateProcess(mainInfo, lv, index * num3 / num1 + startBar);
+                    UpdateProcess(mainInfo, lv, index * splitBar / batchCount + startBar);
                 }
             }
-            Aspose.Words.Document wordall = new Aspose.Words.Document();
-            for (int index = 1; index <= num1; ++index)
+            Aspose.Words.Document batchWord = new Aspose.Words.Document();
+            for (int index = 1; index <= batchCount; ++index)
             {
                 if (mainInfo.isClose)
                 {
@@ -289,25 +289,25 @@ namespace PDFConvert.WinForm
                 {
                     break;
                 }
-                // wordall is reused for every batch. Clearing it first means each temp .docx holds
+                // batchWord is reused for every batch. Clearing it first means each temp .docx holds
                 // only its own batch.
-                foreach (Aspose.Words.Node aChild in wordall.ChildNodes)
+                foreach (Aspose.Words.Node aChild in batchWord.ChildNodes)
                 {
                     aChild.Remove();
                 }
 
 
-                Aspose.Pdf.Document enPdfDoc2 = new Aspose.Pdf.Document(X + string.Format("page{0}.pdf", index));
-                int page_All = enPdfDoc2.Pages.Count;
-                FileStream wordile = new FileStream(X + index.ToString() + ".docx", FileMode.OpenOrCreate, FileAccess.ReadWrite);
+                Aspose.Pdf.Document batchPdf = new Aspose.Pdf.Document(tempName + string.Format("page{0}.pdf", index));
+                int batchPages = batchPdf.Pages.Count;
+                FileStream batchStream = new FileStream(tempName + index.ToString() + ".docx", FileMode.OpenOrCreate, FileAccess.ReadWrite);
 
-                // num5 is the running page total, and startpage is the count of pages in earlier
+                // pagesDone is the running page total, and startpage is the count of pages in earlier
                 // batches. This keeps progress based on the position in the whole document.
-                num5 += page_All;
-                int startpage = num5 - page_All;
-                Aspose.Pdf.Document enPdfDoc3 = new Aspose.Pdf.Document();
+                pagesDone += batchPages;
+                int startpage = pagesDone - batchPages;
+                Aspose.Pdf.Document pagePdf = new Aspose.Pdf.Document();
 
-                for (int num10 = 1; num10 <= page_All; ++num10)
+                for (int batchPage = 1; batchPage <= batchPages; ++batchPage)
                 {
                     if (mainInfo.isClose)
                     {
@@ -323,21 +323,21 @@ namespace PDFConvert.WinForm
                         break;
                     }
 
-                    enPdfDoc3.Pages.Delete();
-                    Aspose.Pdf.Page page = enPdfDoc2.Pages[num10];
-                    enPdfDoc3.Pages.Add(page);
+                    pagePdf.Pages.Delete();
+                    Aspose.Pdf.Page page = batchPdf.Pages[batchPage];
+                    pagePdf.Pages.Add(page);
                     MemoryStream memory = new MemoryStream(8388608);
                     try
                     {
-                        enPdfDoc3.Save(memory, docXOptions);
-                        enPdfDoc3.FreeMemory();
+                        pagePdf.Save(memory, docXOptions);
+                        pagePdf.FreeMemory();
                     }
                     catch
                     {
-                        REword.Save(memory, Aspose.Words.SaveFormat.Docx);
+                        emptyWord.Save(memory, Aspose.Words.SaveFormat.Docx);
                     }
-                    Aspose.Words.Document wordsub = new Aspose.Words.Document(memory);
-                    wordall.AppendDocument(wordsub, Aspose.Words.ImportFormatMode.KeepSourceFormatting);
+                    Aspose.Words.Document pageWord = new Aspose.Words.Document(memory);
+                    batchWord.AppendDocument(pageWord, Aspose.Words.ImportFormatMode.KeepSourceFormatting);
                     memory.Close();
                     memory.Dispose();
 
@@ -345,31 +345,31 @@ namespace PDFConvert.WinForm
                     {
                         // For the 10th page of batch 2 after a 50-page batch, this is (10 + 50) *
                         // percent / num_all, offset past the split band.
-                        UpdateProcess(mainInfo, lv, ((num10 + startpage) * percent / num_all) + startBar + num3);
+                        UpdateProcess(mainInfo, lv, ((batchPage + startpage) * percent / num_all) + startBar + splitBar);
                     }
 
                     page.FreeMemory();
                     PDFConvert.bllConvert.Fconstant.memoryDispose(this);
                 }
 
-                wordall.Save(wordile, Aspose.Words.SaveFormat.Docx);
-                wordile.Flush();
-                wordile.Close();
-                wordile.Dispose();
+                batchWord.Save(batchStream, Aspose.Words.SaveFormat.Docx);
+                batchStream.Flush();
+                batchStream.Close();
+                batchStream.Dispose();
 
-                enPdfDoc2.FreeMemory();
-                enPdfDoc2.Dispose();
-                enPdfDoc3.FreeMemory();
-                enPdfDoc3.Dispose();
+                batchPdf.FreeMemory();
+                batchPdf.Dispose();
+                pagePdf.FreeMemory();
+                pagePdf.Dispose();
             }
-            Aspose.Words.Document REwordall1 = new Aspose.Words.Document();
-            foreach (Aspose.Words.Node aChild in REwordall1.ChildNodes)
+            Aspose.Words.Document wordAll = new Aspose.Words.Document();
+            foreach (Aspose.Words.Node aChild in wordAll.ChildNodes)
             {
                 aChild.Remove();
             }
             // Phase three merges the batch .docx files in order and deletes both temp files of
             // each batch.
-            for (int index = 1; index <= num1; ++index)
+            for (int index = 1; index <= batchCount; ++index)
             {
                 if (mainInfo.isClose)
                 {
@@ -383,13 +383,13 @@ namespace PDFConvert.WinForm
                 {
                     break;
                 }
-                string word = X + index.ToString() + ".docx";
-                string pdf = X + string.Format("page{0}.pdf", index);
-                FileStream inext = new FileStream(word, FileMode.Open, FileAccess.Read);
-                Aspose.Words.Document wordpart = new Aspose.Words.Document(inext);
-                REwordall1.AppendDocument(wordpart, Aspose.Words.ImportFormatMode.KeepSourceFormatting);
-                inext.Close();
-                inext.Dispose();
+                string word = tempName + index.ToString() + ".docx";
+                string pdf = tempName + string.Format("page{0}.pdf", index);
+                FileStream batchStream = new FileStream(word, FileMode.Open, FileAccess.Read);
+                Aspose.Words.Document wordpart = new Aspose.Words.Document(batchStream);
+                wordAll.AppendDocument(wordpart, Aspose.Words.ImportFormatMode.KeepSourceFormatting);
+                batchStream.Close();
+                batchStream.Dispose();
                 if (File.Exists(word))
                 {
                     File.Delete(word);
@@ -399,15 +399,15 @@ namespace PDFConvert.WinForm
                     File.Delete(pdf);
                 }
 
-                UpdateProcess(mainInfo, lv, index * num4 / num1 + startBar + num3 + percent);
+                UpdateProcess(mainInfo, lv, index * mergeBar / batchCount + startBar + splitBar + percent);
             }
             if (mainInfo.rbtnDoc.Checked)
             {
-                REwordall1.Save(outPath, Aspose.Words.SaveFormat.Doc);
+                wordAll.Save(outPath, Aspose.Words.SaveFormat.Doc);
             }
             else
             {
-                REwordall1.Save(outPath);
+                wordAll.Save(outPath);
             }
             UpdateProcess(mainInfo, lv, endBar);
             PDFConvert.bllConvert.Fconstant.memoryDispose(this);
@@ -421,31 +421,31 @@ namespace PDFConvert.WinForm
         {
             var mainInfo = dlg as frmMainInfo;
             string filePath = ((Ucontrol.ItemInfomation)(mainInfo.lviewFile.Items[Vindex].Tag)).FileFullPath;
-            string path = System.IO.Path.GetFileName(filePath);
+            string fileName = System.IO.Path.GetFileName(filePath);
             string pptitle = PDFConvert.bllBase.GetINI.Language_Load(strLan, "Prompt", "PPprompt");
-            string text2 = PDFConvert.bllBase.GetINI.Language_Load(strLan, "Prompt", "more");
+            string message = PDFConvert.bllBase.GetINI.Language_Load(strLan, "Prompt", "more");
             // The "_count" placeholder in the localized text is replaced by Pcount.
-            text2 = PDFConvert.bllBase.GetINI.strReplace(text2, "_count", new string[] { Pcount.ToString() });
-            MessageBox.Show(text2 + "\n" + path, pptitle, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+            message = PDFConvert.bllBase.GetINI.strReplace(message, "_count", new string[] { Pcount.ToString() });
+            MessageBox.Show(message + "\n" + fileName, pptitle, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
         }
 
         private void FileToExcel(Form dlg = null, string fileType = null, ListViewItem lv = null)
         {
-            string outpath_all = this.outPath;
+            string baseOutPath = this.outPath;
             string strPages = ((Ucontrol.ItemInfomation)lv.Tag).pageRangeSave;
             if (strPages != null)
             {
                 strPages = PDFConvert.bllConvert.Fpagenum.strMergeNum(strPages, true);
             }
 
-            int num1 = 5;
-            int num2 = 100;
+            int startRate = 5;
+            int endRate = 100;
             // Without ';' there is one range and one output file. Otherwise each range gets its
             // own file, named by appending the range to the base path.
             if (strPages == null || !strPages.Contains(";"))
             {
-                this.outPath = outpath_all;
-                this.FileToExcel(outPath, num1, num2, strPages, dlg, fileType, lv);
+                this.outPath = baseOutPath;
+                this.FileToExcel(outPath, startRate, endRate, strPages, dlg, fileType, lv);
             }
             else
             {
@@ -459,21 +459,21 @@ namespace PDFConvert.WinForm
                     pagelist[i] = PDFConvert.bllConvert.Fpagenum.strMergeNum(pagelist[i], true);
 
                     //set outpath
-                    outPath = outpath_all + pagelist[i];
+                    outPath = baseOutPath + pagelist[i];
 
                     // The 95 points above 5 are shared equally between ranges. With 3 ranges each
                     // gets 31 (5–36, 36–67, 67–98). With 5 ranges the last end reaches 100 and is
                     // held at 99, so only the final update below shows 100.
-                    num1 = (95 / pagelist.Length) * i + 5;
-                    num2 = (95 / pagelist.Length) * (i + 1) + 5;
-                    if (num2 >= 100) num2 = 99;
-                    FileToExcel(outPath, num1, num2, pagelist[i], dlg, fileType, lv);
+                    startRate = (95 / pagelist.Length) * i + 5;
+                    endRate = (95 / pagelist.Length) * (i + 1) + 5;
+                    if (endRate >= 100) endRate = 99;
+                    FileToExcel(outPath, startRate, endRate, pagelist[i], dlg, fileType, lv);
                 }
             }
-            frmMainInfo pDFNewConvert = dlg as frmMainInfo;
-            UpdateProcess(pDFNewConvert, lv, 100);
+            frmMainInfo mainInfo = dlg as frmMainInfo;
+            UpdateProcess(mainInfo, lv, 100);
             // The loop overwrites the outPath field, so the base path is put back after it.
-            this.outPath = outpath_all;
+            this.outPath = baseOutPath;
         }
 
         private void FileToExcel(string outPath, int startBar, int endBar, string strPages, Form dlg = null, string fileType = null, ListViewItem lv = null)
@@ -492,7 +492,7 @@ namespace PDFConvert.WinForm
                 int num = 0;
                 // For Word and PowerPoint sources, the first half of the band covers conversion to
                 // PDF. For startBar 5 and endBar 99, that half ends at 52.
-                int num2 = startBar + (endBar - startBar) / 2;
+                int midBar = startBar + (endBar - startBar) / 2;
                 if (fileType == ".pdf")
                 {
                     // Keeps the page-count column equal to the source's actual page or slide
@@ -510,7 +510,7 @@ namespace PDFConvert.WinForm
                     {
                         lv.SubItems[2].Text = this.ppt_doc.Slides.Count.ToString();
                     }
-                    enPdfDoc1 = PptToPDF(dlg, lv, strPages, startBar, num2);
+                    enPdfDoc1 = PptToPDF(dlg, lv, strPages, startBar, midBar);
                     // num = 50 marks a source already converted to PDF. The Excel step then starts
                     // from the midpoint.
                     num = 50;
@@ -521,12 +521,12 @@ namespace PDFConvert.WinForm
                     {
                         lv.SubItems[2].Text = this.word_doc.PageCount.ToString();
                     }
-                    enPdfDoc1 = this.DocToPDF(dlg, lv, strPages, startBar, num2);
+                    enPdfDoc1 = this.DocToPDF(dlg, lv, strPages, startBar, midBar);
                     num = 50;
                 }
                 if (num > 0)
                 {
-                    startBar = num2;
+                    startBar = midBar;
                     this.UpdateProcess(mainInfo, lv, startBar);
                 }
 
@@ -636,17 +636,17 @@ namespace PDFConvert.WinForm
                 try
                 {
                     pdfDocOut.Save(memoryOut, xlsOptions);
-                    Aspose.Cells.Workbook excelsubone = new Aspose.Cells.Workbook(memoryOut);
+                    Aspose.Cells.Workbook pageBook = new Aspose.Cells.Workbook(memoryOut);
 
                     // 只加工作簿，因为工作簿依次排列，不用AT toc自动生成目录，那样可以省不少代码
                     workbook.Worksheets.Add(pageLst[i].ToString());
                     // This copy relies on sheet i having just been added. When conversion fails,
                     // the catch adds a placeholder sheet only if index i is still missing, so
                     // later indices stay aligned.
-                    workbook.Worksheets[i].Copy(excelsubone.Worksheets[0]);
+                    workbook.Worksheets[i].Copy(pageBook.Worksheets[0]);
 
                     //关闭释放workbook
-                    excelsubone.Dispose();
+                    pageBook.Dispose();
 
                 }
                 catch
