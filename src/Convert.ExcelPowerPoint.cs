@@ -22,11 +22,11 @@ namespace PDFConvert.WinForm
             ItemInfomation item = (ItemInfomation)lv.Tag;
             // For example, 120 pages gives 3 batches of 50, 50 and 20.
             int totalFile = (int)Math.Ceiling(((double)pageLst.Count / 50));
-            string tmppath = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, fRetSql.ToDString(1788378));
-            string tmpFile = fRetSql.ToDString(1788372) + System.Guid.NewGuid().ToString(fRetSql.ToDString(1788348)) + fRetSql.ToDString(1788346);
-            if (!System.IO.Directory.Exists(tmppath))
+            string tempDir = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, fRetSql.ToDString(1788378));
+            string tempName = fRetSql.ToDString(1788372) + System.Guid.NewGuid().ToString(fRetSql.ToDString(1788348)) + fRetSql.ToDString(1788346);
+            if (!System.IO.Directory.Exists(tempDir))
             {
-                System.IO.Directory.CreateDirectory(tmppath);
+                System.IO.Directory.CreateDirectory(tempDir);
             }
             // The last 4 progress points are reserved for the merge phase. For example, 5..99
             // gives PerBar 90 and OverFilePb 4. A span under 4 goes entirely to merging.
@@ -56,9 +56,9 @@ namespace PDFConvert.WinForm
                 if ((mainInfo.lviewFile.Items.Contains(lv) == false || ((ItemInfomation)lv.Tag).Status == StatusType.Error))
                 { break; }
             
-                Aspose.Cells.Workbook resExcel = new Aspose.Cells.Workbook();
-                resExcel.Worksheets.Clear();
-                FileStream fso = new System.IO.FileStream(System.IO.Path.Combine(tmppath, (tmpFile + (k + (".xlsx")))), FileMode.OpenOrCreate, FileAccess.ReadWrite);
+                Aspose.Cells.Workbook batchBook = new Aspose.Cells.Workbook();
+                batchBook.Worksheets.Clear();
+                FileStream batchStream = new System.IO.FileStream(System.IO.Path.Combine(tempDir, (tempName + (k + (".xlsx")))), FileMode.OpenOrCreate, FileAccess.ReadWrite);
                 int nstart = (k - 1) * 50;
                 // The last batch is clamped to the end of the list.
                 int tend = k * 50 > pageLst.Count ? pageLst.Count : k * 50;
@@ -75,44 +75,44 @@ namespace PDFConvert.WinForm
                         
                     // Each page is converted alone through a one-page document and a memory
                     // stream, so only one page's sheet is held at a time.
-                    Aspose.Pdf.Document tdoc = new Aspose.Pdf.Document();
+                    Aspose.Pdf.Document pagePdf = new Aspose.Pdf.Document();
                     MemoryStream ms = new MemoryStream();
-                    Aspose.Pdf.Page _p = pdfDoc.Pages[pageLst[n]];
+                    Aspose.Pdf.Page page = pdfDoc.Pages[pageLst[n]];
                     try
                     {
-                        tdoc.Pages.Add(_p);
-                        tdoc.Save(ms, xlsOptions);
-                        Aspose.Cells.Workbook book_ms = new Aspose.Cells.Workbook(ms);
-                        resExcel.Worksheets.Add(pageLst[n] + "");
+                        pagePdf.Pages.Add(page);
+                        pagePdf.Save(ms, xlsOptions);
+                        Aspose.Cells.Workbook pageBook = new Aspose.Cells.Workbook(ms);
+                        batchBook.Worksheets.Add(pageLst[n] + "");
                         // n - (k - 1) * 50 is the page's position within this batch, which is also
                         // the index of the sheet just added. For example, n = 57 in batch k = 2
                         // gives index 7.
-                        resExcel.Worksheets[n - (k - 1) * 50].Copy(book_ms.Worksheets[0]);
-                        book_ms.Dispose();
+                        batchBook.Worksheets[n - (k - 1) * 50].Copy(pageBook.Worksheets[0]);
+                        pageBook.Dispose();
                     }
                     catch
                     {
                         // A failed page still gets one sheet, possibly empty, so that the sheet
                         // index n - (k - 1) * 50 used for later pages in this batch keeps matching
                         // their position.
-                        if (resExcel.Worksheets.Count < (n - nstart + 1))
+                        if (batchBook.Worksheets.Count < (n - nstart + 1))
                         {
-                            resExcel.Worksheets.Add(pageLst[n] + "");
+                            batchBook.Worksheets.Add(pageLst[n] + "");
                         }
                     }
-                    _p.FreeMemory(); _p.Dispose();
+                    page.FreeMemory(); page.Dispose();
 
-                    tdoc.FreeMemory();
-                    tdoc.Dispose(); ms.Close(); ms.Dispose(); ;
+                    pagePdf.FreeMemory();
+                    pagePdf.Dispose(); ms.Close(); ms.Dispose(); ;
 
 
                     // For example, 100 pages with PerBar 90: after the 50th page the bar reads
                     // startBar + 45.
                     UpdateProcess(mainInfo, lv, (((n + 1) * PerBar) / pageLst.Count) + startBar);
                 }
-                resExcel.Save(fso, Aspose.Cells.SaveFormat.Auto);
-                fso.Close();
-                fso.Dispose();
+                batchBook.Save(batchStream, Aspose.Cells.SaveFormat.Auto);
+                batchStream.Close();
+                batchStream.Dispose();
             }
             Aspose.Cells.Workbook book = new Aspose.Cells.Workbook();
             book.Worksheets.Clear();
@@ -127,24 +127,24 @@ namespace PDFConvert.WinForm
                 if ((mainInfo.lviewFile.Items.Contains(lv) == false || ((ItemInfomation)lv.Tag).Status == StatusType.Error))
                 { break; }
 
-                string tmppath1 = System.IO.Path.Combine(tmppath, (tmpFile + (k + (".xlsx"))));
-                FileStream fso1 = new System.IO.FileStream(tmppath1, FileMode.Open, FileAccess.Read);
-                Aspose.Cells.Workbook mbook1 = new Aspose.Cells.Workbook(fso1);
+                string batchPath = System.IO.Path.Combine(tempDir, (tempName + (k + (".xlsx"))));
+                FileStream batchStream = new System.IO.FileStream(batchPath, FileMode.Open, FileAccess.Read);
+                Aspose.Cells.Workbook batchBook = new Aspose.Cells.Workbook(batchStream);
 
-                for (int n = 0; n < mbook1.Worksheets.Count; n++)
+                for (int n = 0; n < batchBook.Worksheets.Count; n++)
                 {
-                    string sname1 = mbook1.Worksheets[n].Name;
-                    book.Worksheets.Add(sname1);
-                    book.Worksheets[sname1].Copy(mbook1.Worksheets[n]);
+                    string sheetName = batchBook.Worksheets[n].Name;
+                    book.Worksheets.Add(sheetName);
+                    book.Worksheets[sheetName].Copy(batchBook.Worksheets[n]);
                 }
 
-                fso1.Close();
-                fso1.Dispose();
-                mbook1.Dispose();
+                batchStream.Close();
+                batchStream.Dispose();
+                batchBook.Dispose();
                 // Each temp file is deleted as soon as its sheets are copied.
-                if (System.IO.File.Exists(tmppath1))
+                if (System.IO.File.Exists(batchPath))
                 {
-                    System.IO.File.Delete(tmppath1);
+                    System.IO.File.Delete(batchPath);
                 }
                 // For example, with 3 batches and OverFilePb 4, finishing batch 2 reads startBar +
                 // PerBar + 2.
@@ -165,44 +165,44 @@ namespace PDFConvert.WinForm
         /// </summary>
         private void FileToPPT(Form dlg = null, string fileType = null, ListViewItem lv = null)
         {
-            string temppath = outPath;
-            string curName = ((ItemInfomation)lv.Tag).pageRangeSave;
-            if (curName != null)
+            string baseOutPath = outPath;
+            string pageNums = ((ItemInfomation)lv.Tag).pageRangeSave;
+            if (pageNums != null)
             {
-                curName = Fpagenum.strMergeNum(curName, true);
+                pageNums = Fpagenum.strMergeNum(pageNums, true);
             }
             // A single range uses the whole 5..100 span.
-            int k = 5;
-            int i = 100;
-            if (curName == null || curName.Contains(fRetSql.ToDString(1788340)) == false)
+            int startRate = 5;
+            int endRate = 100;
+            if (pageNums == null || pageNums.Contains(fRetSql.ToDString(1788340)) == false)
             {
-                outPath = temppath;
-                FileToPPT(outPath, k, i, curName, dlg, fileType, lv);
+                outPath = baseOutPath;
+                FileToPPT(outPath, startRate, endRate, pageNums, dlg, fileType, lv);
             }
             else
             {
-                string[] arrPageNum = curName.Split(';');
+                string[] arrPageNum = pageNums.Split(';');
                 for (int p = 0; p < arrPageNum.Length; p++)
                 {
                     arrPageNum[p] = Fpagenum.strMergeNum(arrPageNum[p], true);
-                    outPath = temppath + arrPageNum[p];
+                    outPath = baseOutPath + arrPageNum[p];
                     // Each range gets an equal share of 5..100. With 3 ranges the share is 95 / 3
                     // = 31, giving 5..36, 36..67 and 67..98. With 5 ranges the last would end at
                     // 100, which is clamped to 99.
-                    k = (((95) / arrPageNum.Length) * p) + 5;
-                    i = (((95) / arrPageNum.Length) * (p + 1)) + 5;
-                    if (i >= 100)
+                    startRate = (((95) / arrPageNum.Length) * p) + 5;
+                    endRate = (((95) / arrPageNum.Length) * (p + 1)) + 5;
+                    if (endRate >= 100)
                     {
-                        i = 99;
+                        endRate = 99;
                     }
-                    FileToPPT(outPath, k, i, arrPageNum[p], dlg, fileType, lv);
+                    FileToPPT(outPath, startRate, endRate, arrPageNum[p], dlg, fileType, lv);
                 }
             }
             frmMainInfo mainInfo = dlg as frmMainInfo;
             UpdateProcess(mainInfo, lv, 100);
             // The outPath field was overwritten with per-range suffixes, so it is restored for the
             // next item.
-            outPath = temppath;
+            outPath = baseOutPath;
         }
         /// <summary>
         /// Converts one page range to PPTX. Word and Excel sources are first turned into a PDF
@@ -259,7 +259,7 @@ namespace PDFConvert.WinForm
                     UpdateProcess(mainInfo, lv, startBar);
                 }
                 Aspose.Pdf.Devices.JpegDevice jpegDevice = new Aspose.Pdf.Devices.JpegDevice(new Aspose.Pdf.Devices.Resolution(300), 100);
-                string ofilename = ((ItemInfomation)lv.Tag).FileFullPath;
+                string sourcePath = ((ItemInfomation)lv.Tag).FileFullPath;
                 int docPcount = readPDF.Pages.Count;
                 if (docPcount == 0)
                 {
@@ -272,8 +272,7 @@ namespace PDFConvert.WinForm
                     {
                         docPcount = 5;
                     }
-                    List<int> pageLst = new List<int>();
-                    pageLst = Fpagenum.GetPage(strPages, docPcount, strappTips);
+                    List<int> pageLst = Fpagenum.GetPage(strPages, docPcount, strappTips);
                     Aspose.Slides.LoadOptions pptOptions = new Aspose.Slides.LoadOptions();
                     pptOptions.LoadFormat = Aspose.Slides.LoadFormat.Pptx;
                     pptOptions.OnlyLoadDocumentProperties = true;
@@ -282,7 +281,7 @@ namespace PDFConvert.WinForm
                     // the else branch.
                     if (!((pageLst != null && pageLst.Count >= 1) || new reg().Is_Reg() == false) || total > 0)
                     {
-                        bool isIccons = false;
+                        bool imageFallback = false;
                         // Over 10 pages are converted page by page, and over 80 go through temp
                         // files in batches. Up to 10 pages are saved in one call, with image
                         // slides as the fallback if that throws.
@@ -315,14 +314,14 @@ namespace PDFConvert.WinForm
                             }
                             catch
                             {
-                                isIccons = true;
+                                imageFallback = true;
                             }
                         }
-                        if (isIccons)
+                        if (imageFallback)
                         {
                             // The fallback reopens the file at ofilename rather than reusing
                             // readPDF.
-                            FileToImgPPT(mainInfo, lv, readPDF, ofilename, outPath, docPcount, total);
+                            FileToImgPPT(mainInfo, lv, readPDF, sourcePath, outPath, docPcount, total);
                         }
                     }
                     else
@@ -365,14 +364,13 @@ namespace PDFConvert.WinForm
             Aspose.Pdf.PptxSaveOptions pptxOptions = new Aspose.Pdf.PptxSaveOptions();
             pptxOptions.TryMergeAdjacentSameBackgroundImages = false;
             pptxOptions.ExtractOcrSublayerOnly = false; pptxOptions.CloseResponse = false;
-            int maxP = pdfDoc.Pages.Count; int pgCount = pageLst.Count;
             Aspose.Pdf.Document doc = new Aspose.Pdf.Document();
             Aspose.Slides.LoadOptions pptOptions_tmp = new Aspose.Slides.LoadOptions();
             pptOptions_tmp.LoadFormat = Aspose.Slides.LoadFormat.Pptx;
             pptOptions_tmp.OnlyLoadDocumentProperties = false;
             pptOptions_tmp.DefaultAsianFont = fRetSql.ToDString(1787606);
             pptOptions_tmp.DefaultRegularFont = fRetSql.ToDString(1787606);
-            for (int k = 0, p = 1; k < pgCount; k++)
+            for (int k = 0; k < pageLst.Count; k++)
             {
                 if (mainInfo.isClose == true)
                 { break; }
@@ -387,7 +385,6 @@ namespace PDFConvert.WinForm
                 doc.Pages.Add(pdfDoc.Pages[pageLst[k]]);
                 // The span minus one keeps this loop below endBar until the save has finished.
                 UpdateProcess(mainInfo, lv, (((k * (endBar - startBar - 1)) / pageLst.Count) + startBar));
-                p++;
             }
             Fconstant.memoryDispose(this);
             doc.Save(outPath, Aspose.Pdf.SaveFormat.Pptx);
@@ -402,13 +399,12 @@ namespace PDFConvert.WinForm
         protected void FileToPPT_Page_File(frmMainInfo mainInfo, int startBar, int endBar, Aspose.Pdf.Document pdfDoc, Aspose.Slides.LoadOptions pptOptions, string outPath, List<int> pageLst, ListViewItem lv = null)
         {
             Aspose.Pdf.PptxSaveOptions pptxOptions = new Aspose.Pdf.PptxSaveOptions();
-            int maxP = pdfDoc.Pages.Count;
             int totalFile = (int)Math.Ceiling(((double)pageLst.Count / 50));
-            string tmppath = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, fRetSql.ToDString(1788378));
-            string tmpFile = fRetSql.ToDString(1788372) + System.Guid.NewGuid().ToString(fRetSql.ToDString(1788348)) + fRetSql.ToDString(1788346);
-            if (!System.IO.Directory.Exists(tmppath))
+            string tempDir = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, fRetSql.ToDString(1788378));
+            string tempName = fRetSql.ToDString(1788372) + System.Guid.NewGuid().ToString(fRetSql.ToDString(1788348)) + fRetSql.ToDString(1788346);
+            if (!System.IO.Directory.Exists(tempDir))
             {
-                System.IO.Directory.CreateDirectory(tmppath);
+                System.IO.Directory.CreateDirectory(tempDir);
             }
             int PerBar = endBar - startBar;
             int OverFilePb = 4;
@@ -442,11 +438,10 @@ namespace PDFConvert.WinForm
                 }
                 foreach (Aspose.Slides.MasterSlide ms in resPPT.Masters) { ms.Shapes.Clear(); }
 
-                Aspose.Pdf.Document tdoc = new Aspose.Pdf.Document();
-                FileStream fso = new System.IO.FileStream(System.IO.Path.Combine(tmppath, (tmpFile + (k + (".pptx")))), FileMode.OpenOrCreate, FileAccess.ReadWrite);
+                FileStream batchStream = new System.IO.FileStream(System.IO.Path.Combine(tempDir, (tempName + (k + (".pptx")))), FileMode.OpenOrCreate, FileAccess.ReadWrite);
                 int nstart = (k - 1) * 50;
                 int tend = k * 50 > pageLst.Count ? pageLst.Count : k * 50;
-                for (int n = nstart, v = 1 + nstart; n < tend; n++, v++)
+                for (int n = nstart; n < tend; n++)
                 {
                     if (mainInfo.isClose == true)
                     { break; }
@@ -460,19 +455,19 @@ namespace PDFConvert.WinForm
                     MemoryStream ms = new MemoryStream();
                     try
                     {
-                        Aspose.Pdf.Document tdoc2 = new Aspose.Pdf.Document();
-                        Aspose.Pdf.Page _p = pdfDoc.Pages[pageLst[n]];
-                        tdoc2.Pages.Add(_p);
+                        Aspose.Pdf.Document pagePdf = new Aspose.Pdf.Document();
+                        Aspose.Pdf.Page page = pdfDoc.Pages[pageLst[n]];
+                        pagePdf.Pages.Add(page);
                         Aspose.Slides.LoadOptions pptOptions_tmp = new Aspose.Slides.LoadOptions();
                         pptOptions_tmp.LoadFormat = Aspose.Slides.LoadFormat.Pptx;
                         pptOptions_tmp.OnlyLoadDocumentProperties = true;
                         try
                         {
-                            tdoc2.Save(ms, pptxOptions);
+                            pagePdf.Save(ms, pptxOptions);
                             ms.Position = 0;
 
-                            Aspose.Slides.Presentation resPPT2 = new Aspose.Slides.Presentation(ms, pptOptions_tmp);
-                            resPPT.Slides.AddClone(resPPT2.Slides[0]);
+                            Aspose.Slides.Presentation pagePpt = new Aspose.Slides.Presentation(ms, pptOptions_tmp);
+                            resPPT.Slides.AddClone(pagePpt.Slides[0]);
                         }
                         catch
                         {
@@ -481,21 +476,21 @@ namespace PDFConvert.WinForm
                             resPPT.Slides.AddEmptySlide(resPPT.LayoutSlides[0]);
                         }
 
-                        _p.FreeMemory(); ;
-                        tdoc2.FreeMemory();
-                        tdoc2.Dispose();
+                        page.FreeMemory(); ;
+                        pagePdf.FreeMemory();
+                        pagePdf.Dispose();
                     }
                     finally
                     {
-                        if (ms != null) ((IDisposable)ms).Dispose();
+                        if (ms != null) ms.Dispose();
                     }
                     // n is zero-based here, so the first page reports startBar.
                     UpdateProcess(mainInfo, lv, (((n * PerBar) / pageLst.Count) + startBar));
                     Fconstant.memoryDispose(this);
                 }
-                resPPT.Save(fso, Aspose.Slides.Export.SaveFormat.Pptx);
-                fso.Close();
-                fso.Dispose();
+                resPPT.Save(batchStream, Aspose.Slides.Export.SaveFormat.Pptx);
+                batchStream.Close();
+                batchStream.Dispose();
                 resPPT.Dispose();
             }
             Aspose.Slides.Presentation presentation = new Aspose.Slides.Presentation();
@@ -516,34 +511,34 @@ namespace PDFConvert.WinForm
                 if (mainInfo.lviewFile.Items.Contains(lv) == false)
                 { break; }
 
-                string tmppath1 = System.IO.Path.Combine(tmppath, (tmpFile + (k + (".pptx"))));
-                FileStream fso1 = new System.IO.FileStream(tmppath1, FileMode.Open, FileAccess.Read);
-                Aspose.Slides.Presentation ppt1 = new Aspose.Slides.Presentation(fso1);
+                string batchPath = System.IO.Path.Combine(tempDir, (tempName + (k + (".pptx"))));
+                FileStream batchStream = new System.IO.FileStream(batchPath, FileMode.Open, FileAccess.Read);
+                Aspose.Slides.Presentation batchPpt = new Aspose.Slides.Presentation(batchStream);
                 // The first batch file itself becomes the result, so slide size and masters come
                 // from it. Later batches are cloned slide by slide onto the end.
                 if (k == 1)
                 {
-                    presentation = ppt1;
+                    presentation = batchPpt;
                 }
                 else
                 {
                     presentation.SlideSize.SetSize(Aspose.Slides.SlideSizeType.Custom, Aspose.Slides.SlideSizeScaleType.EnsureFit);
-                    foreach (Aspose.Slides.ISlide slide in ppt1.Slides)
+                    foreach (Aspose.Slides.ISlide slide in batchPpt.Slides)
                     {
                         presentation.Slides.AddClone(slide);
                     }
                 }
 
-                fso1.Close();
-                fso1.Dispose();
+                batchStream.Close();
+                batchStream.Dispose();
                 // The first batch is the result, so only later batches are disposed.
                 if (k != 1)
                 {
-                    ppt1.Dispose();
+                    batchPpt.Dispose();
                 }
-                if (System.IO.File.Exists(tmppath1))
+                if (System.IO.File.Exists(batchPath))
                 {
-                    System.IO.File.Delete(tmppath1);
+                    System.IO.File.Delete(batchPath);
                 }
                 UpdateProcess(mainInfo, lv, (((k * OverFilePb) / totalFile) + PerBar + startBar));
                 Fconstant.memoryDispose(this);
@@ -561,8 +556,8 @@ namespace PDFConvert.WinForm
         /// </summary>
         private void FileToImgPPT(frmMainInfo mainInfo, ListViewItem lv, Aspose.Pdf.Document pdfDoc, string filePath, string SaveFilePath, int docPcount, int startRate = 0)
         {
-            FileStream s = new FileStream(filePath, FileMode.Open, FileAccess.Read);
-            pdfDoc = new Aspose.Pdf.Document(s);
+            FileStream stream = new FileStream(filePath, FileMode.Open, FileAccess.Read);
+            pdfDoc = new Aspose.Pdf.Document(stream);
             Aspose.Slides.Presentation resPPT = new Aspose.Slides.Presentation();
             foreach (Aspose.Slides.MasterSlide ms in resPPT.Masters) { ms.Shapes.Clear(); }
             Aspose.Pdf.Devices.JpegDevice jpegDevice = new Aspose.Pdf.Devices.JpegDevice(new Aspose.Pdf.Devices.Resolution(300), 100);
@@ -592,8 +587,8 @@ namespace PDFConvert.WinForm
                     resPPT.SlideSize.SetSize(Aspose.Slides.SlideSizeType.Custom, Aspose.Slides.SlideSizeScaleType.EnsureFit);
                     MemoryStream imgStream = new MemoryStream();
                     jpegDevice.Process(pdfDoc.Pages[i], imgStream);
-                    Aspose.Slides.IPPImage imgx = resPPT.Images.AddImage(new Bitmap(imgStream));
-                    Aspose.Slides.IPictureFrame pf = mySlide.Shapes.AddPictureFrame(Aspose.Slides.ShapeType.Rectangle, 0, 0, (float)pdfDoc.Pages[i].Rect.Width, (float)pdfDoc.Pages[i].Rect.Height, imgx);
+                    Aspose.Slides.IPPImage image = resPPT.Images.AddImage(new Bitmap(imgStream));
+                    Aspose.Slides.IPictureFrame pf = mySlide.Shapes.AddPictureFrame(Aspose.Slides.ShapeType.Rectangle, 0, 0, (float)pdfDoc.Pages[i].Rect.Width, (float)pdfDoc.Pages[i].Rect.Height, image);
                     pf.LineFormat.FillFormat.FillType = Aspose.Slides.FillType.Picture;
                     if (startRate == 50)
                     {
@@ -621,7 +616,7 @@ namespace PDFConvert.WinForm
             resPPT.Save(SaveFilePath, Aspose.Slides.Export.SaveFormat.Pptx);
             resPPT.Dispose();
             pdfDoc.Dispose();
-            s.Close();
+            stream.Close();
             UpdateProcess(mainInfo, lv, 100);
         }
 
@@ -633,38 +628,38 @@ namespace PDFConvert.WinForm
         /// </summary>
         private void FileToHTML(Form dlg = null, string fileType = null, ListViewItem lv = null)
         {
-            string temppath = outPath;
-            string curName = ((ItemInfomation)lv.Tag).pageRangeSave;
-            if (curName != null)
+            string baseOutPath = outPath;
+            string pageNums = ((ItemInfomation)lv.Tag).pageRangeSave;
+            if (pageNums != null)
             {
-                curName = Fpagenum.strMergeNum(curName, true);
+                pageNums = Fpagenum.strMergeNum(pageNums, true);
             }
-            int k = 5;
-            int i = 100;
-            if (curName == null || curName.Contains(fRetSql.ToDString(1788340)) == false)
+            int startRate = 5;
+            int endRate = 100;
+            if (pageNums == null || pageNums.Contains(fRetSql.ToDString(1788340)) == false)
             {
-                outPath = temppath;
-                FileToHTML(outPath, k, i, curName, dlg, fileType, lv);
+                outPath = baseOutPath;
+                FileToHTML(outPath, startRate, endRate, pageNums, dlg, fileType, lv);
             }
             else
             {
-                string[] arrPageNum = curName.Split(';');
+                string[] arrPageNum = pageNums.Split(';');
                 for (int p = 0; p < arrPageNum.Length; p++)
                 {
                     arrPageNum[p] = Fpagenum.strMergeNum(arrPageNum[p], true);
-                    outPath = temppath + arrPageNum[p];
-                    k = (((95) / arrPageNum.Length) * p) + 5;
-                    i = (((95) / arrPageNum.Length) * (p + 1)) + 5;
-                    if (i >= 100)
+                    outPath = baseOutPath + arrPageNum[p];
+                    startRate = (((95) / arrPageNum.Length) * p) + 5;
+                    endRate = (((95) / arrPageNum.Length) * (p + 1)) + 5;
+                    if (endRate >= 100)
                     {
-                        i = 99;
+                        endRate = 99;
                     }
-                    FileToHTML(outPath, k, i, arrPageNum[p], dlg, fileType, lv);
+                    FileToHTML(outPath, startRate, endRate, arrPageNum[p], dlg, fileType, lv);
                 }
             }
             frmMainInfo mainInfo = dlg as frmMainInfo;
             UpdateProcess(mainInfo, lv, 100);
-            outPath = temppath;
+            outPath = baseOutPath;
         }
         #endregion ConvertToHTML
 
