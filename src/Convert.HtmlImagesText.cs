@@ -31,8 +31,7 @@ namespace PDFConvert.WinForm
         {
             frmMainInfo mainInfo = dlg as frmMainInfo;
             // While the main form is closing, nothing is converted and no progress is reported.
-            bool isCloseMainForm = mainInfo.isClose;
-            if (isCloseMainForm == false)
+            if (mainInfo.isClose == false)
             {
                 // Spin with DoEvents while the item is paused. Removing the item from the list
                 // also ends the wait, and the check that follows then skips the conversion.
@@ -40,8 +39,7 @@ namespace PDFConvert.WinForm
                 {
                     Application.DoEvents();
                 }
-                bool isLviewContainsLv = mainInfo.lviewFile.Items.Contains(lv);
-                if (isLviewContainsLv == true)
+                if (mainInfo.lviewFile.Items.Contains(lv) == true)
                 {
                     // newstartBar works as a flag. 0 means the source was a PDF and the page range
                     // is applied below. 50 means strPages was already handed to the *ToPDF call,
@@ -57,8 +55,7 @@ namespace PDFConvert.WinForm
                         Aspose.Pdf.Document pdfDoc02 = new Aspose.Pdf.Document();
                         if (fileType == ".pdf")
                         {
-                            bool isSetTotalPage = lv.SubItems[2].Text != pdf_doc.Pages.Count.ToString();
-                            if (isSetTotalPage)
+                            if (lv.SubItems[2].Text != pdf_doc.Pages.Count.ToString())
                             {
                                 lv.SubItems[2].Text = pdf_doc.Pages.Count.ToString();
                             }
@@ -70,8 +67,7 @@ namespace PDFConvert.WinForm
                         }
                         else if (fileType == ".doc" || fileType == ".docx")
                         {
-                            bool isSetTotalPage = lv.SubItems[2].Text != word_doc.PageCount.ToString();
-                            if (isSetTotalPage)
+                            if (lv.SubItems[2].Text != word_doc.PageCount.ToString())
                             {
                                 lv.SubItems[2].Text = word_doc.PageCount.ToString();
                             }
@@ -80,8 +76,7 @@ namespace PDFConvert.WinForm
                         }
                         else if (fileType == ".ppt" || fileType == ".pptx")
                         {
-                            bool isSetTotalPage = lv.SubItems[2].Text != ppt_doc.Slides.Count.ToString();
-                            if (isSetTotalPage)
+                            if (lv.SubItems[2].Text != ppt_doc.Slides.Count.ToString())
                             {
                                 lv.SubItems[2].Text = ppt_doc.Slides.Count.ToString();
                             }
@@ -90,8 +85,7 @@ namespace PDFConvert.WinForm
                         }
                         else if (fileType == ".xls" || fileType == ".xlsx")
                         {
-                            bool isSetTotalPage = lv.SubItems[2].Text != excel_doc.Worksheets.Count.ToString();
-                            if (isSetTotalPage)
+                            if (lv.SubItems[2].Text != excel_doc.Worksheets.Count.ToString())
                             {
                                 lv.SubItems[2].Text = excel_doc.Worksheets.Count.ToString();
                             }
@@ -117,13 +111,13 @@ namespace PDFConvert.WinForm
                         string strPageAll = GetINI.Language_Load(strLan, "PageArea", "strPageAll");
                         if (!string.IsNullOrEmpty(strPages) && !strPages.Contains(strPageAll) && newstartBar == 0)
                         {
-                            string strNewPages03 = Fpagenum.numberDeduction(strPages, strappTips, totalPage);
-                            List<int> lstPages03 = Fpagenum.GetPage(Fpagenum.strMergeNum(strNewPages03, true), totalPage, strappTips);
-                            if (lstPages03 != null && lstPages03.Count > 0)
+                            string deletedRange = Fpagenum.numberDeduction(strPages, strappTips, totalPage);
+                            List<int> deletedPages = Fpagenum.GetPage(Fpagenum.strMergeNum(deletedRange, true), totalPage, strappTips);
+                            if (deletedPages != null && deletedPages.Count > 0)
                             {
                                 // The pages that GetPage returns are removed from pdfDoc02, and
                                 // the rest are converted.
-                                pdfDoc02.Pages.Delete(lstPages03.ToArray());
+                                pdfDoc02.Pages.Delete(deletedPages.ToArray());
                             }
                             FileToHTML(pdfDoc02, startBar, endBar, dlg, fileType, lv);
                             pdfDoc02.FreeMemory();
@@ -134,26 +128,26 @@ namespace PDFConvert.WinForm
                         {
                             if (newstartBar == 0)
                             {
-                                string strNewPages03 = Fpagenum.numberDeduction(strPages, strappTips, totalPage);
-                                List<int> lstPages03 = new List<int>();
-                                if (strNewPages03.Length > 0)
+                                string deletedRange = Fpagenum.numberDeduction(strPages, strappTips, totalPage);
+                                List<int> deletedPages = new List<int>();
+                                if (deletedRange.Length > 0)
                                 {
-                                    lstPages03 = Fpagenum.GetPage(Fpagenum.strMergeNum(strNewPages03, true), totalPage, strappTips);
+                                    deletedPages = Fpagenum.GetPage(Fpagenum.strMergeNum(deletedRange, true), totalPage, strappTips);
                                 }
                                 // If no pages come back, use 1..totalPage, so an empty or
                                 // unparsable range still yields the whole (capped) document.
-                                if (lstPages03 == null || lstPages03.Count < 1)
+                                if (deletedPages == null || deletedPages.Count < 1)
                                 {
-                                    lstPages03 = new List<int>();
+                                    deletedPages = new List<int>();
                                     for (int i = 1; i <= totalPage; i++)
                                     {
-                                        lstPages03.Add(i);
+                                        deletedPages.Add(i);
                                     }
                                 }
-                                int[] arrayPages = lstPages03.ToArray();
+                                int[] arrayPages = deletedPages.ToArray();
                                 // Deletion is skipped when the deduced range is empty or equals
                                 // strappTips, so every gathered page is kept.
-                                if (!strNewPages03.Equals(strappTips, StringComparison.OrdinalIgnoreCase) && !strNewPages03.Equals(""))
+                                if (!deletedRange.Equals(strappTips, StringComparison.OrdinalIgnoreCase) && !deletedRange.Equals(""))
                                 {
                                     pdfDoc02.Pages.Delete(arrayPages);
                                 }
@@ -211,11 +205,10 @@ namespace PDFConvert.WinForm
                     string fullName = ((ItemInfomation)lv.Tag).FileFullPath;
                     string fileName = Path.GetFileName(fullName);
                     string errMsg = GetINI.Language_Load(strLan, "Message", "strFormat");
-                    errMsg=errMsg = GetINI.strReplace(errMsg, "{0}", fileName);
-                    ErrorMessageArgs ea = new ErrorMessageArgs(errMsg);
+                    errMsg = GetINI.strReplace(errMsg, "{0}", fileName);
                     if (ai != null)
                     {
-                        ai(this, ea);
+                        ai(this, new ErrorMessageArgs(errMsg));
                     }
                     return;
                 }
@@ -237,19 +230,16 @@ namespace PDFConvert.WinForm
                         break;
                     }
 
-                    bool isJqDone = ((ItemInfomation)lv.Tag).Status == StatusType.Done;
-                    if (isJqDone)
+                    if (((ItemInfomation)lv.Tag).Status == StatusType.Done)
                     {
                         break;
                     }
 
                     int newI = i;
-                    bool isHtmlDir = Directory.Exists(outPath + "_files");
-                    if (isHtmlDir)
+                    if (Directory.Exists(outPath + "_files"))
                     {
                         // i advances on any poll where the folder holds at least one file.
-                        bool hasPngFile = Directory.GetFiles(outPath + "_files").Length > 0 || Directory.GetFiles(outPath + "_files", "img" + i.ToString().PadLeft(2, '0') + "*.*").Length > 0;
-                        if (hasPngFile)
+                        if (Directory.GetFiles(outPath + "_files").Length > 0 || Directory.GetFiles(outPath + "_files", "img" + i.ToString().PadLeft(2, '0') + "*.*").Length > 0)
                         {
                             i++;
                         }
@@ -305,17 +295,14 @@ namespace PDFConvert.WinForm
                     {
                         break;
                     }
-                    bool isJqDone = ((ItemInfomation)lv.Tag).Status == StatusType.Done;
-                    if (isJqDone)
+                    if (((ItemInfomation)lv.Tag).Status == StatusType.Done)
                     {
                         break;
                     }
 
-                    bool hasPngFile = Directory.Exists(outPath + "_files");
-                    if (hasPngFile)
+                    if (Directory.Exists(outPath + "_files"))
                     {
-                        bool isHasHtmlFile = Directory.GetFiles(outPath + "_files", "*.html").Length != 0;
-                        if (isHasHtmlFile) break;
+                        if (Directory.GetFiles(outPath + "_files", "*.html").Length != 0) break;
                     }
                 }
                 UpdateProcess(mainInfo, lv, endBar);
@@ -341,13 +328,12 @@ namespace PDFConvert.WinForm
             {
                 outPath += ".pdf";
             }
-            string rbMergeFile = mainInfo.rbtnMergeY.Checked ? "true" : "false";
 
             try
             {
                 // Merging needs both the merge option and more than one listed file. A single file
                 // always goes to PdfOneImg.
-                if (rbMergeFile == "true" && mainInfo.lviewFile.Items.Count > 1)
+                if (mainInfo.rbtnMergeY.Checked && mainInfo.lviewFile.Items.Count > 1)
                 {
                     PdfAllImg(mainInfo, lv, outPath);
                 }
@@ -372,11 +358,11 @@ namespace PDFConvert.WinForm
         public void PdfAllImg(frmMainInfo mainInfo, ListViewItem lv, string fileSavePath)
         {
             string dirPath = Path.GetDirectoryName(fileSavePath);
-            Random ran = new Random();
+            Random random = new Random();
             string strPdfImg = GetINI.Language_Load(strLan, "Message", "strPdfImg");
             // The merged output name is the localized prefix plus a random number from 1000 to
             // 9998, placed in the folder of the requested path.
-            fileSavePath = dirPath + "\\" + strPdfImg + ran.Next(1000, 9999).ToString() + ".pdf";
+            fileSavePath = dirPath + "\\" + strPdfImg + random.Next(1000, 9999).ToString() + ".pdf";
 
             // Only the first items of the list are merged, at most five when unregistered. Each
             // merged item gets the same output path.
@@ -399,21 +385,19 @@ namespace PDFConvert.WinForm
                     Application.DoEvents();
                 }
 
-                bool isLviewContainsLv = mainInfo.lviewFile.Items.Contains(lv);
-                if (isLviewContainsLv == false)
+                if (mainInfo.lviewFile.Items.Contains(lv) == false)
                 {
                     break;
                 }
 
-                bool isReady = ((ItemInfomation)mainInfo.lviewFile.Items[i].Tag).Status == StatusType.Ready;
-                if (isReady)
+                if (((ItemInfomation)mainInfo.lviewFile.Items[i].Tag).Status == StatusType.Ready)
                 {
                     ((ItemInfomation)mainInfo.lviewFile.Items[i].Tag).Status = StatusType.Start;
                 }
                 Aspose.Pdf.Page page = pdfDoc.Pages.Add();
                 FileStream fs = new FileStream(((ItemInfomation)mainInfo.lviewFile.Items[i].Tag).FileFullPath, FileMode.Open, FileAccess.Read);
                 Byte[] bytes = new Byte[fs.Length];
-                fs.Read(bytes, 0, int.Parse(fs.Length.ToString()));
+                fs.Read(bytes, 0, (int)fs.Length);
                 MemoryStream ms = new MemoryStream(bytes);
                 fs.Close();
                 fs.Dispose();
@@ -425,7 +409,7 @@ namespace PDFConvert.WinForm
                 page.PageInfo.Margin.Left = 0;
                 page.PageInfo.Margin.Right = 0;
                 page.SetPageSize(bitmap.Width, bitmap.Height);
-                page.CropBox = new Aspose.Pdf.Rectangle(0, 0, (float)bitmap.Width, (float)bitmap.Height);
+                page.CropBox = new Aspose.Pdf.Rectangle(0, 0, bitmap.Width, bitmap.Height);
                 bitmap.Dispose();
                 Aspose.Pdf.Image pdfImage = new Aspose.Pdf.Image();
                 page.Paragraphs.Add(pdfImage);
@@ -472,7 +456,7 @@ namespace PDFConvert.WinForm
             Aspose.Pdf.Page page = pdfDoc.Pages.Add();
             FileStream fs = new FileStream(((ItemInfomation)lv.Tag).FileFullPath, FileMode.Open, FileAccess.Read);
             Byte[] bytes = new Byte[fs.Length];
-            fs.Read(bytes, 0, int.Parse(fs.Length.ToString()));
+            fs.Read(bytes, 0, (int)fs.Length);
             MemoryStream ms = new MemoryStream(bytes);
             Bitmap bitmap;
             using (ms)
@@ -485,7 +469,7 @@ namespace PDFConvert.WinForm
                 page.PageInfo.Margin.Left = 0;
                 page.PageInfo.Margin.Right = 0;
                 page.SetPageSize(bitmap.Width, bitmap.Height);
-                page.CropBox = new Aspose.Pdf.Rectangle(0, 0, (float)bitmap.Width, (float)bitmap.Height);
+                page.CropBox = new Aspose.Pdf.Rectangle(0, 0, bitmap.Width, bitmap.Height);
                 bitmap.Dispose();
                 Aspose.Pdf.Image pdfImage = new Aspose.Pdf.Image();
                 page.Paragraphs.Add(pdfImage);
@@ -509,8 +493,8 @@ namespace PDFConvert.WinForm
         /// <param name="lv"></param>
         void FileToTXT(Form dlg = null, string fileType = null, ListViewItem lv = null)
         {
-            string outPath02 = outPath;
-            string pageRangeSave = ((ItemInfomation)lv.Tag).pageRangeSave; ;
+            string baseOutPath = outPath;
+            string pageRangeSave = ((ItemInfomation)lv.Tag).pageRangeSave;
             if (pageRangeSave != null)
             {
                 pageRangeSave = Fpagenum.strMergeNum(pageRangeSave, true); //将临时页码合并
@@ -520,35 +504,35 @@ namespace PDFConvert.WinForm
             int endBar = 100;
             if (pageRangeSave == null || pageRangeSave.Contains(";") == false)
             {
-                outPath = outPath02;
+                outPath = baseOutPath;
                 FileToTXT(outPath, startBar, endBar, pageRangeSave, dlg, fileType, lv);
             }
             else
             {
                 // Each ';'-separated range is written to its own file, with the range text
                 // appended to the output name.
-                string[] newRang = pageRangeSave.Split(';');
-                for (int i = 0; i < newRang.Length; i++)
+                string[] ranges = pageRangeSave.Split(';');
+                for (int i = 0; i < ranges.Length; i++)
                 {
-                    newRang[i] = Fpagenum.strMergeNum(newRang[i], true); //将临时页码合并
-                    outPath = outPath02 + newRang[i];
+                    ranges[i] = Fpagenum.strMergeNum(ranges[i], true); //将临时页码合并
+                    outPath = baseOutPath + ranges[i];
                     // The 5..100 span is split evenly between ranges. Example: 3 ranges give 95/3
                     // = 31, so the slices are 5..36, 36..67 and 67..98. With 5 ranges the last end
                     // would be 19*5 + 5 = 100, so it is held at 99 and the final 100 is set after
                     // the loop.
-                    startBar = 95 / newRang.Length * i + 5;
-                    endBar = 95 / newRang.Length * (i + 1) + 5;
+                    startBar = 95 / ranges.Length * i + 5;
+                    endBar = 95 / ranges.Length * (i + 1) + 5;
                     if (endBar >= 100)
                     {
                         endBar = 99;
                     }
-                    FileToTXT(outPath, startBar, endBar, newRang[i], dlg, fileType, lv);
+                    FileToTXT(outPath, startBar, endBar, ranges[i], dlg, fileType, lv);
                 }
             }
             frmMainInfo mainInfo = dlg as frmMainInfo;
             UpdateProcess(mainInfo, lv, 100);
             // Restore the shared outPath, which the loop overwrote with per-range names.
-            outPath = outPath02;
+            outPath = baseOutPath;
             if (outPath.EndsWith(".txt") == false)
             {
                 outPath += ".txt";
@@ -580,8 +564,7 @@ namespace PDFConvert.WinForm
             int intFnum = 5;
             if (fileType == ".pdf")
             {
-                bool isSetTotalPage = lv.SubItems[2].Text != pdf_doc.Pages.Count.ToString();
-                if (isSetTotalPage)
+                if (lv.SubItems[2].Text != pdf_doc.Pages.Count.ToString())
                 {
                     lv.SubItems[2].Text = pdf_doc.Pages.Count.ToString();
                 }
@@ -589,8 +572,7 @@ namespace PDFConvert.WinForm
             }
             else if (fileType == ".ppt" || fileType == ".pptx")
             {
-                bool isSetTotalPage = lv.SubItems[2].Text != ppt_doc.Slides.Count.ToString();
-                if (isSetTotalPage)
+                if (lv.SubItems[2].Text != ppt_doc.Slides.Count.ToString())
                 {
                     lv.SubItems[2].Text = ppt_doc.Slides.Count.ToString();
                 }
@@ -598,8 +580,7 @@ namespace PDFConvert.WinForm
             }
             else if (fileType == ".xls" || fileType == ".xlsx")
             {
-                bool isSetTotalPage = lv.SubItems[2].Text != excel_doc.Worksheets.Count.ToString();
-                if (isSetTotalPage)
+                if (lv.SubItems[2].Text != excel_doc.Worksheets.Count.ToString())
                 {
                     lv.SubItems[2].Text = excel_doc.Worksheets.Count.ToString();
                 }
@@ -607,8 +588,7 @@ namespace PDFConvert.WinForm
             }
             else if (fileType == ".doc" || fileType == ".docx")
             {
-                bool isSetTotalPage = lv.SubItems[2].Text != word_doc.PageCount.ToString();
-                if (isSetTotalPage)
+                if (lv.SubItems[2].Text != word_doc.PageCount.ToString())
                 {
                     lv.SubItems[2].Text = word_doc.PageCount.ToString();
                 }
@@ -731,8 +711,7 @@ namespace PDFConvert.WinForm
 
                 // If the item is removed from the list, writing stops. The file is still closed
                 // with the text written so far.
-                bool isLviewContainsLv = mainInfo.lviewFile.Items.Contains(lv);
-                if (isLviewContainsLv == false)
+                if (mainInfo.lviewFile.Items.Contains(lv) == false)
                 {
                     break;
                 }
