@@ -48,8 +48,6 @@ namespace PDFConvert.WinForm
                 }
                 else
                 {
-                    TextAbsorber textAbsorber = new TextAbsorber();
-
                     //需要转换的总页数
                     if (!boolReg && !(total < intFnum))
                     {
@@ -124,8 +122,6 @@ namespace PDFConvert.WinForm
                 }
                 else
                 {
-                    TextAbsorber textAbsorber = new TextAbsorber();
-
                     //需要转换的总页数
                     if (!boolReg && !(total < intFnum))
                     {
@@ -286,20 +282,18 @@ namespace PDFConvert.WinForm
                 GetINI.Language_Load(strLan, Con.Msg(id:"if_extract_02"), Con.Msg(id:"if_extract_02_tip"));
             // The file name replaces the {0} placeholder in the localized message.
             noPageTips = GetINI.strReplace(noPageTips, "{0}", new[] { fileName });
-            string strData = noPageTips;
-            ErrorMessageArgs ms = new ErrorMessageArgs(strData);
             // The message is raised only when a handler is attached.
             if (ai != null)
             {
-                ai(this, ms);
+                ai(this, new ErrorMessageArgs(noPageTips));
             }
         }
 
         private void FileToIMG(Form dlg = null, string fileType = null, ListViewItem lv = null)
         {
             // outPath is a field that the split loop overwrites for each part, so it is restored
-            // from tmpPath at the end.
-            string tmpPath = outPath;
+            // from baseOutPath at the end.
+            string baseOutPath = outPath;
             string strPages = ((ItemInfomation) lv.Tag).pageRangeSave;
 
             if (strPages != null)
@@ -312,34 +306,34 @@ namespace PDFConvert.WinForm
             if (strPages == null || !strPages.Contains(Con.Msg(id:"split")))
             {
 
-                outPath = tmpPath;
+                outPath = baseOutPath;
                 this.FileToIMG(outPath, startBar, endBar, strPages, dlg, fileType, lv);
 
             }
             else
             {
-                // Parts are separated by ';'. Each part gets its own folder (tmpPath plus the part
+                // Parts are separated by ';'. Each part gets its own folder (baseOutPath plus the part
                 // text) and an equal slice of 95 points after the first 5. For example, 3 parts
                 // give 5..36, 36..67 and 67..98.
-                string[] arr = strPages.Split(';');
-                for (int x = 0; x < arr.Length; x++)
+                string[] ranges = strPages.Split(';');
+                for (int x = 0; x < ranges.Length; x++)
                 {
-                    arr[x] = Fpagenum.strMergeNum(arr[x], true);
-                    outPath = tmpPath + arr[x];
-                    startBar = (95/arr.Length)*x + 5;
-                    endBar = (95/arr.Length)*(x + 1) + 5;
+                    ranges[x] = Fpagenum.strMergeNum(ranges[x], true);
+                    outPath = baseOutPath + ranges[x];
+                    startBar = (95/ranges.Length)*x + 5;
+                    endBar = (95/ranges.Length)*(x + 1) + 5;
                     // A part's end is kept at 99 so that only the final update below shows 100.
                     if (endBar >= 100)
                     {
                         endBar = 99;
                     }
-                    this.FileToIMG(outPath, startBar, endBar, arr[x], dlg, fileType, lv);
+                    this.FileToIMG(outPath, startBar, endBar, ranges[x], dlg, fileType, lv);
                 }
             }
             // mainInfo is null when dlg is not a frmMainInfo.
             frmMainInfo mainInfo = dlg as frmMainInfo;
             this.UpdateProcess(mainInfo, lv, 100);
-            outPath = tmpPath;
+            outPath = baseOutPath;
         }
 
         private void FileToIMG(string outPath,int startBar, int endBar, string strPages, Form dlg = null, string fileType = null, ListViewItem lv = null)
@@ -479,49 +473,49 @@ namespace PDFConvert.WinForm
                     int curPage = plist[pagenum];
                     // Each output is named from the source file name, a separator and the page
                     // number, and the extension is added per format.
-                    string JpgFile = fileSavePath + FilePreName + Con.Msg(id:"g19") + curPage.ToString();
+                    string baseName = fileSavePath + FilePreName + Con.Msg(id:"g19") + curPage.ToString();
                     string strfile = "";
                     switch (Fconstant.pictureFormat)
                     {
                         case Fconstant.picFormat.PDFToBmp:
-                            strfile = JpgFile + Con.Msg(id: "BMP");
+                            strfile = baseName + Con.Msg(id: "BMP");
                             bmpdev.Process(PdfFile.Pages[curPage], strfile);
                             break;
                         case Fconstant.picFormat.PDFToEMF:
-                            strfile = JpgFile + Con.Msg(id: "EMF");
+                            strfile = baseName + Con.Msg(id: "EMF");
                             emfDevice.Process(PdfFile.Pages[curPage], strfile);
                             break;
                         case Fconstant.picFormat.PDFToGIF:
-                            strfile = JpgFile + Con.Msg(id: "GIF");
+                            strfile = baseName + Con.Msg(id: "GIF");
                             gifDevice.Process(PdfFile.Pages[curPage], strfile);
                             break;
                         case Fconstant.picFormat.PDFToJPEG:
-                            strfile = JpgFile + Con.Msg(id: "JPEG");
+                            strfile = baseName + Con.Msg(id: "JPEG");
                             jpgDevice.Process(PdfFile.Pages[curPage], strfile);
                             break;
                         case Fconstant.picFormat.PDFToPNG:
-                            strfile = JpgFile + Con.Msg(id: "PNG");
+                            strfile = baseName + Con.Msg(id: "PNG");
                             pngDevice.Process(PdfFile.Pages[curPage], strfile);
                             break;
                         case Fconstant.picFormat.PDFToTIFF:
-                            strfile = JpgFile + Con.Msg(id: "TIFF");
+                            strfile = baseName + Con.Msg(id: "TIFF");
                             // TIFF output goes through a BMP written beside the target, which
                             // System.Drawing then re-encodes. The Bitmap is disposed to release
                             // its lock on that BMP, which is then deleted.
-                            bmpdev.Process(PdfFile.Pages[curPage], JpgFile + Con.Msg(id: "BMP"));
-                            Bitmap b = new Bitmap(JpgFile + Con.Msg(id: "BMP"));
+                            bmpdev.Process(PdfFile.Pages[curPage], baseName + Con.Msg(id: "BMP"));
+                            Bitmap b = new Bitmap(baseName + Con.Msg(id: "BMP"));
                             b.Save(strfile, ImageFormat.Tiff);
                             b.Dispose();
-                            File.Delete(JpgFile + Con.Msg(id: "BMP"));
+                            File.Delete(baseName + Con.Msg(id: "BMP"));
                             break;
                         case Fconstant.picFormat.PDFToWMF:
-                            strfile = JpgFile + Con.Msg(id: "WMF");
+                            strfile = baseName + Con.Msg(id: "WMF");
                             // WMF uses the same BMP intermediate as TIFF.
-                            bmpdev.Process(PdfFile.Pages[curPage], JpgFile + Con.Msg(id: "BMP"));
-                            Bitmap b1 = new Bitmap(JpgFile + Con.Msg(id: "BMP"));
+                            bmpdev.Process(PdfFile.Pages[curPage], baseName + Con.Msg(id: "BMP"));
+                            Bitmap b1 = new Bitmap(baseName + Con.Msg(id: "BMP"));
                             b1.Save(strfile, ImageFormat.Wmf);
                             b1.Dispose();
-                            File.Delete(JpgFile + Con.Msg(id: "BMP"));
+                            File.Delete(baseName + Con.Msg(id: "BMP"));
                             break;
                     }
                     // strfile stays empty when pictureFormat matches no case, and the recorded
@@ -612,7 +606,7 @@ namespace PDFConvert.WinForm
                             break;
                         }
                         int curPage = plist[bar];
-                        string JpgFile = fileSavePath + FilePreName + Con.Msg(id: "g19") + curPage.ToString();
+                        string baseName = fileSavePath + FilePreName + Con.Msg(id: "g19") + curPage.ToString();
                         string strfile = "";
                         //执行转换
                         Worksheet sheet = cellsFile.Worksheets[curPage - 1];
@@ -620,31 +614,31 @@ namespace PDFConvert.WinForm
                         switch (Fconstant.pictureFormat)
                         {
                             case Fconstant.picFormat.PDFToBmp:
-                                strfile = JpgFile + Con.Msg(id:"BMP");
+                                strfile = baseName + Con.Msg(id:"BMP");
                                 iOpt.ImageFormat = ImageFormat.Bmp;
                                 break;
                             case Fconstant.picFormat.PDFToEMF:
-                                strfile = JpgFile + Con.Msg(id:"EMF");
+                                strfile = baseName + Con.Msg(id:"EMF");
                                 iOpt.ImageFormat = ImageFormat.Emf;
                                 break;
                             case Fconstant.picFormat.PDFToGIF:
-                                strfile = JpgFile + Con.Msg(id:"GIF");
+                                strfile = baseName + Con.Msg(id:"GIF");
                                 iOpt.ImageFormat = ImageFormat.Gif;
                                 break;
                             case Fconstant.picFormat.PDFToJPEG:
-                                strfile = JpgFile + Con.Msg(id:"JPEG");
+                                strfile = baseName + Con.Msg(id:"JPEG");
                                 iOpt.ImageFormat = ImageFormat.Jpeg;
                                 break;
                             case Fconstant.picFormat.PDFToPNG:
-                                strfile = JpgFile + Con.Msg(id:"PNG");
+                                strfile = baseName + Con.Msg(id:"PNG");
                                 iOpt.ImageFormat = ImageFormat.Png;
                                 break;
                             case Fconstant.picFormat.PDFToTIFF:
-                                strfile = JpgFile + Con.Msg(id:"TIFF");
+                                strfile = baseName + Con.Msg(id:"TIFF");
                                 iOpt.ImageFormat = ImageFormat.Tiff;
                                 break;
                             case Fconstant.picFormat.PDFToWMF:
-                                strfile = JpgFile + Con.Msg(id:"WMF");
+                                strfile = baseName + Con.Msg(id:"WMF");
                                 iOpt.ImageFormat = ImageFormat.Wmf;
                                 break;
                         }
@@ -682,7 +676,7 @@ namespace PDFConvert.WinForm
             {
                 // outPath is overwritten before each conversion so the converters write to the
                 // current part's target.
-                string tmpPath = outPath;
+                string baseOutPath = outPath;
                 string strPages = ((ItemInfomation) lv.Tag).pageRangeSave;
                 if (strPages != null)
                 {
@@ -694,7 +688,7 @@ namespace PDFConvert.WinForm
                 if (strPages == null || !strPages.Contains(Con.Msg(id:"split")))
                 {
 
-                    outPath = tmpPath;
+                    outPath = baseOutPath;
                     // The PDF suffix is added only when the path does not already end with it.
                     if (!outPath.EndsWith(Con.Msg(id:"pb53")))
                     {
@@ -717,16 +711,16 @@ namespace PDFConvert.WinForm
                 }
                 else
                 {
-                    // Each split part becomes its own PDF, named from tmpPath plus the part's
+                    // Each split part becomes its own PDF, named from baseOutPath plus the part's
                     // range. Only the last part's path is recorded on the item.
-                    string[] arr = strPages.Split(';');
-                    for (int x = 0; x < arr.Length; x++)
+                    string[] ranges = strPages.Split(';');
+                    for (int x = 0; x < ranges.Length; x++)
                     {
 
-                        arr[x] = Fpagenum.strMergeNum(arr[x], true);
-                        outPath = tmpPath  + arr[x];
-                        startBar = (95/arr.Length)*x + 5;
-                        endBar = (95/arr.Length)*(x + 1) + 5;
+                        ranges[x] = Fpagenum.strMergeNum(ranges[x], true);
+                        outPath = baseOutPath  + ranges[x];
+                        startBar = (95/ranges.Length)*x + 5;
+                        endBar = (95/ranges.Length)*(x + 1) + 5;
                         if (endBar >= 100)
                         {
                             endBar = 99;
@@ -738,16 +732,16 @@ namespace PDFConvert.WinForm
 
                         if (fileType == Con.Msg(id:"pb101") || fileType == Con.Msg(id:"pb115"))
                         {
-                            PptToPDF(dlg, lv, arr[x], startBar, endBar);
+                            PptToPDF(dlg, lv, ranges[x], startBar, endBar);
 
                         }
                         else if (fileType == Con.Msg(id:"pb129") || fileType == Con.Msg(id:"pb143"))
                         {
-                            XlsToPDF(dlg, lv, arr[x], startBar, endBar);
+                            XlsToPDF(dlg, lv, ranges[x], startBar, endBar);
                         }
                         else if (fileType == Con.Msg(id:"pb71") || fileType == Con.Msg(id:"pb85"))
                         {
-                            DocToPDF(dlg, lv, arr[x], startBar, endBar);
+                            DocToPDF(dlg, lv, ranges[x], startBar, endBar);
                         }
                     }
 
