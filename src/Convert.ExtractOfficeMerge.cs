@@ -74,20 +74,20 @@ namespace PDFConvert.WinForm
                 {
                     intNum = intFnum;
                 }
-                List<int> GetPageOnly = Fpagenum.GetPage(((ItemInfomation)lv.Tag).pageRangeSave, intNum, this.strappTips);
+                List<int> pageList = Fpagenum.GetPage(((ItemInfomation)lv.Tag).pageRangeSave, intNum, this.strappTips);
                 // An empty or unparsable page range falls back to every page from 1 to intNum.
-                if (GetPageOnly == null || GetPageOnly.Count < 1)
+                if (pageList == null || pageList.Count < 1)
                 {
-                    GetPageOnly = new List<int>();
+                    pageList = new List<int>();
                     for (int i = 1; i <= intNum; i++)
                     {
-                        GetPageOnly.Add(i);
+                        pageList.Add(i);
                     }
                 }
                 //errormessage委托方法
                 ErrorMessageArgs msg = null;
                 bool isConvert = false;
-                for (int i = 0; i < GetPageOnly.Count; i++)
+                for (int i = 0; i < pageList.Count; i++)
                 {
                     if (mainInfo.isClose) { break; };
                     // While the item is paused this spins and pumps UI messages with DoEvents. The
@@ -104,10 +104,10 @@ namespace PDFConvert.WinForm
 
                     // Page numbers in Aspose.Pdf start at 1, so the range values are used directly
                     // as indexes.
-                    int image_count = GetPageOnly[i];
-                    if (pdfFile.Pages[image_count].Resources.Images != null && pdfFile.Pages[image_count].Resources.Images.Count > 0)
+                    int pageNumber = pageList[i];
+                    if (pdfFile.Pages[pageNumber].Resources.Images != null && pdfFile.Pages[pageNumber].Resources.Images.Count > 0)
                     {
-                        Aspose.Pdf.XImageCollection ximg_collect = pdfFile.Pages[image_count].Resources.Images;
+                        Aspose.Pdf.XImageCollection ximg_collect = pdfFile.Pages[pageNumber].Resources.Images;
                         // The image collection is also indexed from 1.
                         for (int j = 1; j <= ximg_collect.Count; j++)
                         {
@@ -134,7 +134,7 @@ namespace PDFConvert.WinForm
                                 fileName = fileName.Substring(0, fileExt);
                                 // For example, page 3 and image 2 of "report.pdf" give
                                 // "<outPath>report_3_2", before the extension is added.
-                                string strPath = this.outPath + fileName + "_" + image_count + "_" + j.ToString();
+                                string strPath = this.outPath + fileName + "_" + pageNumber + "_" + j.ToString();
                                 switch (Fconstant.pictureFormat)
                                 {
                                     case Fconstant.picFormat.BMP:
@@ -187,13 +187,9 @@ namespace PDFConvert.WinForm
                         // msg records that some page had no images. It is reported only if no
                         // image at all was saved from the file.
                         msg = null;
-                        string strResource = GetINI.Language_Load(strLan, ConvertSet.Language, "deltip");
                         string strResourceInfo = GetINI.Language_Load(strLan, ConvertSet.Language, "image_canot_convert");
 
-                        string new_Convert_full_line = strResourceInfo;
-
-                        string new_Convert_full_line2 = GetINI.strReplace(new_Convert_full_line, ConvertSet.Info_Match, fileName);
-                        ErrorMessageArgs error_msg = new ErrorMessageArgs(new_Convert_full_line2);
+                        ErrorMessageArgs error_msg = new ErrorMessageArgs(GetINI.strReplace(strResourceInfo, ConvertSet.Info_Match, fileName));
                         // The message is kept only when a handler is attached to ai, because it is
                         // invoked through ai later.
                         if (this.ai != null)
@@ -203,7 +199,7 @@ namespace PDFConvert.WinForm
                     }
                     // Integer progress from 5 to 99. For example, with 3 pages the three steps
                     // give 36, 67 and 99.
-                    this.UpdateProcess(mainInfo, lv, (((i + 1) * 94) / GetPageOnly.Count) + 5);
+                    this.UpdateProcess(mainInfo, lv, (((i + 1) * 94) / pageList.Count) + 5);
                     Fconstant.memoryDispose(this);
                 }
 
@@ -212,7 +208,7 @@ namespace PDFConvert.WinForm
                 // disabled.
                 if (msg != null && !isConvert)
                 {
-                    this.ai.Invoke((object)this, msg);
+                    this.ai.Invoke(this, msg);
                     msg = null;
                     mainInfo.diclst.Remove(((ItemInfomation)lv.Tag).FileFullPath);
                     mainInfo.lviewFile.RemoveFile(lv.Index);
@@ -318,22 +314,22 @@ namespace PDFConvert.WinForm
             }
 
 
-            string strINI = string.Empty;
+            string deletedRange = string.Empty;
             int trialCount = !new reg().Is_Reg() && PageCount > 5 ? 5 : PageCount;
 
             // An explicit strPages takes precedence over the range saved on the item.
             if (strPages != null && strPages.Length > 0)
             {
-                strINI = Fpagenum.numberDeduction(strPages, this.strappTips, trialCount);
+                deletedRange = Fpagenum.numberDeduction(strPages, this.strappTips, trialCount);
 
             }
             else
             {
-                strINI = Fpagenum.numberDeduction(((ItemInfomation)lv.Tag).pageRangeSave, this.strappTips, trialCount);
+                deletedRange = Fpagenum.numberDeduction(((ItemInfomation)lv.Tag).pageRangeSave, this.strappTips, trialCount);
             }
 
             // The pages in this list are deleted from the converted PDF.
-            List<int> _pagenumList = Fpagenum.GetPage(strINI, PageCount, this.strappTips) ?? new List<int>();
+            List<int> _pagenumList = Fpagenum.GetPage(deletedRange, PageCount, this.strappTips) ?? new List<int>();
             // An unregistered copy keeps only pages of 1–5. For example, 8 pages add 6, 7, 8 to
             // the list.
             for (int i = trialCount + 1; i <= PageCount; i++)
@@ -399,7 +395,7 @@ namespace PDFConvert.WinForm
         /// </summary>
         private void PDFMerge(Form dlg = null, string fileType = null, ListViewItem lv = null)
         {
-            bool b = false;
+            bool isPdf = false;
             frmMainInfo mainInfo = null;
             if (dlg is frmMainInfo)
             {
@@ -415,8 +411,8 @@ namespace PDFConvert.WinForm
                 ((ItemInfomation)lv.Tag).FileFullConvertPath = (dirName + @"\") + Path.GetFileNameWithoutExtension(mainInfo.lviewFile.Items[mainInfo.lviewFile.Items.Count - 1].SubItems[1].Text) + ".pdf";
                 int count = mainInfo.lviewFile.Items.Count;
                 // At most three file names go into the output name.
-                int num2 = (count > 3) ? 3 : count;
-                for (int l = 0; l < num2; l++)
+                int nameCount = (count > 3) ? 3 : count;
+                for (int l = 0; l < nameCount; l++)
                 {
                     string fileFullPath = ((ItemInfomation)mainInfo.lviewFile.Items[l].Tag).FileFullPath;
                     this.outPath = this.outPath + "_" + Path.GetFileNameWithoutExtension(fileFullPath);
@@ -445,7 +441,7 @@ namespace PDFConvert.WinForm
 
                     if (fileType == ".pdf")
                     {
-                        b = true;
+                        isPdf = true;
                         Aspose.Pdf.Document document2 = null;
                         string fileFullPath = ((ItemInfomation)mainInfo.lviewFile.Items[index].Tag).FileFullPath;
                         // A failed plain open is taken as a password-protected file, and the user
@@ -456,8 +452,8 @@ namespace PDFConvert.WinForm
                         }
                         catch
                         {
-                            frmPasswordDlg frmPasswordDlg = new frmPasswordDlg(Path.GetFileName(fileFullPath));
-                            DialogResult result = frmPasswordDlg.ShowDialog();
+                            frmPasswordDlg passwordDlg = new frmPasswordDlg(Path.GetFileName(fileFullPath));
+                            DialogResult result = passwordDlg.ShowDialog();
                             bool isPwdIn = true;
                             // Keeps asking until the password opens the file or the dialog returns
                             // something other than OK.
@@ -467,7 +463,7 @@ namespace PDFConvert.WinForm
                                 {
                                     using (FileStream file_stream = new FileStream(fileFullPath, System.IO.FileMode.Open, System.IO.FileAccess.Read))
                                     {
-                                        document2 = new Aspose.Pdf.Document(file_stream, frmPasswordDlg.new_password);
+                                        document2 = new Aspose.Pdf.Document(file_stream, passwordDlg.new_password);
                                     }
                                     isPwdIn = false;
                                 }
@@ -477,7 +473,7 @@ namespace PDFConvert.WinForm
                                     string strCanot = GetINI.Language_Load(strLan, ConvertSet.Language, "pwderror");
 
                                     MessageBox.Show(strCanot, strCanTip, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
-                                    result = frmPasswordDlg.ShowDialog();
+                                    result = passwordDlg.ShowDialog();
                                 }
                             }
                             if (result == DialogResult.Cancel || result.ToString() == "-1")
@@ -507,7 +503,7 @@ namespace PDFConvert.WinForm
 
 
                         string fileRanges = Fpagenum.strRemoveTrim(((ItemInfomation)mainInfo.lviewFile.Items[index].Tag).pageRangeSave, false);
-                        List<int> GetPagenum = Fpagenum.GetPage(fileRanges, Pcount, this.strappTips);
+                        List<int> pageList = Fpagenum.GetPage(fileRanges, Pcount, this.strappTips);
                         this.err_msg = string.Empty;
 
                         for (int j = 1; j <= Pcount; j++)
@@ -526,22 +522,22 @@ namespace PDFConvert.WinForm
                                 // With no valid page range, every page up to Pcount is added.
                                 // Otherwise only pages listed in the range are added, in document
                                 // order.
-                                if (GetPagenum == null || GetPagenum.Count < 1)
+                                if (pageList == null || pageList.Count < 1)
                                 {
                                     document.Pages.Add(document2.Pages[j]);
                                 }
                                 else
                                 {
-                                    for (int k = 0; k < GetPagenum.Count; k++)
+                                    for (int k = 0; k < pageList.Count; k++)
                                     {
-                                        if (j == GetPagenum[k])
+                                        if (j == pageList[k])
                                         {
                                             document.Pages.Add(document2.Pages[j]);
                                             break;
                                         }
                                     }
                                 }
-                                if (!b)
+                                if (!isPdf)
                                 {
                                     break;
                                 }
