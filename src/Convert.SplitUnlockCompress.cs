@@ -81,8 +81,8 @@ namespace PDFConvert.WinForm
 
                 // The localized "Whole" text marks the whole document. When it appears, or the
                 // range is empty, the page mode below decides the split instead.
-                string Wstr = GetINI.Language_Load(strLan, "folder_Name", "Whole");
-                if (pageRanges != string.Empty && !pageRanges.Contains(Wstr))
+                string wholeText = GetINI.Language_Load(strLan, "folder_Name", "Whole");
+                if (pageRanges != string.Empty && !pageRanges.Contains(wholeText))
                 {
                     string[] splitPageRanges = pageRanges.Split(';');
                     for (int i = 0; i < splitPageRanges.Length; ++i)
@@ -240,7 +240,7 @@ namespace PDFConvert.WinForm
                                 // The loop steps by the configured interval. For example, with 10
                                 // pages and an interval of 3, it starts pieces at pages 1, 4, 7
                                 // and 10.
-                                int pageInterval = int.Parse(Fconstant.g_splitsettings.split_page_interval.ToString());
+                                int pageInterval = Fconstant.g_splitsettings.split_page_interval;
                                 for (int j = 1; j <= pageCount; j += pageInterval)
                                 {
                                     if (frmmainInfo.isClose) { break; }
@@ -275,7 +275,7 @@ namespace PDFConvert.WinForm
 
                 // Restores the folder path that every piece appended to.
                 outPath = outputPath;
-                lv.SubItems[3].Text = pageRanges == string.Empty ? Wstr : pageRanges;
+                lv.SubItems[3].Text = pageRanges == string.Empty ? wholeText : pageRanges;
             }
             catch
             {
@@ -285,7 +285,7 @@ namespace PDFConvert.WinForm
         }
 
         #region 具体分割方法
-        private void PDFSplit_File(string PageNum, int splitNo, int splitCount, Form dlg = null, string fileType = null, ListViewItem lv = null)
+        private void PDFSplit_File(string pageRange, int splitNo, int splitCount, Form dlg = null, string fileType = null, ListViewItem lv = null)
         {
             bool Result = false;
             frmMainInfo frmmainInfo = dlg as frmMainInfo; ;
@@ -307,7 +307,7 @@ namespace PDFConvert.WinForm
             }
 
             // Page numbers are 1-based and checked against iii, the trial-capped count.
-            List<int> pageNum = Fpagenum.GetPage(PageNum, iii, strappTips);
+            List<int> pageNum = Fpagenum.GetPage(pageRange, iii, strappTips);
             if (pageNum == null || pageNum.Count < 1)
             {
                 // The fallback lists every source page, not iii pages. For a capped trial
@@ -607,21 +607,20 @@ namespace PDFConvert.WinForm
                 }
 
                 #region 保存
-                // Same object as newDoc. The options change it in place before saving.
-                Document NewDoc_compressed = newDoc;
-                Document.OptimizationOptions OpotimizeOption = new Document.OptimizationOptions();
-                OpotimizeOption.LinkDuplcateStreams = true;
-                OpotimizeOption.RemoveUnusedObjects = true;
-                OpotimizeOption.RemoveUnusedStreams = true;
-                OpotimizeOption.AllowReusePageContent = true;
-                OpotimizeOption.UnembedFonts = false;
+                // The options change newDoc in place before saving.
+                Document.OptimizationOptions optimizeOptions = new Document.OptimizationOptions();
+                optimizeOptions.LinkDuplcateStreams = true;
+                optimizeOptions.RemoveUnusedObjects = true;
+                optimizeOptions.RemoveUnusedStreams = true;
+                optimizeOptions.AllowReusePageContent = true;
+                optimizeOptions.UnembedFonts = false;
                 // Images are recompressed at quality 30, while fonts stay embedded.
-                OpotimizeOption.CompressImages = true;
-                OpotimizeOption.ImageQuality = 30;
-                NewDoc_compressed.OptimizeResources(OpotimizeOption);
-                NewDoc_compressed.Save(outPath);
-                NewDoc_compressed.FreeMemory();
-                NewDoc_compressed.Dispose();
+                optimizeOptions.CompressImages = true;
+                optimizeOptions.ImageQuality = 30;
+                newDoc.OptimizeResources(optimizeOptions);
+                newDoc.Save(outPath);
+                newDoc.FreeMemory();
+                newDoc.Dispose();
                 #endregion
 
                 #region 内存清理
@@ -678,7 +677,7 @@ namespace PDFConvert.WinForm
             }
         }
 
-        #region dispose
+        #region native library
         public static void LoadLib(string dllPath)
         {
             instance = LoadLibrary(dllPath);
