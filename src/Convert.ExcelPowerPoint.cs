@@ -319,7 +319,7 @@ namespace PDFConvert.WinForm
                         }
                         if (imageFallback)
                         {
-                            // The fallback reopens the file at ofilename rather than reusing
+                            // The fallback reopens the file at sourcePath rather than reusing
                             // readPDF.
                             FileToImgPPT(mainInfo, lv, readPDF, sourcePath, outPath, docPcount, total);
                         }
