@@ -10,7 +10,6 @@ using System.Windows.Forms;
 using Aspose.Cells;
 using Aspose.Cells.Rendering;
 using Aspose.Pdf.Devices;
-using Aspose.Pdf.Text;
 using Aspose.Words;
 using PDFConvert.bllBase;
 using PDFConvert.bllConvert;
